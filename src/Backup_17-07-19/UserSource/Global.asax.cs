@@ -1,0 +1,15 @@
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace SMS
+{
+    public class MvcApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            AreaRegistration.RegisterAllAreas();
+            RouteConfig.RegisterRoutes(RouteTable.Routes);
+        }
+    }
+}

@@ -1,0 +1,104 @@
+namespace SMS.Models
+{
+    using System;
+    using System.Linq;
+    using System.Web;
+    using System.Web.UI;
+
+    public class LoginRepository : ILogin
+    {
+        public bool checkUser(string name, string passwd, string t)
+        {
+            SMSModelContainer111 db = new SMSModelContainer111();
+        if (t.Equals("Teacher"))
+            {
+                bool flag = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name));
+                if (flag)
+                {
+                    bool flag1 = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (flag1)
+                    {
+                        return true;
+                    }
+                    else
+                        return false;
+                }
+                else
+                    return false;
+
+            }
+            else if (t.Equals("Student"))
+            {
+                bool flag = db.Students.Any<Student>(x => x.UserName.Equals(name));
+                if (flag)
+                {
+                    bool flag1 = db.Students.Any<Student>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (flag1)
+                    {
+                        return true;
+                    }
+                    else
+                        return false;
+                }
+                else
+                    return false;
+            }
+            else if (t.Equals("Administrator"))
+            {
+                bool flag = db.Admins.Any<Admin>(x => x.UserName.Equals(name));
+                if (flag)
+                {
+                    bool flag1 = db.Admins.Any<Admin>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (flag1)
+                        return true;
+                    else
+                        return false;
+                }
+                else
+                    return false;
+            }
+            return false;
+        }
+
+        public bool findUserName(string str)
+        {
+            SMSModelContainer111 db = new SMSModelContainer111();
+            bool flag = db.Teachers.Any<Teacher>(x => x.UserName.Equals(str));
+            if (!flag)
+            {
+                bool flag1 = db.Students.Any<Student>(x => x.UserName.Equals(str));
+                if (flag1)
+                    return false;
+                else
+                    return true;
+            }
+            else
+            return true;
+        }
+        public void saveMyUser(string user, string paswd, string type, string name, string addrs)
+        {
+            SMSModelContainer111 db = new SMSModelContainer111();
+            if (type.Equals("Teacher"))
+            {
+                Teacher T = new Teacher();
+                T.Name = name;
+                T.UserName = user;
+                T.Password = paswd;
+                T.Address = addrs;
+                db.Teachers.Add(T);
+            }
+            else
+            {
+                Student T = new Student();
+                T.Name = name;
+                T.Address = addrs;
+                T.Sem = 1;
+                T.UserName = user;
+                T.Password = paswd;
+                db.Students.Add(T);
+            }
+            db.SaveChanges();
+        }
+    }
+   
+}

@@ -1,0 +1,9 @@
+namespace SMS.Common
+{
+	public class PageBase : Lenovo.Web.UI.Page
+	{
+		public PageBase()
+		{
+		}
+	}
+}
