@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+
+namespace SMS.Tests
+{
+    // A browser for the programs that ./run.sh start serves: keeps its cookies
+    // (the session) and follows redirects.
+    public class Web
+    {
+        public static readonly string Root = Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:8080";
+        readonly HttpClient client;
+        public string Url;
+
+        public Web()
+        {
+            client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
+            client.Timeout = TimeSpan.FromMinutes(3);
+        }
+
+        public string Get(string path)
+        {
+            return Read(client.GetAsync(Root + path).Result);
+        }
+
+        public string Post(string path, params string[] fields)
+        {
+            var form = new List<KeyValuePair<string, string>>();
+            for (int i = 0; i < fields.Length; i += 2)
+                form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
+            return Read(client.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
+        }
+
+        string Read(HttpResponseMessage response)
+        {
+            Url = response.RequestMessage.RequestUri.AbsolutePath;
+            string body = response.Content.ReadAsStringAsync().Result;
+            if (!response.IsSuccessStatusCode)
+                throw new Exception((int)response.StatusCode + " " + Url + "\n" + body);
+            return body;
+        }
+    }
+}

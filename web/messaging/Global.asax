@@ -1,0 +1,1 @@
+<%@ Application Inherits="SMS.Global" Language="C#" %>
