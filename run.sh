@@ -1,6 +1,8 @@
 #!/bin/bash
 # The SMS programs: ./run.sh build | start | stop | test
-#   start  builds, then serves the web programs on http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
+#   start  builds, starts PostgreSQL (data in .run/pg, port 5433; db/*.sql loaded into a new database),
+#          the SQL Server stand-in (stubs/SqlServer, port 1433) and the web programs on
+#          http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
 #   stop   stops what start started
 #   test   builds, starts, and runs the tests (xunit console runner under Mono)
 set -e
@@ -10,10 +12,39 @@ RUN=$ROOT/.run
 PORT=8080
 mkdir -p "$RUN"
 
+PGBIN=/usr/lib/postgresql/15/bin
+PG="Host=127.0.0.1;Port=5433;Username=postgres"
+
+# PostgreSQL refuses to run as root: run it as the postgres user then.
+as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+
 build() {
+  dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o "$RUN/sqlserver"
   dotnet build src/SMS.Web.csproj -nologo -v q
   mkdir -p web/messaging/bin
   cp web/bin/*.dll web/messaging/bin/
+}
+
+start_db() {
+  if [ ! -f "$RUN/pg/PG_VERSION" ]; then
+    mkdir -p "$RUN/pg"
+    [ "$(id -u)" = 0 ] && chown postgres "$RUN/pg"
+    as_pg $PGBIN/initdb -D "$RUN/pg" -A trust -U postgres >/dev/null
+  fi
+  if ! as_pg $PGBIN/pg_ctl -D "$RUN/pg" status >/dev/null; then
+    as_pg $PGBIN/pg_ctl -D "$RUN/pg" -l "$RUN/pg/log" -w \
+      -o "-p 5433 -k $RUN/pg -c listen_addresses=127.0.0.1" start >/dev/null
+  fi
+  for db in school student course messaging; do
+    if [ -z "$(psql -h 127.0.0.1 -p 5433 -U postgres -tAc "select 1 from pg_database where datname='$db'")" ]; then
+      psql -h 127.0.0.1 -p 5433 -U postgres -qc "create database $db" >/dev/null
+      psql -h 127.0.0.1 -p 5433 -U postgres -d $db -q -v ON_ERROR_STOP=1 -f db/$db.sql >/dev/null
+    fi
+  done
+  if ! { [ -f "$RUN/sqlserver.pid" ] && kill -0 "$(cat "$RUN/sqlserver.pid")" 2>/dev/null; }; then
+    dotnet "$RUN/sqlserver/SqlServer.dll" 1433 "$PG" >> "$RUN/sqlserver.log" 2>&1 &
+    echo $! > "$RUN/sqlserver.pid"
+  fi
 }
 
 start_web() {
@@ -54,11 +85,14 @@ CONF
 stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
   [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
-  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid"
+  [ -f "$RUN/sqlserver.pid" ] && kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
+  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid"
+  [ -f "$RUN/pg/PG_VERSION" ] && as_pg $PGBIN/pg_ctl -D "$RUN/pg" -m fast stop >/dev/null 2>&1 || true
 }
 
 start() {
   build
+  start_db
   start_web
   echo "School management (MVC):  http://127.0.0.1:$PORT/Login/UserLogin"
 }

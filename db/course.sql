@@ -1,0 +1,1 @@
+-- Database "course" (appSettings dsn): the course-management WebForms program.

@@ -1,0 +1,1 @@
+-- Database "messaging" (connection SMSConn): the SMS messaging administration program.

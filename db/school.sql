@@ -1,0 +1,75 @@
+-- Database "school" (connection string constr): the school-management MVC program.
+-- Tables, and the stored procedures as functions of the same name whose parameters are the
+-- callers' names without '@' (a function returning an integer reports rows affected).
+
+-- Groups, users, menus -------------------------------------------------------------------------
+
+create table tbl_group (
+    id serial primary key,
+    ref_id text generated always as ('GROUP' || id) stored unique,
+    name text not null,
+    flag boolean not null default true,
+    cdate timestamp default localtimestamp,
+    udate timestamp
+);
+
+create table tbl_User_detail (
+    id serial primary key,
+    ref_id text generated always as ('USER' || id) stored unique,
+    username text not null unique,
+    password text not null,
+    group_id text references tbl_group (ref_id),
+    email text,
+    flag boolean not null default true,
+    cdate timestamp default localtimestamp,
+    udate timestamp
+);
+
+create table tbl_Menu (
+    MenuID serial primary key,
+    MenuTitle text not null,
+    MenuCategory text not null default '',
+    IsActive boolean not null default true
+);
+
+create table tbl_MenuPermission (
+    MPID serial primary key,
+    GroupID text references tbl_group (ref_id) on delete cascade,
+    MenuID int references tbl_Menu (MenuID),
+    AddP boolean default true,
+    UpdateP boolean default true,
+    DeleteP boolean default true,
+    ListP boolean default true,
+    IsActive boolean default true
+);
+
+create function user_login(username text, password text)
+returns table (ref_id text, group_id text, flag boolean) language sql as $$
+    select u.ref_id, u.group_id, u.flag from tbl_User_detail u
+    where u.username = user_login.username and u.password = user_login.password
+$$;
+
+create function sp_select_GroupName(RefID text) returns table (name text) language sql as $$
+    select g.name from tbl_group g where g.ref_id = RefID
+$$;
+
+create function sp_select_GetAllMenuList()
+returns table (MenuID int, MenuTitle text, MenuCategory text, IsActive boolean) language sql as $$
+    select m.MenuID, m.MenuTitle, m.MenuCategory, m.IsActive from tbl_Menu m where m.IsActive order by m.MenuID
+$$;
+
+create function sp_select_GetPermittedMenus(GID text) returns table (MenuTitle text) language sql as $$
+    select m.MenuTitle from tbl_MenuPermission p join tbl_Menu m on m.MenuID = p.MenuID
+    where p.GroupID = GID and p.IsActive and m.IsActive order by m.MenuID
+$$;
+
+create function sp_select_GetPermittedMenusCategory(GID text) returns table (MenuCategory text) language sql as $$
+    select m.MenuCategory from tbl_MenuPermission p join tbl_Menu m on m.MenuID = p.MenuID
+    where p.GroupID = GID and p.IsActive and m.IsActive order by m.MenuID
+$$;
+
+-- Seed: the administrator group (GROUP1 sees every menu) and its first user.
+insert into tbl_group (name) values ('Administrator');
+insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
+insert into tbl_Menu (MenuTitle, MenuCategory) values
+    ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts');

@@ -1,0 +1,1 @@
+-- Database "student" (connection string SMSModelContainer111): the EF6 student-management part.

@@ -1,0 +1,22 @@
+using System.Data;
+using System.Data.SqlClient;
+
+namespace SMS.Tests
+{
+    // Direct access to the programs' databases through the SQL Server stand-in, for setting up
+    // what no page of the programs can make and for checking what a job stored.
+    public static class Db
+    {
+        public static object Scalar(string database, string sql, params object[] values)
+        {
+            using (var con = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + database + ";User ID=sms;Password=sms"))
+            {
+                var cmd = new SqlCommand(sql, con);
+                for (int i = 0; i < values.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, values[i]);
+                con.Open();
+                return cmd.ExecuteScalar();
+            }
+        }
+    }
+}
