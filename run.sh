@@ -73,8 +73,8 @@ http {
 }
 CONF
   nginx -c "$RUN/nginx.conf"
-  fastcgi-mono-server4 /applications=/:$ROOT/web/,/messaging/:$ROOT/web/messaging/ \
-    /socket=tcp:127.0.0.1:9001 > "$RUN/fastcgi.log" 2>&1 &
+  (cd "$RUN" && exec fastcgi-mono-server4 /applications=/:$ROOT/web/,/messaging/:$ROOT/web/messaging/ \
+    /socket=tcp:127.0.0.1:9001 > "$RUN/fastcgi.log" 2>&1) &
   echo $! > "$RUN/fastcgi.pid"
   for i in $(seq 1 60); do
     curl -s -o /dev/null -m 60 "http://127.0.0.1:$PORT/Login/UserLogin" && break

@@ -68,8 +68,66 @@ create function sp_select_GetPermittedMenusCategory(GID text) returns table (Men
     where p.GroupID = GID and p.IsActive and m.IsActive order by m.MenuID
 $$;
 
+create function sp_change_password(username text, oldpassword text, password text) returns int language sql as $$
+    with u as (update tbl_User_detail t set password = sp_change_password.password, udate = localtimestamp
+               where t.username = sp_change_password.username and t.password = oldpassword returning 1)
+    select count(*)::int from u
+$$;
+
+create function sp_insert_group(name text, flag boolean) returns int language sql as $$
+    with g as (insert into tbl_group (name, flag) values (sp_insert_group.name, sp_insert_group.flag) returning 1)
+    select count(*)::int from g
+$$;
+
+create function sp_selectall_group()
+returns table (id int, ref_id text, name text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select g.id, g.ref_id, g.name, g.flag, g.cdate, g.udate from tbl_group g order by g.id
+$$;
+
+create function sp_update_group(ref_id text, name text, flag boolean) returns int language sql as $$
+    with g as (update tbl_group t set name = sp_update_group.name, flag = sp_update_group.flag, udate = localtimestamp
+               where t.ref_id = sp_update_group.ref_id returning 1)
+    select count(*)::int from g
+$$;
+
+create function sp_delete_group(ref_id text) returns int language sql as $$
+    with g as (delete from tbl_group t where t.ref_id = sp_delete_group.ref_id returning 1)
+    select count(*)::int from g
+$$;
+
+create function sp_insert_user(group_id text, username text, password text, email text = null, flag boolean = true)
+returns int language sql as $$
+    with u as (insert into tbl_User_detail (group_id, username, password, email, flag)
+               values (sp_insert_user.group_id, sp_insert_user.username, sp_insert_user.password, sp_insert_user.email, sp_insert_user.flag) returning 1)
+    select count(*)::int from u
+$$;
+
+create function sp_selectall_user()
+returns table (id int, ref_id text, group_id text, username text, email text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select u.id, u.ref_id, u.group_id, u.username, u.email, u.flag, u.cdate, u.udate from tbl_User_detail u order by u.id
+$$;
+
+create function sp_selectone_user(ref_id text)
+returns table (id int, ref_id text, group_id text, username text, password text, email text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select u.id, u.ref_id, u.group_id, u.username, u.password, u.email, u.flag, u.cdate, u.udate from tbl_User_detail u
+    where u.ref_id = sp_selectone_user.ref_id
+$$;
+
+create function sp_update_user(ref_id text, group_id text, username text, password text, email text = null, flag boolean = true)
+returns int language sql as $$
+    with u as (update tbl_User_detail t set group_id = sp_update_user.group_id, username = sp_update_user.username,
+                   password = sp_update_user.password, email = sp_update_user.email, flag = sp_update_user.flag, udate = localtimestamp
+               where t.ref_id = sp_update_user.ref_id returning 1)
+    select count(*)::int from u
+$$;
+
+create function sp_delete_user(ref_id text) returns int language sql as $$
+    with u as (delete from tbl_User_detail t where t.ref_id = sp_delete_user.ref_id returning 1)
+    select count(*)::int from u
+$$;
+
 -- Seed: the administrator group (GROUP1 sees every menu) and its first user.
 insert into tbl_group (name) values ('Administrator');
 insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
 insert into tbl_Menu (MenuTitle, MenuCategory) values
-    ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts');
+    ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts'), ('Uniqueness Check', 'Accounts');

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 
 namespace SMS.Tests
@@ -19,8 +18,9 @@ namespace SMS.Tests
             var web = new Web();
             string page = web.Post("/Login/UserLogin", "username", "admin", "password", "Admin@123");
             Assert.Contains("<h2>Dashboard</h2>", page);
-            Assert.Contains("Groups", page);
-            Assert.Contains("Users", page);
+            Assert.Contains(">Groups</a>", page);
+            Assert.Contains(">Users</a>", page);
+            Assert.Contains("You are signed in as admin", web.Get("/Login/Index"));
         }
 
         [Fact]
@@ -28,17 +28,21 @@ namespace SMS.Tests
         {
             var web = new Web();
             string page = web.Post("/Login/UserLogin", "username", "admin", "password", "Wrong@123");
-            Assert.Equal("/Login/UserLogin", web.Url);
             Assert.Contains("Please enter Valid credentials", page);
+            web.Get("/Login/Index");
+            Assert.Equal("/Login/UserLogin", web.Url);
         }
 
         [Fact]
-        public void UserWhoseFlagIsFalseIsNotAuthorized()
+        public void UserWhoseFlagIsFalseIsNotAuthorizedNorSignedIn()
         {
-            string name = "off" + DateTime.Now.Ticks;
-            Db.Scalar("school", "insert into tbl_User_detail (username, password, group_id, email, flag) values (@p0, 'Pass@1234', 'GROUP1', 'x@y.z', false)", name);
-            string page = new Web().Post("/Login/UserLogin", "username", name, "password", "Pass@1234");
-            Assert.Contains("You are Not Authorized", page);
+            string name = Web.Unique("off");
+            Web.Admin().Post("/User/AddUser", "selectedfieldid", "GROUP1", "new_username", name,
+                "new_password", "Pass@1234", "email", "x@y.z", "flag", "false");
+            var web = new Web();
+            Assert.Contains("You are Not Authorized", web.Post("/Login/UserLogin", "username", name, "password", "Pass@1234"));
+            web.Get("/Login/Index");
+            Assert.Equal("/Login/UserLogin", web.Url);
         }
     }
 }

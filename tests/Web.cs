@@ -20,6 +20,19 @@ namespace SMS.Tests
             client.Timeout = TimeSpan.FromMinutes(3);
         }
 
+        // A browser signed in to the school-management program as the seeded administrator.
+        public static Web Admin()
+        {
+            var web = new Web();
+            web.Post("/Login/UserLogin", "username", "admin", "password", "Admin@123");
+            return web;
+        }
+
+        public static string Unique(string prefix)
+        {
+            return prefix + DateTime.Now.Ticks % 100000000;
+        }
+
         public string Get(string path)
         {
             return Read(client.GetAsync(Root + path).Result);

@@ -14,7 +14,7 @@
 // and errors as SQL errors (class 16) so that the caller sees SqlException.
 //
 // T-SQL forms rewritten (TSql.cs), and no others:
-//   [name] -> "name"; N'..' -> '..'; the schema dbo. is dropped; @name -> $n;
+//   [Name] -> "name" (lower case, as PostgreSQL keeps unquoted names); N'..' -> '..'; the schema dbo. is dropped; @name -> $n;
 //   TOP (n) / TOP n -> LIMIT n at the end of its query; getdate() -> localtimestamp;
 //   isnull( -> coalesce(; len( -> length(; scope_identity -> lastval;
 //   INSERT without INTO, DELETE without FROM get them;

@@ -84,9 +84,15 @@ static class TSql
             }
             else if (c == '[')
             {
-                int end = sql.IndexOf(']', i);
-                i = end < 0 ? sql.Length : end + 1;
-                tokens.Add(new Token(Kind.Ident, "\"" + sql[(start + 1)..(i - 1)] + "\""));
+                // SQL Server's names are not case-sensitive: PostgreSQL's unquoted ones are lower case.
+                var name = new StringBuilder();
+                for (i++; i < sql.Length; i++)
+                {
+                    if (sql[i] == ']' && i + 1 < sql.Length && sql[i + 1] == ']') { name.Append(']'); i++; }
+                    else if (sql[i] == ']') { i++; break; }
+                    else name.Append(sql[i]);
+                }
+                tokens.Add(new Token(Kind.Ident, "\"" + name.ToString().ToLowerInvariant().Replace("\"", "\"\"") + "\""));
             }
             else if (c == '"')
             {

@@ -36,9 +36,9 @@ namespace SMS.Controllers
 
                     if (dt.Rows.Count > 0)
                     {
-                        Session["UserName"] = obj.username.ToString();
                         if (Convert.ToBoolean(dt.Rows[0]["flag"].ToString()))
                         {
+                            Session["UserName"] = obj.username.ToString();
                             Session["GroupID"] = dt.Rows[0]["group_id"].ToString();
                             Session["GroupName"] = lm.GetGroupName(dt.Rows[0]["group_id"].ToString());
                             MenuPermissionModel mpm = new MenuPermissionModel();
