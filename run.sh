@@ -77,7 +77,7 @@ CONF
     /socket=tcp:127.0.0.1:9001 > "$RUN/fastcgi.log" 2>&1) &
   echo $! > "$RUN/fastcgi.pid"
   for i in $(seq 1 60); do
-    curl -s -o /dev/null -m 60 "http://127.0.0.1:$PORT/Login/UserLogin" && break
+    curl -sf -o /dev/null -m 60 "http://127.0.0.1:$PORT/Login/UserLogin" && break
     sleep 1
   done
 }

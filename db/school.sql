@@ -126,8 +126,76 @@ create function sp_delete_user(ref_id text) returns int language sql as $$
     select count(*)::int from u
 $$;
 
+-- Standards and classes ----------------------------------------------------------------------
+
+create table tbl_standard (
+    Id serial primary key,
+    ref_id text generated always as ('STANDARD' || Id) stored unique,
+    name text not null,
+    flag boolean not null default true,
+    cdate timestamp default localtimestamp,
+    udate timestamp
+);
+
+create table Class (
+    Id serial primary key,
+    ref_id text generated always as ('CLASS' || Id) stored unique,
+    standard_id text references tbl_standard (ref_id),
+    name text not null,
+    flag boolean not null default true,
+    cdate timestamp default localtimestamp,
+    udate timestamp
+);
+
+create function sp_selectall_standard()
+returns table (Id int, ref_id text, name text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select s.Id, s.ref_id, s.name, s.flag, s.cdate, s.udate from tbl_standard s order by s.Id
+$$;
+
+create function sp_insert_class(standard_id text, name text, flag boolean = true) returns int language sql as $$
+    with c as (insert into Class (standard_id, name, flag)
+               values (sp_insert_class.standard_id, sp_insert_class.name, sp_insert_class.flag) returning 1)
+    select count(*)::int from c
+$$;
+
+create function sp_selectall_class()
+returns table (Id int, ref_id text, standard_id text, name text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select c.Id, c.ref_id, c.standard_id, c.name, c.flag, c.cdate, c.udate from Class c order by c.Id
+$$;
+
+create function sp_select_distinct_class() returns table (name text) language sql as $$
+    select distinct c.name from Class c order by c.name
+$$;
+
+create function sp_select_Class_by_standard_id(standard_id text)
+returns table (Id int, ref_id text, standard_id text, name text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select c.Id, c.ref_id, c.standard_id, c.name, c.flag, c.cdate, c.udate from Class c
+    where c.standard_id = sp_select_Class_by_standard_id.standard_id order by c.Id
+$$;
+
+create function sp_selectone_class(ref_id text)
+returns table (Id int, ref_id text, standard_id text, name text, flag boolean, cdate timestamp, udate timestamp) language sql as $$
+    select c.Id, c.ref_id, c.standard_id, c.name, c.flag, c.cdate, c.udate from Class c where c.ref_id = sp_selectone_class.ref_id
+$$;
+
+create function sp_update_Class(ref_id text, standard_id text, name text, flag boolean = true) returns int language sql as $$
+    with c as (update Class t set standard_id = sp_update_Class.standard_id, name = sp_update_Class.name,
+                   flag = sp_update_Class.flag, udate = localtimestamp
+               where t.ref_id = sp_update_Class.ref_id returning 1)
+    select count(*)::int from c
+$$;
+
+create function sp_delete_class(ref_id text) returns int language sql as $$
+    with c as (delete from Class t where t.ref_id = sp_delete_class.ref_id returning 1)
+    select count(*)::int from c
+$$;
+
+-- Seed: the standards (no page adds them).
+insert into tbl_standard (name) values ('1st'), ('2nd'), ('3rd'), ('4th'), ('5th'), ('6th'), ('7th'), ('8th'), ('9th'), ('10th');
+
 -- Seed: the administrator group (GROUP1 sees every menu) and its first user.
 insert into tbl_group (name) values ('Administrator');
 insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
 insert into tbl_Menu (MenuTitle, MenuCategory) values
-    ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts'), ('Uniqueness Check', 'Accounts');
+    ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts'), ('Uniqueness Check', 'Accounts'),
+    ('Classes', 'Masters');
