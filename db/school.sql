@@ -193,9 +193,293 @@ $$;
 -- Seed: the standards (no page adds them).
 insert into tbl_standard (name) values ('1st'), ('2nd'), ('3rd'), ('4th'), ('5th'), ('6th'), ('7th'), ('8th'), ('9th'), ('10th');
 
+-- States and cities --------------------------------------------------------------------------
+
+create table tbl_state (
+    State_Id serial primary key,
+    State_Name text not null
+);
+
+create table tbl_city (
+    city_Id serial primary key,
+    State_Id int references tbl_state (State_Id),
+    city_Name text not null
+);
+
+create function sp_selectall_state() returns table (State_Id int, State_Name text) language sql as $$
+    select s.State_Id, s.State_Name from tbl_state s order by s.State_Name
+$$;
+
+create function sp_get_all_city() returns table (city_Id int, State_Id int, city_Name text) language sql as $$
+    select c.city_Id, c.State_Id, c.city_Name from tbl_city c order by c.city_Name
+$$;
+
+create function sp_select_City_by_state_id(state_id text) returns table (city_Id int, State_Id int, city_Name text) language sql as $$
+    select c.city_Id, c.State_Id, c.city_Name from tbl_city c where c.State_Id::text = $1 order by c.city_Name
+$$;
+
+insert into tbl_state (State_Name) values ('Gujarat'), ('Maharashtra'), ('Rajasthan');
+insert into tbl_city (State_Id, city_Name) values
+    (1, 'Ahmedabad'), (1, 'Surat'), (1, 'Vadodara'), (2, 'Mumbai'), (2, 'Pune'), (3, 'Jaipur');
+
+-- Admission inquiries and students -----------------------------------------------------------
+-- One row per child: inquiry_status 1 = inquiry, 2 = admitted student, 3 = cancelled inquiry.
+
+create table tbl_student_master (
+    id serial primary key,
+    ref_id text generated always as ('STUDENT' || id) stored unique,
+    surname text,
+    name text,
+    fathername text,
+    gender text,
+    dob timestamp,
+    contact_no bigint,
+    email text,
+    student_photo text,
+    pre_standard text,
+    pre_standard_perc text,
+    last_marksheet text,
+    leaving_certi text,
+    inquiry_status int not null default 1,
+    religion text,
+    caste text,
+    address text,
+    state int,
+    city int,
+    nationality text,
+    mother_tongue text,
+    body_illness text,
+    last_school_name text,
+    last_passing_year timestamp,
+    reason_of_leaving_school text,
+    joining_reason text,
+    cdate timestamp default localtimestamp,
+    udate timestamp,
+    standard_id text,
+    class_id text,
+    roll_no int,
+    gr_no int,
+    -- what the inquiry recorded of the family before the admission
+    parents_name text, parents_relation text, parents_qualification text, parents_profession text, parents_contact_no text,
+    guardians_name text, guardians_relation text, guardians_qualificaton text, guardians_profession text, guardians_contact_no text,
+    siblings_name text, siblings_school text, siblings_class text, sibling_relation text
+);
+
+create table tbl_parent_detail (
+    id serial primary key,
+    ref_id text generated always as ('PARENT' || id) stored unique,
+    stu_master_id text,
+    parent_name text,
+    parent_relation text,
+    parent_qualification text,
+    parent_profession text,
+    parent_contact_no bigint
+);
+
+create table tbl_guardians_detail (
+    id serial primary key,
+    ref_id text generated always as ('GUARDIAN' || id) stored unique,
+    stu_master_id text,
+    guardian_name text,
+    guardian_relation text,
+    guardian_qualification text,
+    guardian_profession text,
+    guardian_contact_no bigint
+);
+
+create table tbl_sibling_detail (
+    id serial primary key,
+    ref_id text generated always as ('SIBLING' || id) stored unique,
+    stu_master_id text,
+    sibling_name text,
+    sibling_school text,
+    sibling_standard text,
+    sibling_relation text
+);
+
+create table tbl_student_identity (
+    id serial primary key,
+    student_id text,
+    standard_id text,
+    class_id text,
+    roll_no int,
+    gr_no int,
+    status boolean
+);
+
+create function sp_insert_admission_inquiry(surname text = null, name text = null, fathername text = null, gender text = null,
+    dob timestamp = null, contact_no bigint = null, email text = null, student_photo text = null, standard_id text = null,
+    class_id text = null, pre_standard text = null, pre_standard_perc text = null, last_marksheet text = null,
+    leaving_certi text = null, inquiry_status int = 1)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_student_master (surname, name, fathername, gender, dob, contact_no, email, student_photo, standard_id, class_id,
+        pre_standard, pre_standard_perc, last_marksheet, leaving_certi, inquiry_status)
+    values (surname, name, fathername, gender, dob, contact_no, email, student_photo, standard_id, class_id,
+        pre_standard, pre_standard_perc, last_marksheet, leaving_certi, inquiry_status);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+-- Called with 42 parameters for an inquiry that becomes an admission, and with 28 (no family)
+-- when a student's details are edited.
+create function sp_update_admission_inquiry1(ref_id text, surname text = null, name text = null, fathername text = null,
+    gender text = null, dob timestamp = null, contact_no bigint = null, email text = null, student_photo text = null,
+    standard_id text = null, class_id text = null, pre_standard text = null, pre_standard_perc text = null,
+    last_marksheet text = null, leaving_certi text = null, inquiry_status int = 2, religion text = null, caste text = null,
+    address text = null, state int = null, city int = null, nationality text = null, mother_tongue text = null,
+    body_illness text = null,
+    parents_name text = null, parents_relation text = null, parents_qualification text = null, parents_profession text = null,
+    parents_contact_no text = null, guardians_name text = null, guardians_relation text = null,
+    guardians_qualificaton text = null, guardians_profession text = null, guardians_contact_no text = null,
+    siblings_name text = null, siblings_school text = null, siblings_class text = null, sibling_relation text = null,
+    last_school_name text = null, last_passing_year timestamp = null, reason_of_leaving_school text = null,
+    joining_reason text = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_student_master t set surname = surname, name = name, fathername = fathername, gender = gender, dob = dob,
+        contact_no = contact_no, email = email, student_photo = student_photo, standard_id = standard_id, class_id = class_id,
+        pre_standard = pre_standard, pre_standard_perc = pre_standard_perc, last_marksheet = last_marksheet,
+        leaving_certi = leaving_certi, inquiry_status = inquiry_status, religion = religion, caste = caste, address = address,
+        state = state, city = city, nationality = nationality, mother_tongue = mother_tongue, body_illness = body_illness,
+        parents_name = coalesce(parents_name, t.parents_name), parents_relation = coalesce(parents_relation, t.parents_relation),
+        parents_qualification = coalesce(parents_qualification, t.parents_qualification),
+        parents_profession = coalesce(parents_profession, t.parents_profession),
+        parents_contact_no = coalesce(parents_contact_no, t.parents_contact_no),
+        guardians_name = coalesce(guardians_name, t.guardians_name), guardians_relation = coalesce(guardians_relation, t.guardians_relation),
+        guardians_qualificaton = coalesce(guardians_qualificaton, t.guardians_qualificaton),
+        guardians_profession = coalesce(guardians_profession, t.guardians_profession),
+        guardians_contact_no = coalesce(guardians_contact_no, t.guardians_contact_no),
+        siblings_name = coalesce(siblings_name, t.siblings_name), siblings_school = coalesce(siblings_school, t.siblings_school),
+        siblings_class = coalesce(siblings_class, t.siblings_class), sibling_relation = coalesce(sibling_relation, t.sibling_relation),
+        last_school_name = last_school_name, last_passing_year = last_passing_year,
+        reason_of_leaving_school = reason_of_leaving_school, joining_reason = joining_reason, udate = localtimestamp
+    where t.ref_id = ref_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_insert_student_master(surname text = null, name text = null, fathername text = null, gender text = null,
+    dob timestamp = null, contact_no bigint = null, email text = null, student_photo text = null, pre_standard text = null,
+    pre_standard_perc text = null, last_marksheet text = null, leaving_certi text = null, inquiry_status int = 2,
+    religion text = null, caste text = null, address text = null, state int = null, city int = null, nationality text = null,
+    mother_tongue text = null, body_illness text = null, last_school_name text = null, last_passing_year timestamp = null,
+    reason_of_leaving_school text = null, joining_reason text = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_student_master (surname, name, fathername, gender, dob, contact_no, email, student_photo, pre_standard,
+        pre_standard_perc, last_marksheet, leaving_certi, inquiry_status, religion, caste, address, state, city, nationality,
+        mother_tongue, body_illness, last_school_name, last_passing_year, reason_of_leaving_school, joining_reason)
+    values (surname, name, fathername, gender, dob, contact_no, email, student_photo, pre_standard,
+        pre_standard_perc, last_marksheet, leaving_certi, inquiry_status, religion, caste, address, state, city, nationality,
+        mother_tongue, body_illness, last_school_name, last_passing_year, reason_of_leaving_school, joining_reason);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+-- The newest student.
+create function sp_select_stu_master_id() returns table (ref_id text) language sql as $$
+    select s.ref_id from tbl_student_master s where s.inquiry_status = 2 order by s.id desc limit 1
+$$;
+
+create function sp_insert_parents_details(stu_master_id text, parent_name text = null, parent_relation text = null,
+    parent_qualification text = null, parent_profession text = null, parent_contact_no bigint = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_parent_detail (stu_master_id, parent_name, parent_relation, parent_qualification, parent_profession, parent_contact_no)
+    values (stu_master_id, parent_name, parent_relation, parent_qualification, parent_profession, parent_contact_no);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_insert_guardians_details(stu_master_id text, guardian_name text = null, guardian_relation text = null,
+    guardian_qualification text = null, guardian_profession text = null, guardian_contact_no bigint = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_guardians_detail (stu_master_id, guardian_name, guardian_relation, guardian_qualification, guardian_profession, guardian_contact_no)
+    values (stu_master_id, guardian_name, guardian_relation, guardian_qualification, guardian_profession, guardian_contact_no);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_insert_sibling_details(stu_master_id text, sibling_name text = null, sibling_school text = null,
+    sibling_standard text = null, sibling_relation text = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_sibling_detail (stu_master_id, sibling_name, sibling_school, sibling_standard, sibling_relation)
+    values (stu_master_id, sibling_name, sibling_school, sibling_standard, sibling_relation);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_all_inquiry_details() returns setof tbl_student_master language sql as $$
+    select * from tbl_student_master s where s.inquiry_status in (1, 3) order by s.id
+$$;
+
+create function sp_select_single_inquiry(ref_id text) returns setof tbl_student_master language sql as $$
+    select * from tbl_student_master s where s.ref_id = $1
+$$;
+
+create function sp_all_admission_list() returns setof tbl_student_master language sql as $$
+    select * from tbl_student_master s where s.inquiry_status = 2 order by s.id
+$$;
+
+create function sp_insert_student_identity(student_id text, standard_id text = null, class_id text = null,
+    roll_no int = null, gr_no int = null, status boolean = true)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_student_identity (student_id, standard_id, class_id, roll_no, gr_no, status)
+    values (student_id, standard_id, class_id, roll_no, gr_no, status);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_update_gr_no_in_student_master(ref_id text, standard_id text = null, class_id text = null,
+    roll_no int = null, gr_no int = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_student_master t set standard_id = standard_id, class_id = class_id, roll_no = roll_no, gr_no = gr_no,
+        udate = localtimestamp
+    where t.ref_id = ref_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_change_status_to_cancel_in_student_master(ref_id text) returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_student_master t set inquiry_status = 3, udate = localtimestamp where t.ref_id = ref_id and t.inquiry_status = 1;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_year_from_student_master() returns table (year int) language sql as $$
+    select distinct extract(year from s.last_passing_year)::int from tbl_student_master s
+    where s.last_passing_year is not null order by 1
+$$;
+
 -- Seed: the administrator group (GROUP1 sees every menu) and its first user.
 insert into tbl_group (name) values ('Administrator');
 insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
 insert into tbl_Menu (MenuTitle, MenuCategory) values
     ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts'), ('Uniqueness Check', 'Accounts'),
-    ('Classes', 'Masters');
+    ('Classes', 'Masters'),
+    ('Admission Inquiries', 'Admissions'), ('New Admission', 'Admissions'), ('Admissions', 'Admissions'),
+    ('GR and Roll Numbers', 'Admissions');

@@ -46,6 +46,17 @@ namespace SMS.Tests
             return Read(client.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
         }
 
+        // A multipart form, with one file when fileField is given.
+        public string PostFiles(string path, string[] fields, string fileField, string fileName, byte[] content)
+        {
+            var form = new MultipartFormDataContent();
+            for (int i = 0; i < fields.Length; i += 2)
+                form.Add(new StringContent(fields[i + 1]), fields[i]);
+            if (fileField != null)
+                form.Add(new ByteArrayContent(content), fileField, fileName);
+            return Read(client.PostAsync(Root + path, form).Result);
+        }
+
         string Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri.AbsolutePath;

@@ -488,8 +488,7 @@ namespace SMS.Controllers
                 Session.Remove("ref_id");
 
                 aim.Updateinquiry(obj, studentphotofilename, resulphotofilename,lc_photofilename);
-                aim.insert_student_module(obj);
-                string student_master_id = aim.get_sutdent_master_id();
+                string student_master_id = obj.ref_id;
                 aim.addparents_details(obj, student_master_id);
                 aim.addguardian_details(obj, student_master_id);
                 aim.addsibling_details(obj, student_master_id);
