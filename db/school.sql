@@ -475,6 +475,166 @@ create function sp_year_from_student_master() returns table (year int) language 
     where s.last_passing_year is not null order by 1
 $$;
 
+-- Students: search, details, family and medical records --------------------------------------
+
+create table tbl_medical_detail (
+    id serial primary key,
+    ref_id text generated always as ('MEDICAL' || id) stored unique,
+    student_id text,
+    gr_no int,
+    height text,
+    weight text,
+    blood_group text,
+    body_weakness text,
+    weakness_description text,
+    Remark text,
+    Report_date timestamp
+);
+
+-- Admitted students whose names (or GR number) hold the keyword, in a standard, class and passing
+-- year; an empty filter takes all.
+create function sp_search_student(searchkeyword text = '', standard_id text = '', class_id text = '', year text = '')
+returns table (ref_id text, Student_photo text, name text, surname text, fathername text, standard_id text, standard_name text,
+    class_id text, class_name text, contact_no bigint, roll_no int, gr_no int, dob timestamp, address text,
+    city_Name text, State_Name text, blood_group text)
+language sql as $$
+    select s.ref_id, s.student_photo, s.name, s.surname, s.fathername, s.standard_id, st.name, s.class_id, c.name,
+        coalesce(s.contact_no, 0), coalesce(s.roll_no, 0), coalesce(s.gr_no, 0), coalesce(s.dob, '1900-01-01'), s.address,
+        ci.city_Name, sa.State_Name,
+        (select m.blood_group from tbl_medical_detail m where m.student_id = s.ref_id order by m.id desc limit 1)
+    from tbl_student_master s
+    left join tbl_standard st on st.ref_id = s.standard_id
+    left join Class c on c.ref_id = s.class_id
+    left join tbl_city ci on ci.city_Id = s.city
+    left join tbl_state sa on sa.State_Id = s.state
+    where s.inquiry_status = 2
+      and (coalesce($1, '') = '' or s.name ilike '%' || $1 || '%' or s.surname ilike '%' || $1 || '%'
+           or s.fathername ilike '%' || $1 || '%' or s.gr_no::text = $1)
+      and (coalesce($2, '') = '' or s.standard_id = $2)
+      and (coalesce($3, '') = '' or s.class_id = $3)
+      and (coalesce($4, '') = '' or extract(year from s.last_passing_year)::text = $4)
+    order by s.standard_id, s.class_id, s.roll_no, s.id
+$$;
+
+create function sp_search_student_for_idcard(searchkeyword text = '', standard_id text = '', class_id text = '', year text = '')
+returns table (ref_id text, Student_photo text, name text, surname text, fathername text, standard_id text, standard_name text,
+    class_id text, class_name text, contact_no bigint, roll_no int, gr_no int, dob timestamp, address text,
+    city_Name text, State_Name text, blood_group text)
+language sql as $$
+    select * from sp_search_student($1, $2, $3, $4)
+$$;
+
+create function sp_select_single_student_detail(ref_id text) returns setof tbl_student_master language sql as $$
+    select s.id, s.ref_id, s.surname, s.name, s.fathername, s.gender, coalesce(s.dob, '1900-01-01'), s.contact_no, s.email,
+        s.student_photo, s.pre_standard, s.pre_standard_perc, s.last_marksheet, s.leaving_certi, s.inquiry_status,
+        s.religion, s.caste, s.address, s.state, s.city, s.nationality, s.mother_tongue, s.body_illness, s.last_school_name,
+        coalesce(s.last_passing_year, '1900-01-01'), s.reason_of_leaving_school, s.joining_reason, s.cdate, s.udate,
+        s.standard_id, s.class_id, coalesce(s.roll_no, 0), coalesce(s.gr_no, 0),
+        s.parents_name, s.parents_relation, s.parents_qualification, s.parents_profession, s.parents_contact_no,
+        s.guardians_name, s.guardians_relation, s.guardians_qualificaton, s.guardians_profession, s.guardians_contact_no,
+        s.siblings_name, s.siblings_school, s.siblings_class, s.sibling_relation
+    from tbl_student_master s where s.ref_id = $1
+$$;
+
+create function sp_parent_info(student_id text) returns setof tbl_parent_detail language sql as $$
+    select * from tbl_parent_detail p where p.stu_master_id = $1 order by p.id
+$$;
+
+create function sp_guardian_info(student_id text) returns setof tbl_guardians_detail language sql as $$
+    select * from tbl_guardians_detail g where g.stu_master_id = $1 order by g.id
+$$;
+
+create function sp_sibling_info(student_id text) returns setof tbl_sibling_detail language sql as $$
+    select * from tbl_sibling_detail b where b.stu_master_id = $1 order by b.id
+$$;
+
+create function sp_get_medical_detail(ref_id text) returns setof tbl_medical_detail language sql as $$
+    select * from tbl_medical_detail m where m.student_id = $1 order by m.id
+$$;
+
+create function sp_insert_medical_detail(student_id text, gr_no int = null, height text = null, weight text = null,
+    blood_group text = null, body_weakness text = null, weakness_description text = null, Remark text = null,
+    Report_date timestamp = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    insert into tbl_medical_detail (student_id, gr_no, height, weight, blood_group, body_weakness, weakness_description, Remark, Report_date)
+    values (student_id, gr_no, height, weight, blood_group, body_weakness, weakness_description, Remark, Report_date);
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_update_medical_detail(medical_id text, gr_no int = null, height text = null, weight text = null,
+    blood_group text = null, body_weakness text = null, weakness_description text = null, Remark text = null,
+    Report_date timestamp = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_medical_detail m set gr_no = gr_no, height = height, weight = weight, blood_group = blood_group,
+        body_weakness = body_weakness, weakness_description = weakness_description, Remark = Remark, Report_date = Report_date
+    where m.ref_id = medical_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_update_Student_master(ref_id text, surname text = null, name text = null, fathername text = null,
+    gender text = null, dob timestamp = null, contact_no bigint = null, email text = null, student_photo text = null,
+    standard_id text = null, class_id text = null, pre_standard text = null, pre_standard_perc text = null,
+    last_marksheet text = null, leaving_certi text = null, inquiry_status int = 2, religion text = null, caste text = null,
+    address text = null, state int = null, city int = null, nationality text = null, mother_tongue text = null,
+    body_illness text = null, last_school_name text = null, last_passing_year timestamp = null,
+    reason_of_leaving_school text = null, joining_reason text = null)
+returns int language sql as $$
+    select sp_update_admission_inquiry1(ref_id => $1, surname => $2, name => $3, fathername => $4, gender => $5, dob => $6,
+        contact_no => $7, email => $8, student_photo => $9, standard_id => $10, class_id => $11, pre_standard => $12,
+        pre_standard_perc => $13, last_marksheet => $14, leaving_certi => $15, inquiry_status => $16, religion => $17,
+        caste => $18, address => $19, state => $20, city => $21, nationality => $22, mother_tongue => $23,
+        body_illness => $24, last_school_name => $25, last_passing_year => $26, reason_of_leaving_school => $27,
+        joining_reason => $28)
+$$;
+
+create function sp_update_parents_details(ref_id text, parent_name text = null, parent_relation text = null,
+    parent_qualification text = null, parent_profession text = null, parent_contact_no bigint = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_parent_detail p set parent_name = parent_name, parent_relation = parent_relation,
+        parent_qualification = parent_qualification, parent_profession = parent_profession, parent_contact_no = parent_contact_no
+    where p.ref_id = ref_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_update_guardian_details(ref_id text, guardian_name text = null, guardian_relation text = null,
+    guardian_qualification text = null, guardian_profession text = null, guardian_contact_no bigint = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_guardians_detail g set guardian_name = guardian_name, guardian_relation = guardian_relation,
+        guardian_qualification = guardian_qualification, guardian_profession = guardian_profession,
+        guardian_contact_no = guardian_contact_no
+    where g.ref_id = ref_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
+create function sp_update_sibling_info(ref_id text, sibling_name text = null, sibling_school text = null,
+    sibling_standard text = null, sibling_relation text = null)
+returns int language plpgsql as $$
+#variable_conflict use_variable
+declare n int;
+begin
+    update tbl_sibling_detail b set sibling_name = sibling_name, sibling_school = sibling_school,
+        sibling_standard = sibling_standard, sibling_relation = sibling_relation
+    where b.ref_id = ref_id;
+    get diagnostics n = row_count;
+    return n;
+end $$;
+
 -- Seed: the administrator group (GROUP1 sees every menu) and its first user.
 insert into tbl_group (name) values ('Administrator');
 insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
@@ -482,4 +642,5 @@ insert into tbl_Menu (MenuTitle, MenuCategory) values
     ('Groups', 'Accounts'), ('Users', 'Accounts'), ('Change Password', 'Accounts'), ('Uniqueness Check', 'Accounts'),
     ('Classes', 'Masters'),
     ('Admission Inquiries', 'Admissions'), ('New Admission', 'Admissions'), ('Admissions', 'Admissions'),
-    ('GR and Roll Numbers', 'Admissions');
+    ('GR and Roll Numbers', 'Admissions'),
+    ('Students', 'Students'), ('ID Cards', 'Students');

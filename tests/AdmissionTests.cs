@@ -23,6 +23,20 @@ namespace SMS.Tests
             return Regex.Match(page, @"<td>(STUDENT\d+)</td>\s*<td>" + surname + "</td>").Groups[1].Value;
         }
 
+        // Admits a new student in the 5th standard, class A, with the GR number given; returns its id.
+        internal static string Admit(Web web, string surname, int gr)
+        {
+            web.Post("/Class/AddClass", "SelectedFieldId", "STANDARD5", "name", "A", "flag", "true");
+            string classId = Regex.Match(web.Post("/Class/GetSelectedClassList", "selectedStandardId", "STANDARD5"), "\"ref_id\":\"(CLASS\\d+)\"").Groups[1].Value;
+            web.PostFiles("/AdmissionInquiry/AddNewAdmission", new[] { "surname", surname, "name", "Kiran", "fathername", "Suresh",
+                "gender", "Male", "dob", "2011-09-09", "contact_no", "9000000001", "pre_standard", "STANDARD4", "pre_standard_perc", "70",
+                "selectedStateId", "2", "selectedcityId", "4", "address", "5 Hill Rd", "religion", "Jain", "last_passing_year", "2023-04-01",
+                "student_file", "", "marksheet_file", "", "lc_file", "" }, null, null, null);
+            web.Post("/AdmissionInquiry/insertStudent_identity", "selectedStandardId", "STANDARD5", "selectedclassId", classId,
+                "roll_no", "3", "gr_no", gr.ToString());
+            return RefIdOf(web.Get("/AdmissionInquiry/GetAdmissionList"), surname);
+        }
+
         [Fact]
         public void InquiryIsRecordedWithItsUploads()
         {

@@ -667,7 +667,7 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@mother_tongue", mother_tongue);
                 command.Parameters.AddWithValue("@body_illness", body_illness);
                 command.Parameters.AddWithValue("@last_school_name", last_school_name);
-                command.Parameters.AddWithValue("@last_passing_year", DateTime.Now);
+                command.Parameters.AddWithValue("@last_passing_year", Convert.ToDateTime(last_passing_year));
                 command.Parameters.AddWithValue("@reason_of_leaving_school", reason_of_leaving_school);
                 command.Parameters.AddWithValue("@joining_reason", joining_reason);
                 this.con.Open();
