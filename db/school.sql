@@ -265,6 +265,15 @@ create table tbl_student_master (
     siblings_name text, siblings_school text, siblings_class text, sibling_relation text
 );
 
+-- The rows as the pages read them: dates and numbers that the callers convert are never NULL.
+create view student_master_rows as
+    select s.id, s.ref_id, s.surname, s.name, s.fathername, s.gender, coalesce(s.dob, '1900-01-01') as dob, s.contact_no, s.email,
+        s.student_photo, s.pre_standard, s.pre_standard_perc, s.last_marksheet, s.leaving_certi, s.inquiry_status,
+        s.religion, s.caste, s.address, s.state, s.city, s.nationality, s.mother_tongue, s.body_illness, s.last_school_name,
+        coalesce(s.last_passing_year, '1900-01-01') as last_passing_year, s.reason_of_leaving_school, s.joining_reason,
+        s.cdate, s.udate, s.standard_id, s.class_id, coalesce(s.roll_no, 0) as roll_no, coalesce(s.gr_no, 0) as gr_no
+    from tbl_student_master s;
+
 create table tbl_parent_detail (
     id serial primary key,
     ref_id text generated always as ('PARENT' || id) stored unique,
@@ -424,16 +433,16 @@ begin
     return n;
 end $$;
 
-create function sp_all_inquiry_details() returns setof tbl_student_master language sql as $$
-    select * from tbl_student_master s where s.inquiry_status in (1, 3) order by s.id
+create function sp_all_inquiry_details() returns setof student_master_rows language sql as $$
+    select * from student_master_rows s where s.inquiry_status in (1, 3) order by s.id
 $$;
 
-create function sp_select_single_inquiry(ref_id text) returns setof tbl_student_master language sql as $$
-    select * from tbl_student_master s where s.ref_id = $1
+create function sp_select_single_inquiry(ref_id text) returns setof student_master_rows language sql as $$
+    select * from student_master_rows s where s.ref_id = $1
 $$;
 
-create function sp_all_admission_list() returns setof tbl_student_master language sql as $$
-    select * from tbl_student_master s where s.inquiry_status = 2 order by s.id
+create function sp_all_admission_list() returns setof student_master_rows language sql as $$
+    select * from student_master_rows s where s.inquiry_status = 2 order by s.id
 $$;
 
 create function sp_insert_student_identity(student_id text, standard_id text = null, class_id text = null,
@@ -524,16 +533,8 @@ language sql as $$
     select * from sp_search_student($1, $2, $3, $4)
 $$;
 
-create function sp_select_single_student_detail(ref_id text) returns setof tbl_student_master language sql as $$
-    select s.id, s.ref_id, s.surname, s.name, s.fathername, s.gender, coalesce(s.dob, '1900-01-01'), s.contact_no, s.email,
-        s.student_photo, s.pre_standard, s.pre_standard_perc, s.last_marksheet, s.leaving_certi, s.inquiry_status,
-        s.religion, s.caste, s.address, s.state, s.city, s.nationality, s.mother_tongue, s.body_illness, s.last_school_name,
-        coalesce(s.last_passing_year, '1900-01-01'), s.reason_of_leaving_school, s.joining_reason, s.cdate, s.udate,
-        s.standard_id, s.class_id, coalesce(s.roll_no, 0), coalesce(s.gr_no, 0),
-        s.parents_name, s.parents_relation, s.parents_qualification, s.parents_profession, s.parents_contact_no,
-        s.guardians_name, s.guardians_relation, s.guardians_qualificaton, s.guardians_profession, s.guardians_contact_no,
-        s.siblings_name, s.siblings_school, s.siblings_class, s.sibling_relation
-    from tbl_student_master s where s.ref_id = $1
+create function sp_select_single_student_detail(ref_id text) returns setof student_master_rows language sql as $$
+    select * from student_master_rows s where s.ref_id = $1
 $$;
 
 create function sp_parent_info(student_id text) returns setof tbl_parent_detail language sql as $$
@@ -635,6 +636,83 @@ begin
     return n;
 end $$;
 
+-- Excel export and import --------------------------------------------------------------------
+
+-- The import adds rows with a positional "values(@file_name, @import_date)": those two come first.
+create table tbl_ImportData_details (
+    file_name text,
+    import_date timestamp,
+    id serial primary key
+);
+
+create function sp_get_all_gr() returns table (gr_no int) language sql as $$
+    select s.gr_no from tbl_student_master s where s.gr_no is not null
+$$;
+
+-- The export's sheets have the import's columns (names where the import takes names); the
+-- blank format (the ...Sample procedures) has the same columns and no rows.
+create type export_student as (surname text, name text, fathername text, gender text, dob timestamp, contact_no bigint,
+    email text, pre_standard text, pre_standard_perc text, religion text, caste text, address text, state text, city text,
+    nationality text, mother_tongue text, body_illness text, last_school_name text, last_passing_year timestamp,
+    reason_of_leaving_school text, joining_reason text, standard_id text, class_id text, roll_no int, gr_no int);
+create type export_parent as (gr_no int, parent_name text, parent_relation text, parent_qualification text,
+    parent_profession text, parent_contact_no bigint);
+create type export_sibling as (gr_no int, sibling_name text, sibling_school text, sibling_standard text, sibling_relation text);
+create type export_guardian as (gr_no int, guardian_name text, guardian_relation text, guardian_qualification text,
+    guardian_profession text, guardian_contact_no bigint);
+
+create function sp_select_ExportStudentMaster() returns setof export_student language sql as $$
+    select s.surname, s.name, s.fathername, s.gender, s.dob, s.contact_no, s.email, ps.name, s.pre_standard_perc,
+        s.religion, s.caste, s.address, sa.State_Name, ci.city_Name, s.nationality, s.mother_tongue, s.body_illness,
+        s.last_school_name, s.last_passing_year, s.reason_of_leaving_school, s.joining_reason, st.name, c.name,
+        s.roll_no, s.gr_no
+    from tbl_student_master s
+    left join tbl_standard ps on ps.ref_id = s.pre_standard
+    left join tbl_standard st on st.ref_id = s.standard_id
+    left join Class c on c.ref_id = s.class_id
+    left join tbl_state sa on sa.State_Id = s.state
+    left join tbl_city ci on ci.city_Id = s.city
+    where s.inquiry_status = 2
+    order by s.id
+$$;
+
+create function sp_select_ExportParentDetails() returns setof export_parent language sql as $$
+    select s.gr_no, p.parent_name, p.parent_relation, p.parent_qualification, p.parent_profession, p.parent_contact_no
+    from tbl_parent_detail p join tbl_student_master s on s.ref_id = p.stu_master_id order by p.id
+$$;
+
+create function sp_select_ExportSiblings() returns setof export_sibling language sql as $$
+    select s.gr_no, b.sibling_name, b.sibling_school, b.sibling_standard, b.sibling_relation
+    from tbl_sibling_detail b join tbl_student_master s on s.ref_id = b.stu_master_id order by b.id
+$$;
+
+create function sp_select_ExportGuardians() returns setof export_guardian language sql as $$
+    select s.gr_no, g.guardian_name, g.guardian_relation, g.guardian_qualification, g.guardian_profession, g.guardian_contact_no
+    from tbl_guardians_detail g join tbl_student_master s on s.ref_id = g.stu_master_id order by g.id
+$$;
+
+create function sp_select_ExportStudentMasterSample() returns setof export_student language sql as $$ select * from sp_select_ExportStudentMaster() where false $$;
+create function sp_select_ExportParentDetailsSample() returns setof export_parent language sql as $$ select * from sp_select_ExportParentDetails() where false $$;
+create function sp_select_ExportSiblingsSample() returns setof export_sibling language sql as $$ select * from sp_select_ExportSiblings() where false $$;
+create function sp_select_ExportGuardiansSample() returns setof export_guardian language sql as $$ select * from sp_select_ExportGuardians() where false $$;
+
+-- Name -> id lookups of the import.
+create function sp_SelectStandardId_ByStandardname(standard_name text) returns table (ref_id text) language sql as $$
+    select s.ref_id from tbl_standard s where lower(s.name) = lower(trim($1)) order by s.Id limit 1
+$$;
+
+create function sp_SelectClassId_ByClassName(class_name text, standard_id text) returns table (id text) language sql as $$
+    select c.ref_id from Class c where lower(c.name) = lower(trim($1)) and c.standard_id = $2 order by c.Id limit 1
+$$;
+
+create function sp_selectStateid_ByStateName(state_name text) returns table (State_Id int) language sql as $$
+    select s.State_Id from tbl_state s where lower(s.State_Name) = lower(trim($1)) limit 1
+$$;
+
+create function sp_selectCityid_ByCityName(state_id text, city_name text) returns table (city_Id int) language sql as $$
+    select c.city_Id from tbl_city c where c.State_Id::text = $1 and lower(c.city_Name) = lower(trim($2)) limit 1
+$$;
+
 -- Seed: the administrator group (GROUP1 sees every menu) and its first user.
 insert into tbl_group (name) values ('Administrator');
 insert into tbl_User_detail (username, password, group_id, email) values ('admin', 'Admin@123', 'GROUP1', 'admin@school.local');
@@ -643,4 +721,4 @@ insert into tbl_Menu (MenuTitle, MenuCategory) values
     ('Classes', 'Masters'),
     ('Admission Inquiries', 'Admissions'), ('New Admission', 'Admissions'), ('Admissions', 'Admissions'),
     ('GR and Roll Numbers', 'Admissions'),
-    ('Students', 'Students'), ('ID Cards', 'Students');
+    ('Students', 'Students'), ('ID Cards', 'Students'), ('Import Students', 'Students'), ('Export Students', 'Students');

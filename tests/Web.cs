@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using Xunit;
 
 namespace SMS.Tests
 {
@@ -38,22 +39,39 @@ namespace SMS.Tests
             return Read(client.GetAsync(Root + path).Result);
         }
 
-        public string Post(string path, params string[] fields)
+        public byte[] Download(string path, params string[] fields)
+        {
+            var response = fields.Length == 0 ? client.GetAsync(Root + path).Result : client.PostAsync(Root + path, Form(fields)).Result;
+            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", response.Content.Headers.ContentType.MediaType);
+            return response.Content.ReadAsByteArrayAsync().Result;
+        }
+
+        static FormUrlEncodedContent Form(string[] fields)
         {
             var form = new List<KeyValuePair<string, string>>();
             for (int i = 0; i < fields.Length; i += 2)
                 form.Add(new KeyValuePair<string, string>(fields[i], fields[i + 1]));
-            return Read(client.PostAsync(Root + path, new FormUrlEncodedContent(form)).Result);
+            return new FormUrlEncodedContent(form);
+        }
+
+        public string Post(string path, params string[] fields)
+        {
+            return Read(client.PostAsync(Root + path, Form(fields)).Result);
         }
 
         // A multipart form, with one file when fileField is given.
-        public string PostFiles(string path, string[] fields, string fileField, string fileName, byte[] content)
+        public string PostFiles(string path, string[] fields, string fileField, string fileName, byte[] content, string type = null)
         {
             var form = new MultipartFormDataContent();
             for (int i = 0; i < fields.Length; i += 2)
                 form.Add(new StringContent(fields[i + 1]), fields[i]);
             if (fileField != null)
-                form.Add(new ByteArrayContent(content), fileField, fileName);
+            {
+                var file = new ByteArrayContent(content);
+                if (type != null)
+                    file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(type);
+                form.Add(file, fileField, fileName);
+            }
             return Read(client.PostAsync(Root + path, form).Result);
         }
 

@@ -203,7 +203,7 @@ namespace SMS.Controllers
                 }
                 else
                 {
-                    filename = "false";
+                    filename = "true";
                     ViewBag.err = "Please Upload Proper File";
                 }
 
@@ -315,7 +315,7 @@ namespace SMS.Controllers
                             //Add rows to DataTable.
                             dt.Rows.Add();
                             int i1 = 0;
-                            foreach (IXLCell cell in row.Cells())
+                            foreach (IXLCell cell in row.Cells(1, dt.Columns.Count))
                             {
                                 dt.Rows[dt.Rows.Count - 1][i1] = cell.Value.ToString();
                                 i1++;

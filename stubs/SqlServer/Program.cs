@@ -20,7 +20,8 @@
 //   INSERT without INTO, DELETE without FROM get them;
 //   EF6's "INSERT ... SELECT [Id] FROM .. WHERE @@ROWCOUNT > 0 AND [Id] = scope_identity()"
 //   -> "INSERT ... RETURNING "Id"";
-//   a batch that only names a procedure ("sp_x", "exec sp_x") calls it.
+//   a batch that only names a procedure ("sp_x", "exec sp_x") calls it;
+//   an empty string that PostgreSQL refuses for a number or a date goes as NULL (Program.cs, Execute).
 // It does no more: no authentication, no TLS, no MARS.
 //
 // Usage: SqlServer <listen port> <PostgreSQL connection string without Database>
@@ -263,9 +264,25 @@ class Session
         else Execute("SELECT " + call + " AS \"" + fn + "\"", values, w, doneToken, more);
     }
 
-    // Runs one PostgreSQL statement and writes its result set or row count.
+    // Runs one PostgreSQL statement and writes its result set or row count. SQL Server takes an
+    // empty string for a number or a date (as 0 or 1900-01-01): where PostgreSQL refuses one, the
+    // statement runs again with those empty strings as NULL.
     void Execute(string sql, List<(object value, string type)> values, TdsWriter w, byte doneToken, int more,
         bool countResult = false, bool noResult = false)
+    {
+        try
+        {
+            Run(sql, values, w, doneToken, more, countResult, noResult);
+        }
+        catch (PostgresException e) when ((e.SqlState == "22P02" || e.SqlState == "22007" || e.SqlState == "22008")
+                                          && values.Any(v => "".Equals(v.value)))
+        {
+            Run(sql, values.Select(v => "".Equals(v.value) ? (null, v.type) : v).ToList(), w, doneToken, more, countResult, noResult);
+        }
+    }
+
+    void Run(string sql, List<(object value, string type)> values, TdsWriter w, byte doneToken, int more,
+        bool countResult, bool noResult)
     {
         if (Program.Log) Console.Error.WriteLine("[" + database + "] " + sql + " | " + string.Join(", ", values.Select(v => v.value ?? "NULL")));
         using var cmd = new NpgsqlCommand(sql, pg, tx);
