@@ -721,4 +721,5 @@ insert into tbl_Menu (MenuTitle, MenuCategory) values
     ('Classes', 'Masters'),
     ('Admission Inquiries', 'Admissions'), ('New Admission', 'Admissions'), ('Admissions', 'Admissions'),
     ('GR and Roll Numbers', 'Admissions'),
-    ('Students', 'Students'), ('ID Cards', 'Students'), ('Import Students', 'Students'), ('Export Students', 'Students');
+    ('Students', 'Students'), ('ID Cards', 'Students'), ('Import Students', 'Students'), ('Export Students', 'Students'),
+    ('Administrator', 'Student Management'), ('Teacher', 'Student Management'), ('Student', 'Student Management');

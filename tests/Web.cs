@@ -14,6 +14,8 @@ namespace SMS.Tests
         public static readonly string Root = Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:8080";
         readonly HttpClient client;
         public string Url;
+        public int Status;
+        public bool Strict = true;   // a failing status throws
 
         public Web()
         {
@@ -78,8 +80,9 @@ namespace SMS.Tests
         string Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri.AbsolutePath;
+            Status = (int)response.StatusCode;
             string body = response.Content.ReadAsStringAsync().Result;
-            if (!response.IsSuccessStatusCode)
+            if (Strict && !response.IsSuccessStatusCode)
                 throw new Exception((int)response.StatusCode + " " + Url + "\n" + body);
             return body;
         }

@@ -34,7 +34,7 @@ namespace SMS.Models
          }
          public void ReadCSV(string strFileName, int c, string path)
          {
-             StreamReader stRdr = new StreamReader(@"C:\Users\Cyvelin\Desktop\SMS\SMS\Files\" + strFileName);
+             StreamReader stRdr = new StreamReader(HttpContext.Current.Server.MapPath("~/Files/") + strFileName);
 
              SMSModelContainer111 db = new SMSModelContainer111();
 

@@ -19,7 +19,7 @@
 //   isnull( -> coalesce(; len( -> length(; scope_identity -> lastval;
 //   INSERT without INTO, DELETE without FROM get them;
 //   EF6's "INSERT ... SELECT [Id] FROM .. WHERE @@ROWCOUNT > 0 AND [Id] = scope_identity()"
-//   -> "INSERT ... RETURNING "Id"";
+//   -> "INSERT ... RETURNING "id" AS "Id"" (EF reads the generated key by its model name);
 //   a batch that only names a procedure ("sp_x", "exec sp_x") calls it;
 //   an empty string that PostgreSQL refuses for a number or a date goes as NULL (Program.cs, Execute).
 // It does no more: no authentication, no TLS, no MARS.

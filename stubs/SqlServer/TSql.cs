@@ -30,8 +30,9 @@ static class TSql
         var m = EfInsert.Match(sql);
         if (m.Success)
         {
-            string columns = Regex.Replace(m.Groups[2].Value, @"\w+\.(\[)", "$1");
-            sql = m.Groups[1].Value + " RETURNING " + columns;
+            // EF reads the generated values by their names, as the model spells them
+            var columns = m.Groups[2].Value.Split(',').Select(c => Regex.Match(c, @"\[([^\]]+)\]").Groups[1].Value);
+            sql = m.Groups[1].Value + " RETURNING " + string.Join(", ", columns.Select(c => "[" + c + "] AS \"" + c + "\""));
         }
 
         var result = new List<Statement>();

@@ -79,7 +79,7 @@ namespace SMS.Controllers
 
 
             tech.AddTechInDb(tname,add,course,user,passwd);
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
 
 
@@ -96,7 +96,7 @@ namespace SMS.Controllers
 
           
             tech.AddStdInDb(sname,add,sem,user,passwd);
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
 
         //Update student
@@ -114,7 +114,7 @@ namespace SMS.Controllers
            
             tech.UpStdInDb(sname,newName,add,sem);
             
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
 
         //Update teacher
@@ -128,7 +128,7 @@ namespace SMS.Controllers
           
             tech.UpTechInDb(tname,newName,add);
            
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
 
         //Delete acc
@@ -141,7 +141,7 @@ namespace SMS.Controllers
             string option = Request["options"];
             tech.DelInDb(name,option);
 
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
         public  JsonResult getResult(string Cname, string Sname)
         {
@@ -168,7 +168,7 @@ namespace SMS.Controllers
 
             tech.MgmtInDb(name,title,sem);
 
-            return RedirectToAction("Administrator", "index");
+            return RedirectToAction("index", "Administrator");
         }
 
         public ActionResult Results()
@@ -203,7 +203,7 @@ namespace SMS.Controllers
             {
                 return RedirectToAction("index", "Administrator");
             }
-            return RedirectToAction("errorPage", "Teacher");
+            return RedirectToAction("Error", "Student");
         
            
         }

@@ -39,6 +39,7 @@ namespace SMS.Controllers
                         if (Convert.ToBoolean(dt.Rows[0]["flag"].ToString()))
                         {
                             Session["UserName"] = obj.username.ToString();
+                            Session["Name"] = obj.username.ToString();
                             Session["GroupID"] = dt.Rows[0]["group_id"].ToString();
                             Session["GroupName"] = lm.GetGroupName(dt.Rows[0]["group_id"].ToString());
                             MenuPermissionModel mpm = new MenuPermissionModel();

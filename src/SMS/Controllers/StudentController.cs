@@ -59,7 +59,7 @@ namespace SMS.Controllers
             {
                 return RedirectToAction("index", "Student");
             }
-            return RedirectToAction("ErrorPage", "Student");
+            return RedirectToAction("Error", "Student");
         }
         public ActionResult Assignment()
         {

@@ -98,7 +98,7 @@ namespace SMS.Controllers
             {
                 return RedirectToAction("index", "Teacher");
             }
-            return RedirectToAction("errorPage", "Teacher");
+            return RedirectToAction("Error", "Student");
         }
 
         public ActionResult getCourse()

@@ -186,7 +186,7 @@ namespace SMS.Models
         public void ReadCSV(string strFileName, int c, string path)
         {
 
-            StreamReader sr = new StreamReader("C:\\Users\\Cyvelin\\Desktop\\SMS\\SMS\\Files\\" + strFileName);
+            StreamReader sr = new StreamReader(HttpContext.Current.Server.MapPath("~/Files/") + strFileName);
 
 
             SMSModelContainer111 sm = new SMSModelContainer111();
