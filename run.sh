@@ -95,6 +95,7 @@ start() {
   start_db
   start_web
   echo "School management (MVC):  http://127.0.0.1:$PORT/Login/UserLogin"
+  echo "Course management:        http://127.0.0.1:$PORT/course/Default.aspx"
 }
 
 tests() {

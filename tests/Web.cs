@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
@@ -14,6 +15,8 @@ namespace SMS.Tests
         public static readonly string Root = Environment.GetEnvironmentVariable("SMS_URL") ?? "http://127.0.0.1:8080";
         readonly HttpClient client;
         public string Url;
+        public string Page;          // the last page, whose form the WebForms helpers post
+        string location;
         public int Status;
         public bool Strict = true;   // a failing status throws
 
@@ -77,13 +80,83 @@ namespace SMS.Tests
             return Read(client.PostAsync(Root + path, form).Result);
         }
 
+        // WebForms: posts the last page's form back as a browser does (its hidden fields, the values
+        // its inputs hold, the fields given), pressed with the button given.
+        public string Submit(string button, params string[] fields)
+        {
+            var form = FormOf(Page);
+            for (int i = 0; i < fields.Length; i += 2)
+                form[fields[i]] = fields[i + 1];
+            if (button != null)
+                form[button] = Regex.Match(Page, "name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+            return Post(location, Flatten(form));
+        }
+
+        // WebForms: a link's postback (a LinkButton, a DataGrid command or page link), found by its
+        // text, in the table row that holds rowText when given.
+        public string PostBack(string linkText, string rowText = null, params string[] fields)
+        {
+            string scope = Page;
+            if (rowText != null)
+                scope = Regex.Matches(Page, "<tr>.*?</tr>", RegexOptions.Singleline).Cast<Match>()
+                    .First(r => r.Value.Contains(rowText)).Value;
+            var m = Regex.Match(scope, @"__doPostBack\(&#39;([^&]*)&#39;,&#39;([^&]*)&#39;\)""[^>]*>" + Regex.Escape(linkText) + "<");
+            Assert.True(m.Success, "no postback link " + linkText);
+            var list = new List<string>(fields) { "__EVENTTARGET", m.Groups[1].Value, "__EVENTARGUMENT", m.Groups[2].Value };
+            return Submit(null, list.ToArray());
+        }
+
+        // WebForms: the names of the text boxes of the grid row in edit mode.
+        public string[] EditBoxes()
+        {
+            return Regex.Matches(Page, "<input type=\"text\" value=\"[^\"]*\" name=\"([^\"]*\\$[^\"]*)\"").Cast<Match>()
+                .Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToArray();
+        }
+
+        static Dictionary<string, string> FormOf(string page)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (Match input in Regex.Matches(page, "<input ([^>]*)>"))
+            {
+                string a = input.Groups[1].Value;
+                string type = Attr(a, "type"), name = Attr(a, "name");
+                if (name == null || type == "submit" || type == "button" || type == "file" || type == "image") continue;
+                if ((type == "radio" || type == "checkbox") && !a.Contains("checked")) continue;
+                form[System.Net.WebUtility.HtmlDecode(name)] = System.Net.WebUtility.HtmlDecode(Attr(a, "value") ?? "");
+            }
+            foreach (Match select in Regex.Matches(page, "<select [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
+            {
+                var options = Regex.Matches(select.Groups[2].Value, "<option ([^>]*)>");
+                string value = null;
+                foreach (Match o in options)
+                    if (value == null || o.Groups[1].Value.Contains("selected")) value = Attr(o.Groups[1].Value, "value");
+                if (value != null) form[System.Net.WebUtility.HtmlDecode(select.Groups[1].Value)] = System.Net.WebUtility.HtmlDecode(value);
+            }
+            return form;
+        }
+
+        static string Attr(string attributes, string name)
+        {
+            var m = Regex.Match(attributes, "\\b" + name + "=\"([^\"]*)\"");
+            return m.Success ? m.Groups[1].Value : null;
+        }
+
+        static string[] Flatten(Dictionary<string, string> form)
+        {
+            var list = new List<string>();
+            foreach (var kv in form) { list.Add(kv.Key); list.Add(kv.Value); }
+            return list.ToArray();
+        }
+
         string Read(HttpResponseMessage response)
         {
             Url = response.RequestMessage.RequestUri.AbsolutePath;
+            location = response.RequestMessage.RequestUri.PathAndQuery;
             Status = (int)response.StatusCode;
             string body = response.Content.ReadAsStringAsync().Result;
             if (Strict && !response.IsSuccessStatusCode)
                 throw new Exception((int)response.StatusCode + " " + Url + "\n" + body);
+            Page = body;
             return body;
         }
     }

@@ -140,8 +140,8 @@ namespace sms
             cmd.Parameters.Add(new SqlParameter("@Sid", System.Data.SqlDbType.NVarChar, 50));
             cmd.Parameters["@Sid"].Value =Session["User_id"].ToString() ;
             SqlDataReader dr = cmd.ExecuteReader();
-            if (dr.Read()) args.IsValid = true;
-            else args.IsValid = false;
+            if (dr.Read()) args.IsValid = false;
+            else args.IsValid = true;
             connections.Close();
         }
 

@@ -22,6 +22,7 @@
 //   -> "INSERT ... RETURNING "id" AS "Id"" (EF reads the generated key by its model name);
 //   a batch that only names a procedure ("sp_x", "exec sp_x") calls it;
 //   an empty string that PostgreSQL refuses for a number or a date goes as NULL (Program.cs, Execute).
+// Its collation is Chinese_PRC_CI_AS (varchar values in code page 936).
 // It does no more: no authentication, no TLS, no MARS.
 //
 // Usage: SqlServer <listen port> <PostgreSQL connection string without Database>
@@ -44,6 +45,7 @@ static class Program
     static void Main(string[] args)
     {
         AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         int port = args.Length > 0 ? int.Parse(args[0]) : 1433;
         PgBase = args.Length > 1 ? args[1] : "Host=127.0.0.1;Port=5433;Username=postgres";

@@ -168,11 +168,13 @@ class TdsReader
             {
                 bool unicode = t == 0xE7 || t == 0xEF;
                 ushort max = UShort();
-                Bytes(5);
+                var collation = Bytes(5);
                 byte[] raw = max == 0xFFFF ? Plp() : ShortBytes();
                 string type = unicode ? "nvarchar" : "varchar";
                 if (raw == null) return (null, type);
-                return (unicode ? Encoding.Unicode.GetString(raw) : Encoding.Latin1.GetString(raw), type);
+                string text = unicode ? Encoding.Unicode.GetString(raw) : CodePage(collation).GetString(raw);
+                // char(n) values compare as SQL Server compares them: without their trailing blanks
+                return (t == 0xAF || t == 0xEF ? text.TrimEnd(' ') : text, type);
             }
             case 0xA5: case 0xAD:
             {
@@ -182,12 +184,12 @@ class TdsReader
             case 0x23: case 0x63: case 0x22:
             {
                 Int();
-                if (t != 0x22) Bytes(5);
+                var collation = t != 0x22 ? Bytes(5) : null;
                 int len = Int();
                 if (len < 0) return (null, t == 0x22 ? "varbinary" : "nvarchar");
                 var raw = Bytes(len);
                 if (t == 0x22) return (raw, "varbinary");
-                return (t == 0x63 ? Encoding.Unicode.GetString(raw) : Encoding.Latin1.GetString(raw), "nvarchar");
+                return (t == 0x63 ? Encoding.Unicode.GetString(raw) : CodePage(collation).GetString(raw), "nvarchar");
             }
             case 0xF1:
             {
@@ -198,6 +200,13 @@ class TdsReader
             default:
                 throw new NotSupportedException("TDS type 0x" + t.ToString("X2"));
         }
+    }
+
+    // The code page of a (non-Unicode) value: Chinese_PRC (936) or Latin1_General (1252).
+    static Encoding CodePage(byte[] collation)
+    {
+        int lcid = collation[0] | collation[1] << 8 | (collation[2] & 0x0F) << 16;
+        return Encoding.GetEncoding(lcid == 0x0804 && collation[4] == 0 ? 936 : 1252);
     }
 
     int Int3() { int v = data[Pos] | data[Pos + 1] << 8 | data[Pos + 2] << 16; Pos += 3; return v; }
@@ -229,7 +238,8 @@ class TdsReader
 class TdsWriter
 {
     public readonly MemoryStream Buffer = new();
-    public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+    // Chinese_PRC_CI_AS: the product line's pages send Chinese text in varchar parameters.
+    public static readonly byte[] Collation = { 0x04, 0x08, 0xD0, 0x00, 0x00 };
 
     public void Byte(byte v) => Buffer.WriteByte(v);
     public void UShort(int v) { Span<byte> b = stackalloc byte[2]; BinaryPrimitives.WriteUInt16LittleEndian(b, (ushort)v); Buffer.Write(b); }
