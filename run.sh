@@ -96,6 +96,7 @@ start() {
   start_web
   echo "School management (MVC):  http://127.0.0.1:$PORT/Login/UserLogin"
   echo "Course management:        http://127.0.0.1:$PORT/course/Default.aspx"
+  echo "SMS messaging:            http://127.0.0.1:$PORT/messaging/Default.aspx?smsuserid=admin"
 }
 
 tests() {

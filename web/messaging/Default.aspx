@@ -1,0 +1,13 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>短信管理</title></head>
+<body>
+<h2>短信管理</h2>
+<ul>
+    <li><a href="SystemInfoList.aspx">业务系统</a></li>
+    <li><a href="SystemUnitTimeMessageCountEdit.aspx">单位时间短信数</a></li>
+    <li><a href="ReadDataConfig.aspx">数据配置</a></li>
+</ul>
+</body>
+</html>
