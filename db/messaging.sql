@@ -51,7 +51,75 @@ create table e04_province (provinceid varchar(20) primary key, provincename varc
 create table e04_cityarea (cityareaid int primary key, cityareaname varchar(50), provinceid varchar(20));
 create table e04_city_new (cityid varchar(20) primary key, cityname varchar(50), cityareaid int);
 
--- Seed: a rate set, three systems, the regions, the first administrator.
+-- SQL Server compares a number with a pattern as text: let "int like '...'" work here too.
+create function int_like(int, text) returns boolean language sql immutable as $$ select $1::text like $2 $$;
+create operator ~~ (leftarg = int, rightarg = text, function = int_like);
+
+-- The regions flattened: each city with its city area, province, sub-area and area.
+create view v_region as
+    select a.areaid, a.areaname, s.subareaid, s.subareaname, p.provinceid, p.provincename,
+           c.cityareaid, c.cityareaname, t.cityid, t.cityname
+    from e04_area a
+    left join e04_subarea s on s.areaid = a.areaid
+    left join e04_province p on p.subareaid = s.subareaid
+    left join e04_cityarea c on c.provinceid = p.provinceid
+    left join e04_city_new t on t.cityareaid = c.cityareaid;
+
+-- User types: a tree whose ids are prefix-coded, 2 digits a level; top-level types have
+-- ParentTypeID '-1' and belong to a system.
+create table SMS_UserTypeInfo (
+    UserTypeID varchar(20) primary key,
+    UserTypeName varchar(50) not null,
+    ParentTypeID varchar(20) not null,
+    SystemID varchar(20),
+    CurrentValue int not null default 0,
+    CreatedByITCODE varchar(50),
+    CreatedTime timestamp,
+    UpdatedByITCODE varchar(50),
+    UpdatedTime timestamp
+);
+
+-- SMS users (employees of the HR system are also the operators).
+create table SMS_UserInfo (
+    UserID varchar(50) primary key,
+    UserName varchar(50),
+    UserMobile varchar(20),
+    Email varchar(100),
+    IsValid int not null default 1,
+    SystemID varchar(20),
+    SystemName varchar(100),
+    UserLevel varchar(20),
+    UserTypeID varchar(20),
+    AreaID varchar(20), Area varchar(50),
+    SubAreaID varchar(20), SubArea varchar(50),
+    ProvinceID varchar(20), Province varchar(50),
+    CityAreaID int, CityArea varchar(50),
+    CityID varchar(20), City varchar(50)
+);
+
+-- A user's second-level types.
+create table SMS_DLXUserType (UserID varchar(50), UserTypeID varchar(20));
+
+-- A user's SMS reception per system.
+create table SMS_UserSystemRelation (
+    ID serial primary key,
+    UserID varchar(50) not null,
+    SystemID varchar(20) not null,
+    ReceiveMessage int not null default 1,
+    SMSOpenTime varchar(50),
+    SMSCloseTime varchar(50),
+    unique (UserID, SystemID)
+);
+
+-- Operators' rights on regions: Type AREA, SUBAREA, PROVINCE, CITYAREA or CITY, and its id.
+create table SMS_UserRight (
+    ID serial primary key,
+    UserID varchar(50) not null,
+    Type varchar(20) not null,
+    Value varchar(20) not null
+);
+
+-- Seed: a rate set, three systems, the regions, the first administrator, user types, a few users.
 insert into SMS_UnitTimeMessageCount values ('01', '默认', 60, 100, 3, 10);
 insert into SMS_SystemInfo (SystemID, SystemName, SystemDesc, IsOpen, UnitTimeID, CreatedByITCODE, UpdatedByITCODE) values
     ('HR', '人力资源系统', '员工信息', 1, '01', 'admin', 'admin'),
@@ -63,3 +131,20 @@ insert into e04_province values ('110', '北京', '0101'), ('120', '天津', '01
 insert into e04_cityarea values (1, '北京城区', '110'), (2, '天津城区', '120'), (3, '石家庄地区', '130'), (4, '上海城区', '310'), (5, '苏南', '320');
 insert into e04_city_new values ('1101', '北京市', 1), ('1201', '天津市', 2), ('1301', '石家庄市', 3), ('3101', '上海市', 4), ('3201', '南京市', 5), ('3202', '苏州市', 5);
 insert into SMS_Admin values ('admin');
+insert into SMS_UserTypeInfo values
+    ('01', '员工', '-1', 'HR', 2, 'admin', localtimestamp, 'admin', localtimestamp),
+    ('0101', '正式员工', '01', '', 0, 'admin', localtimestamp, 'admin', localtimestamp),
+    ('0102', '实习生', '01', '', 0, 'admin', localtimestamp, 'admin', localtimestamp),
+    ('02', '客户', '-1', 'CRM', 1, 'admin', localtimestamp, 'admin', localtimestamp),
+    ('0201', 'VIP客户', '02', '', 0, 'admin', localtimestamp, 'admin', localtimestamp);
+insert into SMS_UserInfo values
+    ('admin', '管理员', '13800000000', 'admin@corp.cn', 1, 'HR', '人力资源系统', '', '01', '01', '华北大区', '0101', '京津分区', '110', '北京', 1, '北京城区', '1101', '北京市'),
+    ('wangming', '王明', '13800000001', 'wangming@corp.cn', 1, 'HR', '人力资源系统', '', '01', '02', '华东大区', '0201', '上海分区', '310', '上海', 4, '上海城区', '3101', '上海市'),
+    ('lilei', '李雷', '13800000002', 'lilei@corp.cn', 1, 'HR', '人力资源系统', '', '01', '01', '华北大区', '0101', '京津分区', '120', '天津', 2, '天津城区', '1201', '天津市'),
+    ('zhanghua', '张华', '13900000003', 'zhanghua@mail.cn', 1, 'CRM', '客户关系系统', '', '02', '02', '华东大区', '0202', '江苏分区', '320', '江苏', 5, '苏南', '3201', '南京市'),
+    ('liuyang', '刘洋', '13900000004', 'liuyang@mail.cn', 0, 'CRM', '客户关系系统', '', '02', '01', '华北大区', '0102', '河北分区', '130', '河北', 3, '石家庄地区', '1301', '石家庄市');
+insert into SMS_DLXUserType values ('wangming', '0101'), ('lilei', '0102'), ('zhanghua', '0201');
+insert into SMS_UserSystemRelation (UserID, SystemID, ReceiveMessage) values
+    ('admin', 'HR', 1), ('admin', 'CRM', 0), ('wangming', 'HR', 1), ('lilei', 'HR', 0),
+    ('zhanghua', 'CRM', 1), ('liuyang', 'CRM', 1);
+insert into SMS_UserRight (UserID, Type, Value) values ('wangming', 'AREA', '02');

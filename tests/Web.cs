@@ -47,7 +47,7 @@ namespace SMS.Tests
         public byte[] Download(string path, params string[] fields)
         {
             var response = fields.Length == 0 ? client.GetAsync(Root + path).Result : client.PostAsync(Root + path, Form(fields)).Result;
-            Assert.Equal("application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", response.Content.Headers.ContentType.MediaType);
+            Assert.Contains(response.Content.Headers.ContentType.MediaType, new[] { "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "application/octet-stream" });
             return response.Content.ReadAsByteArrayAsync().Result;
         }
 

@@ -73,7 +73,7 @@ namespace Wuqi.Webdiyer
             if (page < 1 || page > PageCount || page == CurrentPageIndex)
                 writer.Write("<span>" + text + "</span> ");
             else
-                writer.Write("<a href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, page.ToString(), true) + "\">" + text + "</a> ");
+                writer.Write("<a href=\"" + Page.ClientScript.GetPostBackClientHyperlink(this, page.ToString(), true).Replace("'", "&#39;") + "\">" + text + "</a> ");
         }
     }
 }

@@ -13,6 +13,12 @@ namespace Lenovo.Web.UI
         {
             get { return SignIn.CurrentUserCode(); }
         }
+
+        protected override void OnInit(System.EventArgs e)
+        {
+            SignIn.CurrentUserCode();
+            base.OnInit(e);
+        }
     }
 }
 
@@ -31,6 +37,12 @@ namespace DLX.Web.UI
         public string CurrentUserCode
         {
             get { return Lenovo.Web.UI.SignIn.CurrentUserCode(); }
+        }
+
+        protected override void OnInit(System.EventArgs e)
+        {
+            Lenovo.Web.UI.SignIn.CurrentUserCode();
+            base.OnInit(e);
         }
     }
 }

@@ -8,6 +8,10 @@
     <li><a href="SystemInfoList.aspx">业务系统</a></li>
     <li><a href="SystemUnitTimeMessageCountEdit.aspx">单位时间短信数</a></li>
     <li><a href="ReadDataConfig.aspx">数据配置</a></li>
+    <li><a href="UserTypeFrame.aspx">用户类型</a></li>
+    <li><a href="UserInfoList.aspx">用户管理</a></li>
+    <li><a href="UpdateUsers.aspx">批量修改用户短信接收</a></li>
+    <li><a href="InsideOpenMessage.aspx">我的短信接收</a></li>
 </ul>
 </body>
 </html>
