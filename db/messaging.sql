@@ -54,6 +54,8 @@ create table e04_city_new (cityid varchar(20) primary key, cityname varchar(50),
 -- SQL Server compares a number with a pattern as text: let "int like '...'" work here too.
 create function int_like(int, text) returns boolean language sql immutable as $$ select $1::text like $2 $$;
 create operator ~~ (leftarg = int, rightarg = text, function = int_like);
+create function int_ilike(int, text) returns boolean language sql immutable as $$ select $1::text ilike $2 $$;
+create operator ~~* (leftarg = int, rightarg = text, function = int_ilike);
 
 -- The regions flattened: each city with its city area, province, sub-area and area.
 create view v_region as
@@ -119,6 +121,56 @@ create table SMS_UserRight (
     Value varchar(20) not null
 );
 
+-- User levels of each user type (SMS_UserInfo.UserLevel holds LevelID).
+create table SMS_UserLevel (
+    LevelID varchar(20) primary key,
+    LevelName varchar(50) not null,
+    TypeID varchar(20) not null
+);
+
+-- Product groups.
+create table SMS_ProductInfo (
+    ProductID varchar(20) primary key,
+    ProductName varchar(100) not null
+);
+
+-- Send levels (priorities) of outgoing messages.
+create table SMS_SendLevel (
+    SendLevelName varchar(20) primary key,
+    LevelMark varchar(50) not null
+);
+
+-- Roles: send level and limit, and their data scope as comma-separated ids (types and levels by name).
+create table SMS_RoleInfo (
+    RoleID serial primary key,
+    RoleName varchar(100) not null,
+    IsValid int not null default 1,
+    SendLevelName varchar(20),
+    SendLimitCount int not null default 0,
+    SystemIDList varchar(1000), ProductIDList varchar(1000), TypeList varchar(1000), LevelList varchar(1000),
+    AreaIDList varchar(1000), SubareaIDList varchar(1000), ProvinceIDList varchar(1000),
+    CityAreaIDList varchar(1000), CityIDList varchar(1000),
+    CreatedByITCODE varchar(50), CreatedTime timestamp,
+    UpdatedByItcode varchar(50), UpdatedTime timestamp
+);
+
+-- The users of a role.
+create table SMS_RoleAndUserRelation (
+    RoleID int not null,
+    UserID varchar(50) not null,
+    primary key (RoleID, UserID)
+);
+
+-- Request codes: keywords of SMS sent in by users, with the reply or the SQL to run.
+create table SMS_RequestCodeInfo (
+    SMSCode varchar(50) primary key,
+    SMSContent varchar(1000),
+    SMSSQL varchar(4000),
+    SystemID varchar(20),
+    SystemName varchar(100),
+    IsReply int not null default 0
+);
+
 -- Seed: a rate set, three systems, the regions, the first administrator, user types, a few users.
 insert into SMS_UnitTimeMessageCount values ('01', '默认', 60, 100, 3, 10);
 insert into SMS_SystemInfo (SystemID, SystemName, SystemDesc, IsOpen, UnitTimeID, CreatedByITCODE, UpdatedByITCODE) values
@@ -148,3 +200,11 @@ insert into SMS_UserSystemRelation (UserID, SystemID, ReceiveMessage) values
     ('admin', 'HR', 1), ('admin', 'CRM', 0), ('wangming', 'HR', 1), ('lilei', 'HR', 0),
     ('zhanghua', 'CRM', 1), ('liuyang', 'CRM', 1);
 insert into SMS_UserRight (UserID, Type, Value) values ('wangming', 'AREA', '02');
+insert into SMS_UserLevel values ('0101', '普通员工', '01'), ('0102', '经理', '01'), ('0201', '普通客户', '02'), ('0202', '重要客户', '02');
+insert into SMS_ProductInfo values ('P01', '笔记本'), ('P02', '台式机'), ('P03', '服务器');
+insert into SMS_SendLevel values ('1', '高(立即发送)'), ('2', '中'), ('3', '低');
+insert into SMS_RoleInfo (RoleName, IsValid, SendLevelName, SendLimitCount, SystemIDList, ProductIDList, TypeList, LevelList,
+    AreaIDList, SubareaIDList, ProvinceIDList, CityAreaIDList, CityIDList, CreatedByITCODE, CreatedTime, UpdatedByItcode, UpdatedTime) values
+    ('华东发送员', 1, '2', 500, 'HR', '', '员工', '', '02', '', '', '', '', 'admin', localtimestamp, 'admin', localtimestamp);
+insert into SMS_RoleAndUserRelation values (1, 'wangming');
+insert into SMS_RequestCodeInfo values ('CX', '查询请回复CX+工号', '', 'HR', '人力资源系统', 1);

@@ -16,6 +16,7 @@ namespace SMS.Tests
         readonly HttpClient client;
         public string Url;
         public string Page;          // the last page, whose form the WebForms helpers post
+        public byte[] Body;          // the last page's bytes, as sent
         string location;
         public int Status;
         public bool Strict = true;   // a failing status throws
@@ -24,6 +25,17 @@ namespace SMS.Tests
         {
             client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
             client.Timeout = TimeSpan.FromMinutes(3);
+        }
+
+        // Another window of the same browser (the same session), for the pages a page opens.
+        public Web Window()
+        {
+            return new Web(client);
+        }
+
+        Web(HttpClient client)
+        {
+            this.client = client;
         }
 
         // A browser signed in to the school-management program as the seeded administrator.
@@ -153,6 +165,7 @@ namespace SMS.Tests
             Url = response.RequestMessage.RequestUri.AbsolutePath;
             location = response.RequestMessage.RequestUri.PathAndQuery;
             Status = (int)response.StatusCode;
+            Body = response.Content.ReadAsByteArrayAsync().Result;
             string body = response.Content.ReadAsStringAsync().Result;
             if (Strict && !response.IsSuccessStatusCode)
                 throw new Exception((int)response.StatusCode + " " + Url + "\n" + body);

@@ -22,6 +22,14 @@ namespace SMS.Common
 			return str.Replace("'", "''");
 		}
 
+		/// <summary>
+		/// 输入的文本(去掉首尾空白)
+		/// </summary>
+		public static string InputText(string text)
+		{
+			return text == null ? "" : text.Trim();
+		}
+
 		#region 操作员可用的系统, 用户类型和区域
 		public static DataSet GetSystemList(string UserCode)
 		{

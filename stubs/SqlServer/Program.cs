@@ -16,7 +16,7 @@
 // T-SQL forms rewritten (TSql.cs), and no others:
 //   [Name] -> "name" (lower case, as PostgreSQL keeps unquoted names); N'..' -> '..'; the schema dbo. is dropped; @name -> $n;
 //   TOP (n) / TOP n -> LIMIT n at the end of its query; getdate() -> localtimestamp;
-//   isnull( -> coalesce(; len( -> length(; scope_identity -> lastval;
+//   isnull( -> coalesce(; len( -> length(; scope_identity -> lastval; like -> ilike (the collation is case-insensitive);
 //   INSERT without INTO, DELETE without FROM get them;
 //   EF6's "INSERT ... SELECT [Id] FROM .. WHERE @@ROWCOUNT > 0 AND [Id] = scope_identity()"
 //   -> "INSERT ... RETURNING "id" AS "Id"" (EF reads the generated key by its model name);

@@ -183,6 +183,7 @@ static class TSql
                 while (i < code.Count && code[i].Text != ")") i++;
             }
             else if (Is(t, "isnull")) output.Add("coalesce");
+            else if (Is(t, "like")) output.Add("ilike");   // the collation is case-insensitive
             else if (Is(t, "len") && Next()?.Text == "(") output.Add("length");
             else if (Is(t, "scope_identity")) output.Add("lastval");
             else if (Is(t, "TOP"))

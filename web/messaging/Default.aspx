@@ -12,6 +12,10 @@
     <li><a href="UserInfoList.aspx">用户管理</a></li>
     <li><a href="UpdateUsers.aspx">批量修改用户短信接收</a></li>
     <li><a href="InsideOpenMessage.aspx">我的短信接收</a></li>
+    <li><a href="UserRight.aspx">区域权限</a></li>
+    <li><a href="UserRight_query.aspx">区域权限查询</a></li>
+    <li><a href="RoleList.aspx">角色</a></li>
+    <li><a href="RequestCodeInfoList.aspx">上行短信代码</a></li>
 </ul>
 </body>
 </html>

@@ -194,15 +194,15 @@ namespace SMS.UI
 		{
 			if(!this.Page.IsPostBack)
 			{
-                this.btn_System.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.System).ToString()+"');");
-                this.btn_Product.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.Product).ToString()+"');");
-                this.btn_Type.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.UserType).ToString()+"');");
-                this.btn_Level.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.UserLevel).ToString()+"');");
-                this.btn_Area.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.Area).ToString()+"');");
-                this.btn_Subarea.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.Subarea).ToString()+"');");
-                this.btn_Province.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.Province).ToString()+"');");
-                this.btn_CityArea.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.CityArea).ToString()+"');");
-                this.btn_City.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+((int)SMS.DAL.ListType.City).ToString()+"');");
+                this.btn_System.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.System.ToString()+"');");
+                this.btn_Product.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Product.ToString()+"');");
+                this.btn_Type.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Type.ToString()+"');");
+                this.btn_Level.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Level.ToString()+"');");
+                this.btn_Area.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Area.ToString()+"');");
+                this.btn_Subarea.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Subarea.ToString()+"');");
+                this.btn_Province.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.Province.ToString()+"');");
+                this.btn_CityArea.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.CityArea.ToString()+"');");
+                this.btn_City.Attributes.Add("onClick","return ShowDialog('RoleDataDisplay.aspx?ListType="+SMS.DAL.ListType.City.ToString()+"');");
 
 				//页面初始化
 				this.ViewState["RoleID"]=Request.QueryString["RoleID"].ToString();

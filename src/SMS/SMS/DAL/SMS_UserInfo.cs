@@ -68,6 +68,17 @@ namespace SMS.DAL
 				new SqlParameter("@Last", PageIndex * PageSize));
 		}
 
+		/// <summary>
+		/// 用户列表(用户表为A); 条件可以以"and"开头, 也可以带"order by"
+		/// </summary>
+		public DataSet GetList(string strWhere)
+		{
+			string where = (strWhere ?? "").Trim();
+			if (where.StartsWith("and ", StringComparison.OrdinalIgnoreCase))
+				where = where.Substring(4);
+			return DbHelperSQL.Query("select " + Columns + " from SMS_UserInfo A" + DbHelperSQL.Where(where));
+		}
+
 		public SMS.Model.SMS_UserInfo GetModel(string UserID)
 		{
 			DataTable dt = DbHelperSQL.Query("select " + Columns + " from SMS_UserInfo A where A.UserID=@UserID",

@@ -24,5 +24,6 @@ namespace SMS.Model
 		public string CityArea;
 		public string CityID;
 		public string City;
+		public int RoleID;
 	}
 }

@@ -115,7 +115,7 @@ namespace SMS.UI
 			string recordCount = "";
 			string pageCount = "";
 			
-			SMS_UserInfo userInfo = new SMS_UserInfo();
+			SMS.Model.SMS_UserInfo userInfo = new SMS.Model.SMS_UserInfo();
 			userInfo.AreaID = ddl_Area.SelectedValue;
 			userInfo.SubAreaID = ddl_SubArea.SelectedValue;
 			userInfo.ProvinceID = ddl_Province.SelectedValue;
