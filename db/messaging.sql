@@ -171,6 +171,73 @@ create table SMS_RequestCodeInfo (
     IsReply int not null default 0
 );
 
+-- Users by product and by type (the recipient search of UserSendMessage).
+create table SMS_GARROVELUserProduct (UserID varchar(50), ProductID varchar(20));
+create table SMS_GARROVELUserType (UserID varchar(50), UserTypeID varchar(20));
+
+-- An operator's (SendMan) pending recipients.
+create table SendMessage (
+    ID serial primary key,
+    UserID varchar(50),
+    UserName varchar(50),
+    UserPhone varchar(20),
+    SendMan varchar(50) not null
+);
+
+-- The send queue: one row a recipient, for the SMS gateway (SendType 0 now, 1 at SendTime).
+create table SMS_MessageSendQueue (
+    ID serial primary key,
+    UserID varchar(50), UserMobile varchar(20),
+    MessageContent varchar(1000) not null,
+    SendType int not null, SendTime timestamp not null, SendLevelName varchar(20),
+    SendMan varchar(50), ClientIP varchar(50), SystemID varchar(20)
+);
+
+-- Every message received for sending, with the recipient's region then; IsSuccess 0 waiting, 1 sent, 2 failed.
+create table SMS_MessageReceiveHistory (
+    ID serial primary key,
+    UserID varchar(50), UserName varchar(50), UserMobile varchar(20),
+    MessageContent varchar(1000) not null,
+    SendType int not null default 0, SendTime timestamp not null, SendLevelName varchar(20),
+    SendMan varchar(50), ClientIP varchar(50), SystemID varchar(20),
+    IsSuccess int not null default 0,
+    AreaID varchar(20), Area varchar(50), SubAreaID varchar(20), SubArea varchar(50),
+    ProvinceID varchar(20), Province varchar(50), CityAreaID int, CityArea varchar(50),
+    CityID varchar(20), City varchar(50)
+);
+
+-- Operators' own groups of recipients, and their members (by mobile).
+create table SMS_Group (
+    GroupID serial primary key,
+    GroupName varchar(100) not null,
+    IsValid int not null default 1,
+    ITCode varchar(50) not null
+);
+create table SMS_GroupUser (
+    GroupID int not null,
+    UserMobile varchar(20) not null,
+    UserID varchar(50), UserName varchar(50), Position varchar(50),
+    IsOpen int not null default 1,
+    primary key (GroupID, UserMobile)
+);
+
+-- SMS sent in by users (SubmitTime received, RequestTime fetched by the system).
+create table SMS_MessageRequireFromUser (
+    ID serial primary key,
+    UserMobile varchar(20) not null,
+    MessageContent varchar(1000),
+    SubmitTime timestamp not null,
+    RequestTime timestamp
+);
+
+-- T-SQL's datediff(unit, start, end) for the units used here; the SQL Server stand-in passes the unit quoted.
+create function datediff(unit text, a timestamp, b timestamp) returns int language sql immutable as $$
+    select case lower(unit)
+        when 'year' then extract(year from b)::int - extract(year from a)::int
+        when 'month' then (extract(year from b)::int * 12 + extract(month from b)::int) - (extract(year from a)::int * 12 + extract(month from a)::int)
+        when 'day' then b::date - a::date
+    end $$;
+
 -- Seed: a rate set, three systems, the regions, the first administrator, user types, a few users.
 insert into SMS_UnitTimeMessageCount values ('01', '默认', 60, 100, 3, 10);
 insert into SMS_SystemInfo (SystemID, SystemName, SystemDesc, IsOpen, UnitTimeID, CreatedByITCODE, UpdatedByITCODE) values
@@ -208,3 +275,8 @@ insert into SMS_RoleInfo (RoleName, IsValid, SendLevelName, SendLimitCount, Syst
     ('华东发送员', 1, '2', 500, 'HR', '', '员工', '', '02', '', '', '', '', 'admin', localtimestamp, 'admin', localtimestamp);
 insert into SMS_RoleAndUserRelation values (1, 'wangming');
 insert into SMS_RequestCodeInfo values ('CX', '查询请回复CX+工号', '', 'HR', '人力资源系统', 1);
+insert into SMS_GARROVELUserProduct values ('wangming', 'P01'), ('lilei', 'P02'), ('zhanghua', 'P01');
+insert into SMS_GARROVELUserType values ('wangming', '0101'), ('lilei', '0102'), ('zhanghua', '0201');
+insert into SMS_MessageRequireFromUser (UserMobile, MessageContent, SubmitTime, RequestTime) values
+    ('13800000001', 'CX wangming', localtimestamp - interval '1 hour', localtimestamp),
+    ('13900000003', 'TD', localtimestamp - interval '40 days', localtimestamp - interval '40 days');

@@ -14,32 +14,32 @@ namespace SMS.Tests
             return MessagingSystemTests.Operator(page, user);
         }
 
-        static string Alert(string page)
+        internal static string Alert(string page)
         {
-            return Regex.Match(page, @"alert\(['""]([^'""]*)['""]\)").Groups[1].Value;
+            return Regex.Match(page, @"<script>alert\(['""]([^'""]*)['""]\)").Groups[1].Value;
         }
 
-        static string[] Options(string page, string name)
+        internal static string[] Options(string page, string name)
         {
             var select = Regex.Match(page, "<select [^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
             return Regex.Matches(select.Groups[1].Value, "<option [^>]*>([^<]*)<").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
         }
 
-        static string Value(string page, string name)
+        internal static string Value(string page, string name)
         {
             string input = Regex.Match(page, "<input [^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>").Value;
             return Regex.Match(input, "value=\"([^\"]*)\"").Groups[1].Value;
         }
 
         // The name of the input id in the grid row that holds rowText.
-        static string InRow(string page, string rowText, string id)
+        internal static string InRow(string page, string rowText, string id)
         {
             string row = Regex.Matches(page, "<tr>.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(r => r.Value.Contains(rowText)).Value;
             return Regex.Match(row, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
         }
 
         // The first cells of the grid's rows.
-        static string[] Rows(string page, string grid)
+        internal static string[] Rows(string page, string grid)
         {
             var table = Regex.Match(page, "<table [^>]*id=\"" + grid + "\".*?</table>", RegexOptions.Singleline).Value;
             return Regex.Matches(table, "<tr>(.*?)</tr>", RegexOptions.Singleline).Cast<Match>().Skip(1)

@@ -174,7 +174,7 @@ namespace SMS.Tests
             RemoveUsers(id);
         }
 
-        static string[] Flatten(Web web, params string[] fields)
+        internal static string[] Flatten(Web web, params string[] fields)
         {
             var hidden = Regex.Matches(web.Page, "<input type=\"hidden\" name=\"([^\"]*)\" id=\"[^\"]*\" value=\"([^\"]*)\"").Cast<Match>()
                 .SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value });

@@ -134,7 +134,7 @@ namespace SMS.Tests
                 string type = Attr(a, "type"), name = Attr(a, "name");
                 if (name == null || type == "submit" || type == "button" || type == "file" || type == "image") continue;
                 if ((type == "radio" || type == "checkbox") && !a.Contains("checked")) continue;
-                form[System.Net.WebUtility.HtmlDecode(name)] = System.Net.WebUtility.HtmlDecode(Attr(a, "value") ?? "");
+                form[System.Net.WebUtility.HtmlDecode(name)] = System.Net.WebUtility.HtmlDecode(Attr(a, "value") ?? (type == "checkbox" ? "on" : ""));
             }
             foreach (Match select in Regex.Matches(page, "<select [^>]*name=\"([^\"]*)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
             {

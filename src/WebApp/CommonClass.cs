@@ -30,10 +30,31 @@ namespace SMS.Common
 			return text == null ? "" : text.Trim();
 		}
 
+		/// <summary>
+		/// 是否为手机号(1开头的11位数字)
+		/// </summary>
+		public static bool IsMobile(string mobile)
+		{
+			return mobile != null && System.Text.RegularExpressions.Regex.IsMatch(mobile, @"^1\d{10}$");
+		}
+
 		#region 操作员可用的系统, 用户类型和区域
 		public static DataSet GetSystemList(string UserCode)
 		{
 			return DbHelperSQL.Query("select SystemID,SystemName from SMS_SystemInfo order by SystemID");
+		}
+
+		public static DataSet GetUserProductList(string UserCode)
+		{
+			return DbHelperSQL.Query("select ProductID,ProductName from SMS_ProductInfo order by ProductID");
+		}
+
+		/// <summary>
+		/// 短信的发送级别(优先级)
+		/// </summary>
+		public static DataSet GetSendLevel(string UserCode)
+		{
+			return DbHelperSQL.Query("select SendLevelName,LevelMark from SMS_SendLevel order by SendLevelName");
 		}
 
 		/// <summary>
@@ -141,6 +162,22 @@ namespace SMS.Common
 				using (FileStream fs = File.Create(dir + fileName + ".xls"))
 					wb.SaveAs(fs);
 			}
+		}
+
+		/// <summary>
+		/// 把表格作为Excel文件(fileName.xls)发给浏览器
+		/// </summary>
+		public static void DataGridToExcel(System.Web.UI.WebControls.DataGrid dg, string fileName, System.Web.UI.Page page)
+		{
+			HttpResponse response = page.Response;
+			response.Clear();
+			response.ContentType = "application/vnd.ms-excel";
+			response.ContentEncoding = System.Text.Encoding.GetEncoding("gb2312");
+			response.AddHeader("Content-Disposition", "attachment;filename=" + fileName + ".xls");
+			StringWriter writer = new StringWriter();
+			dg.RenderControl(new System.Web.UI.HtmlTextWriter(writer));
+			response.Write(writer.ToString());
+			response.End();
 		}
 
 		/// <summary>

@@ -17,6 +17,7 @@
 //   [Name] -> "name" (lower case, as PostgreSQL keeps unquoted names); N'..' -> '..'; the schema dbo. is dropped; @name -> $n;
 //   TOP (n) / TOP n -> LIMIT n at the end of its query; getdate() -> localtimestamp;
 //   isnull( -> coalesce(; len( -> length(; scope_identity -> lastval; like -> ilike (the collation is case-insensitive);
+//   datediff(unit, -> datediff('unit', (a function of the database);
 //   INSERT without INTO, DELETE without FROM get them;
 //   EF6's "INSERT ... SELECT [Id] FROM .. WHERE @@ROWCOUNT > 0 AND [Id] = scope_identity()"
 //   -> "INSERT ... RETURNING "id" AS "Id"" (EF reads the generated key by its model name);

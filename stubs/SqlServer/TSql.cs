@@ -184,6 +184,11 @@ static class TSql
             }
             else if (Is(t, "isnull")) output.Add("coalesce");
             else if (Is(t, "like")) output.Add("ilike");   // the collation is case-insensitive
+            else if (Is(t, "datediff") && Next()?.Text == "(" && Next(2)?.Kind == Kind.Word)
+            {
+                output.Add("datediff('" + Next(2).Text.ToLowerInvariant() + "'");   // the unit as text
+                i = NextIndex(); i = NextIndex(); depth++;
+            }
             else if (Is(t, "len") && Next()?.Text == "(") output.Add("length");
             else if (Is(t, "scope_identity")) output.Add("lastval");
             else if (Is(t, "TOP"))

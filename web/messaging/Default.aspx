@@ -16,6 +16,11 @@
     <li><a href="UserRight_query.aspx">区域权限查询</a></li>
     <li><a href="RoleList.aspx">角色</a></li>
     <li><a href="RequestCodeInfoList.aspx">上行短信代码</a></li>
+    <li><a href="SMSGroupInfo.aspx">我的组</a></li>
+    <li><a href="SendMessage.aspx">群发短信</a></li>
+    <li><a href="MessageSelect.aspx">已发短信查询</a></li>
+    <li><a href="MessageSystemCollect.aspx">短信统计</a></li>
+    <li><a href="MessageFromUser.aspx">用户上行短信</a></li>
 </ul>
 </body>
 </html>

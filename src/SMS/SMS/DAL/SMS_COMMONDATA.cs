@@ -37,6 +37,11 @@ namespace SMS.DAL
 			return DbHelperSQL.Query("select SystemID,SystemName from SMS_SystemInfo where 1=1 " + strWhere + " order by SystemID");
 		}
 
+		public DataSet GetLevel(string strWhere)
+		{
+			return DbHelperSQL.Query("select LevelID,LevelName,TypeID from SMS_UserLevel where 1=1 " + strWhere + " order by LevelID");
+		}
+
 		public DataSet GetUserType(string strWhere)
 		{
 			return DbHelperSQL.Query("select UserTypeID,UserTypeName from SMS_UserTypeInfo where 1=1 " + strWhere + " order by UserTypeID");
