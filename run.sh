@@ -1,7 +1,8 @@
 #!/bin/bash
 # The SMS programs: ./run.sh build | start | stop | test
 #   start  builds, starts PostgreSQL (data in .run/pg, port 5433; db/*.sql loaded into a new database),
-#          the SQL Server stand-in (stubs/SqlServer, port 1433) and the web programs on
+#          the SQL Server stand-in (stubs/SqlServer, port 1433), the SMS web services stand-in
+#          (stubs/SmsServices, port 8091) and the web programs on
 #          http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
 #   stop   stops what start started
 #   test   builds, starts, and runs the tests (xunit console runner under Mono)
@@ -20,6 +21,7 @@ as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi
 
 build() {
   dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o "$RUN/sqlserver"
+  dotnet build stubs/SmsServices/SmsServices.csproj -nologo -v q -o "$RUN/smsservices"
   dotnet build src/SMS.Web.csproj -nologo -v q
   mkdir -p web/messaging/bin
   cp web/bin/*.dll web/messaging/bin/
@@ -45,6 +47,12 @@ start_db() {
     dotnet "$RUN/sqlserver/SqlServer.dll" 1433 "$PG" >> "$RUN/sqlserver.log" 2>&1 &
     echo $! > "$RUN/sqlserver.pid"
   fi
+}
+
+start_services() {
+  if [ -f "$RUN/smsservices.pid" ] && kill -0 "$(cat "$RUN/smsservices.pid")" 2>/dev/null; then return; fi
+  dotnet "$RUN/smsservices/SmsServices.dll" http://127.0.0.1:8091/ >> "$RUN/smsservices.log" 2>&1 &
+  echo $! > "$RUN/smsservices.pid"
 }
 
 start_web() {
@@ -86,13 +94,15 @@ stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
   [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
   [ -f "$RUN/sqlserver.pid" ] && kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
-  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid"
+  [ -f "$RUN/smsservices.pid" ] && kill "$(cat "$RUN/smsservices.pid")" 2>/dev/null || true
+  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid" "$RUN/smsservices.pid"
   [ -f "$RUN/pg/PG_VERSION" ] && as_pg $PGBIN/pg_ctl -D "$RUN/pg" -m fast stop >/dev/null 2>&1 || true
 }
 
 start() {
   build
   start_db
+  start_services
   start_web
   echo "School management (MVC):  http://127.0.0.1:$PORT/Login/UserLogin"
   echo "Course management:        http://127.0.0.1:$PORT/course/Default.aspx"

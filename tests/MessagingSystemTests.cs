@@ -77,5 +77,31 @@ namespace SMS.Tests
         {
             Assert.Contains("id=\"btn_Save\"", Operator("ReadDataConfig.aspx").Page);
         }
+    
+        [Fact]
+        public void TestSendSendsTheTypedXmlToEachServiceAndShowsAFaultsMessage()
+        {
+            var web = Operator("TestSend.aspx");
+            string request = "<SMS><SystemID>HR</SystemID><Mobile>13900000001,13900000002</Mobile><Content>会议改期</Content></SMS>";
+            foreach (var button in new[] { "Button1", "Button2" })
+            {
+                web.Submit(button, "TextBox1", request, "TextBox2", "");
+                Assert.Equal("/messaging/TestSend.aspx", web.Url);
+            }
+            web.Submit("Button5", "TextBox1", "", "TextBox2", "<SMS><Mobile>13900000001</Mobile><Content>收到</Content></SMS>");
+            Assert.Equal("/messaging/TestSend.aspx", web.Url);
+
+            web.Submit("Button1", "TextBox1", "<SMS><Mobile>13900000001", "TextBox2", "");
+            Assert.Equal("/messaging/error.aspx", web.Url);
+            Assert.Contains("The following elements are not closed: Mobile, SMS.", web.Page);
+        }
+
+        [Fact]
+        public void ProductListFormShows()
+        {
+            var page = Operator("WebForm1.aspx").Page;
+            Assert.Contains("id=\"txt_ProductListName\"", page);
+            Assert.Contains("name=\"txt_Q4\"", page);
+        }
     }
 }

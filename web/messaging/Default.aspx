@@ -21,6 +21,8 @@
     <li><a href="MessageSelect.aspx">已发短信查询</a></li>
     <li><a href="MessageSystemCollect.aspx">短信统计</a></li>
     <li><a href="MessageFromUser.aspx">用户上行短信</a></li>
+    <li><a href="TestSend.aspx">短信接口测试</a></li>
+    <li><a href="WebForm1.aspx">产品清单</a></li>
 </ul>
 </body>
 </html>

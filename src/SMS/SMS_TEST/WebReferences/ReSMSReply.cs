@@ -15,7 +15,7 @@ namespace SMS.ReReply {
         
         /// <remarks/>
         public SMSReply() {
-            this.Url = "http://sms.example/SMS/SMSReply.asmx";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["SMS.ReReply.SMSReply"];
         }
         
         /// <remarks/>

@@ -15,7 +15,7 @@ namespace SMS.Reply {
         
         /// <remarks/>
         public SMSReply() {
-            this.Url = "http://10.99.60.221/SMService/SMSReply.asmx";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["SMS.Reply.SMSReply"];
         }
         
         /// <remarks/>

@@ -15,7 +15,7 @@ namespace SMS.SMSWS {
         
         /// <remarks/>
         public SMSDispose() {
-            this.Url = "http://10.99.60.221/SMService/SMSDispose.asmx";
+            this.Url = System.Configuration.ConfigurationManager.AppSettings["SMS.SMSWS.SMSDispose"];
         }
         
         /// <remarks/>
