@@ -1,9 +1,12 @@
 #!/bin/bash
-# The SMS programs: ./run.sh build | start | stop | test
+# The SMS programs: ./run.sh build | start | smsform | stop | test
 #   start  builds, starts PostgreSQL (data in .run/pg, port 5433; db/*.sql loaded into a new database),
 #          the SQL Server stand-in (stubs/SqlServer, port 1433), the SMS web services stand-in
 #          (stubs/SmsServices, port 8091) and the web programs on
 #          http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
+#   smsform  builds and starts the SMS form (Windows Forms, under Xvfb when there is no display)
+#          with its stand-ins: the CTI server (stubs/CtiServer, port 9100) and the SMS gateway
+#          (stubs/SmsGateway, port 8092)
 #   stop   stops what start started
 #   test   builds, starts, and runs the tests (xunit console runner under Mono)
 set -e
@@ -13,8 +16,17 @@ RUN=$ROOT/.run
 PORT=8080
 mkdir -p "$RUN"
 
+FORM=src/BrasaTecWinUi-web20110321/BrasaTecWinUi.CarTel
 PGBIN=/usr/lib/postgresql/15/bin
 PG="Host=127.0.0.1;Port=5433;Username=postgres"
+
+# daemon NAME COMMAND...: runs COMMAND in the background unless NAME runs; its output goes to .run/NAME.log
+daemon() {
+  local name=$1; shift
+  if [ -f "$RUN/$name.pid" ] && kill -0 "$(cat "$RUN/$name.pid")" 2>/dev/null; then return; fi
+  "$@" >> "$RUN/$name.log" 2>&1 &
+  echo $! > "$RUN/$name.pid"
+}
 
 # PostgreSQL refuses to run as root: run it as the postgres user then.
 as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
@@ -22,6 +34,9 @@ as_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi
 build() {
   dotnet build stubs/SqlServer/SqlServer.csproj -nologo -v q -o "$RUN/sqlserver"
   dotnet build stubs/SmsServices/SmsServices.csproj -nologo -v q -o "$RUN/smsservices"
+  dotnet build stubs/CtiServer/CtiServer.csproj -nologo -v q -o "$RUN/ctiserver"
+  dotnet build stubs/SmsGateway/SmsGateway.csproj -nologo -v q -o "$RUN/smsgateway"
+  dotnet build $FORM/BrasaTecWinUi.CarTel.csproj -nologo -v q
   dotnet build src/SMS.Web.csproj -nologo -v q
   mkdir -p web/messaging/bin
   cp web/bin/*.dll web/messaging/bin/
@@ -43,16 +58,13 @@ start_db() {
       psql -h 127.0.0.1 -p 5433 -U postgres -d $db -q -v ON_ERROR_STOP=1 -f db/$db.sql >/dev/null
     fi
   done
-  if ! { [ -f "$RUN/sqlserver.pid" ] && kill -0 "$(cat "$RUN/sqlserver.pid")" 2>/dev/null; }; then
-    dotnet "$RUN/sqlserver/SqlServer.dll" 1433 "$PG" >> "$RUN/sqlserver.log" 2>&1 &
-    echo $! > "$RUN/sqlserver.pid"
-  fi
+  daemon sqlserver dotnet "$RUN/sqlserver/SqlServer.dll" 1433 "$PG"
 }
 
 start_services() {
-  if [ -f "$RUN/smsservices.pid" ] && kill -0 "$(cat "$RUN/smsservices.pid")" 2>/dev/null; then return; fi
-  dotnet "$RUN/smsservices/SmsServices.dll" http://127.0.0.1:8091/ >> "$RUN/smsservices.log" 2>&1 &
-  echo $! > "$RUN/smsservices.pid"
+  daemon smsservices dotnet "$RUN/smsservices/SmsServices.dll" http://127.0.0.1:8091/
+  daemon ctiserver dotnet "$RUN/ctiserver/CtiServer.dll" 9100 stubs/CtiServer/ContactBook.xml "$RUN/cti049.log"
+  daemon smsgateway dotnet "$RUN/smsgateway/SmsGateway.dll" http://127.0.0.1:8092/ YOUR_SMS_USER YOUR_SMS_PASSWORD_MD5
 }
 
 start_web() {
@@ -93,9 +105,10 @@ CONF
 stop() {
   [ -f "$RUN/nginx.pid" ] && kill "$(cat "$RUN/nginx.pid")" 2>/dev/null || true
   [ -f "$RUN/fastcgi.pid" ] && kill "$(cat "$RUN/fastcgi.pid")" 2>/dev/null || true
-  [ -f "$RUN/sqlserver.pid" ] && kill "$(cat "$RUN/sqlserver.pid")" 2>/dev/null || true
-  [ -f "$RUN/smsservices.pid" ] && kill "$(cat "$RUN/smsservices.pid")" 2>/dev/null || true
-  rm -f "$RUN/nginx.pid" "$RUN/fastcgi.pid" "$RUN/sqlserver.pid" "$RUN/smsservices.pid"
+  for d in sqlserver smsservices ctiserver smsgateway; do
+    [ -f "$RUN/$d.pid" ] && kill "$(cat "$RUN/$d.pid")" 2>/dev/null || true
+  done
+  rm -f "$RUN"/*.pid
   [ -f "$RUN/pg/PG_VERSION" ] && as_pg $PGBIN/pg_ctl -D "$RUN/pg" -m fast stop >/dev/null 2>&1 || true
 }
 
@@ -109,10 +122,17 @@ start() {
   echo "SMS messaging:            http://127.0.0.1:$PORT/messaging/Default.aspx?smsuserid=admin"
 }
 
+smsform() {
+  build
+  start_services
+  cd "$FORM/bin/Debug/net48"
+  if [ -n "$DISPLAY" ]; then mono SmsForm.exe "$@"; else xvfb-run -a mono SmsForm.exe "$@"; fi
+}
+
 tests() {
   start
   dotnet build tests/SMS.Tests.csproj -nologo -v q
-  mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+  xvfb-run -a mono "$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     tests/bin/SMS.Tests.dll -noshadow -xml "$RUN/tests.xml"
 }
 
@@ -120,6 +140,7 @@ case "$1" in
   build) build ;;
   start) start ;;
   stop) stop ;;
+  smsform) shift; smsform "$@" ;;
   test) tests ;;
-  *) echo "usage: $0 build|start|stop|test"; exit 2 ;;
+  *) echo "usage: $0 build|start|smsform|stop|test"; exit 2 ;;
 esac

@@ -325,7 +325,7 @@ namespace Sms
             string result = "";
             try
             {
-                string urlstr = "http://10.8.8.24/msc/ScoreApi.aspx?op=" + optionStr + "&user=" + userName + "&pwd=" + pwdStr + "&param=mobile=" + telStr + "type=Acontent=" + strContent;
+                string urlstr = System.Configuration.ConfigurationManager.AppSettings["ScoreApi"] + "?op=" + optionStr + "&user=" + userName + "&pwd=" + pwdStr + "&param=mobile=" + telStr + "type=Acontent=" + strContent;
                 string postUrl = "http://10.8.8.24/msc/ScoreApi.aspx";
                 string postData = "op=" + optionStr + "&user=" + userName + "&pwd=" + pwdStr + "&param=mobile=" + telStr + "type=Acontent=" + strContent;
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
@@ -340,6 +340,7 @@ namespace Sms
                 HttpWebResponse myResponse = (HttpWebResponse)myRequest.GetResponse();
                 System.IO.StreamReader responseReader = new System.IO.StreamReader(myResponse.GetResponseStream(), System.Text.Encoding.UTF8);
                 result = responseReader.ReadToEnd();
+                myResponse.Close();
             }
             catch (Exception e)
             {
