@@ -121,11 +121,12 @@ create table SMS_UserRight (
     Value varchar(20) not null
 );
 
--- User levels of each user type (SMS_UserInfo.UserLevel holds LevelID).
+-- User levels of each second-level user type (SMS_UserInfo.UserLevel holds LevelID). TypeID is
+-- char(n), whose comparisons ignore trailing blanks as SQL Server's do (UserSendMessage pads it).
 create table SMS_UserLevel (
     LevelID varchar(20) primary key,
     LevelName varchar(50) not null,
-    TypeID varchar(20) not null
+    TypeID char(20) not null
 );
 
 -- Product groups.
@@ -257,17 +258,17 @@ insert into SMS_UserTypeInfo values
     ('02', '客户', '-1', 'CRM', 1, 'admin', localtimestamp, 'admin', localtimestamp),
     ('0201', 'VIP客户', '02', '', 0, 'admin', localtimestamp, 'admin', localtimestamp);
 insert into SMS_UserInfo values
-    ('admin', '管理员', '13800000000', 'admin@corp.cn', 1, 'HR', '人力资源系统', '', '01', '01', '华北大区', '0101', '京津分区', '110', '北京', 1, '北京城区', '1101', '北京市'),
-    ('wangming', '王明', '13800000001', 'wangming@corp.cn', 1, 'HR', '人力资源系统', '', '01', '02', '华东大区', '0201', '上海分区', '310', '上海', 4, '上海城区', '3101', '上海市'),
-    ('lilei', '李雷', '13800000002', 'lilei@corp.cn', 1, 'HR', '人力资源系统', '', '01', '01', '华北大区', '0101', '京津分区', '120', '天津', 2, '天津城区', '1201', '天津市'),
-    ('zhanghua', '张华', '13900000003', 'zhanghua@mail.cn', 1, 'CRM', '客户关系系统', '', '02', '02', '华东大区', '0202', '江苏分区', '320', '江苏', 5, '苏南', '3201', '南京市'),
+    ('admin', '管理员', '13800000000', 'admin@corp.cn', 1, 'HR', '人力资源系统', '1', '01', '01', '华北大区', '0101', '京津分区', '110', '北京', 1, '北京城区', '1101', '北京市'),
+    ('wangming', '王明', '13800000001', 'wangming@corp.cn', 1, 'HR', '人力资源系统', '2', '01', '02', '华东大区', '0201', '上海分区', '310', '上海', 4, '上海城区', '3101', '上海市'),
+    ('lilei', '李雷', '13800000002', 'lilei@corp.cn', 1, 'HR', '人力资源系统', '3', '01', '01', '华北大区', '0101', '京津分区', '120', '天津', 2, '天津城区', '1201', '天津市'),
+    ('zhanghua', '张华', '13900000003', 'zhanghua@mail.cn', 1, 'CRM', '客户关系系统', '4', '02', '02', '华东大区', '0202', '江苏分区', '320', '江苏', 5, '苏南', '3201', '南京市'),
     ('liuyang', '刘洋', '13900000004', 'liuyang@mail.cn', 0, 'CRM', '客户关系系统', '', '02', '01', '华北大区', '0102', '河北分区', '130', '河北', 3, '石家庄地区', '1301', '石家庄市');
 insert into SMS_DLXUserType values ('wangming', '0101'), ('lilei', '0102'), ('zhanghua', '0201');
 insert into SMS_UserSystemRelation (UserID, SystemID, ReceiveMessage) values
     ('admin', 'HR', 1), ('admin', 'CRM', 0), ('wangming', 'HR', 1), ('lilei', 'HR', 0),
     ('zhanghua', 'CRM', 1), ('liuyang', 'CRM', 1);
 insert into SMS_UserRight (UserID, Type, Value) values ('wangming', 'AREA', '02');
-insert into SMS_UserLevel values ('0101', '普通员工', '01'), ('0102', '经理', '01'), ('0201', '普通客户', '02'), ('0202', '重要客户', '02');
+insert into SMS_UserLevel values ('1', '普通员工', '0101'), ('2', '部门经理', '0101'), ('3', '实习生', '0102'), ('4', '普通客户', '0201'), ('5', '重要客户', '0201');
 insert into SMS_ProductInfo values ('P01', '笔记本'), ('P02', '台式机'), ('P03', '服务器');
 insert into SMS_SendLevel values ('1', '高(立即发送)'), ('2', '中'), ('3', '低');
 insert into SMS_RoleInfo (RoleName, IsValid, SendLevelName, SendLimitCount, SystemIDList, ProductIDList, TypeList, LevelList,

@@ -125,9 +125,9 @@ namespace SMS.Tests
             string east = Pick(web, "btn_Area", "华东大区");
             Assert.Equal("华北大区,华东大区", Value(east, "txt_AreaIDList"));
             Assert.Equal("", Value(east, "txt_SubareaIDList"));
-            Pick(web, "btn_Type", "客户");
-            Assert.Equal("客户-普通客户,客户-重要客户", PickerItems(web, "btn_Level"));
-            Pick(web, "btn_Level", "客户-重要客户");
+            Pick(web, "btn_Type", "VIP客户");
+            Assert.Equal("VIP客户-普通客户,VIP客户-重要客户", PickerItems(web, "btn_Level"));
+            Pick(web, "btn_Level", "VIP客户-重要客户");
 
             Assert.Equal("角色名称不能为空。", Alert(web.Submit("btn_Save", "txt_RoleName", " ")));
             Assert.Equal("短信发送限量不是合法的整数。", Alert(web.Submit("btn_Save", "txt_RoleName", name, "txt_SendLimitCount", "many")));
@@ -135,7 +135,7 @@ namespace SMS.Tests
             web.Submit("btn_Save", "txt_RoleName", name, "ddl_SendLevel", "1", "txt_SendLimitCount", "100");
             Assert.Equal("/messaging/RoleList.aspx", web.Url);
             Assert.Contains("<td>" + name + "</td><td>高(立即发送)</td><td>有效</td><td>100</td>", web.Page);
-            Assert.Equal("CRM,HR|01,02||客户|重要客户", Db.Scalar("messaging", "select concat(SystemIDList,'|',AreaIDList,'|',SubareaIDList,'|',TypeList,'|',LevelList) from SMS_RoleInfo where RoleName=@p0", name));
+            Assert.Equal("CRM,HR|01,02||VIP客户|重要客户", Db.Scalar("messaging", "select concat(SystemIDList,'|',AreaIDList,'|',SubareaIDList,'|',TypeList,'|',LevelList) from SMS_RoleInfo where RoleName=@p0", name));
 
             web.PostBack("修改", name);
             Assert.Equal("客户关系系统,人力资源系统", Value(web.Page, "txt_SystemIDList"));

@@ -95,6 +95,11 @@ namespace SMS.Tests
             choose.Submit("btn_Addlist", InRow(choose.Page, "lilei", "chk_Single"), "on");
             Assert.Contains("disabled", Regex.Match(choose.Page, "<input [^>]*name=\"" + Regex.Escape(InRow(choose.Page, "lilei", "chk_Single")) + "\"[^>]*>").Value);
             Assert.Equal(new[] { "wangming" }, Rows(choose.Submit("btn_Search", "ddl_Product", "P01"), "DataGrid1"));
+            choose.Submit(null, "__EVENTTARGET", "ddl_SystemType", "ddl_SystemType", "01", "ddl_Product", "-1");
+            choose.Submit(null, "__EVENTTARGET", "dpl_type", "dpl_type", "0101");
+            Assert.Equal(new[] { "--请选择--", "普通员工", "部门经理" }, MessagingRoleTests.Options(choose.Page, "ddl_Level"));
+            Assert.Empty(Rows(choose.Submit("btn_Search", "ddl_Level", "1"), "DataGrid1"));
+            Assert.Equal(new[] { "wangming" }, Rows(choose.Submit("btn_Search", "ddl_Level", "2"), "DataGrid1"));
             choose.Submit(null, "__EVENTTARGET", "chk_All", "chk_All", "on");
             choose.Submit("btn_Addlist");
 

@@ -7,7 +7,7 @@
 <form id="Form1" runat="server">
 <h2>选择接收人</h2>
 <p>系统 <asp:DropDownList ID="dpl_System" runat="server" AutoPostBack="true" /> 类型 <asp:DropDownList ID="ddl_SystemType" runat="server" AutoPostBack="true" />
-   <asp:DropDownList ID="dpl_type" runat="server" /> 级别 <asp:DropDownList ID="ddl_Level" runat="server" /> 产品 <asp:DropDownList ID="ddl_Product" runat="server" /></p>
+   <asp:DropDownList ID="dpl_type" runat="server" AutoPostBack="true" /> 级别 <asp:DropDownList ID="ddl_Level" runat="server" /> 产品 <asp:DropDownList ID="ddl_Product" runat="server" /></p>
 <p>区域 <asp:DropDownList ID="dpl_area" runat="server" AutoPostBack="true" /> <asp:DropDownList ID="dpl_SubArea" runat="server" AutoPostBack="true" />
    <asp:DropDownList ID="dpl_Province" runat="server" AutoPostBack="true" /> <asp:DropDownList ID="dpl_CityArea" runat="server" AutoPostBack="true" />
    <asp:DropDownList ID="dpl_City" runat="server" /></p>

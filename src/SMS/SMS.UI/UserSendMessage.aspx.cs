@@ -348,6 +348,7 @@ namespace SMS.UI
 
 		private void dpl_type_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			dpl_userlevelbind(dpl_type.SelectedValue);
 		}
 
 		private void AspNetPager1_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
