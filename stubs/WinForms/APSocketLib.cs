@@ -174,8 +174,7 @@ namespace APSocketLib
         public enum teleHRType
         {
             TXID,
-            TXSN,
-            TXSTATUS
+            TXSN
         }
 
         public DataSet XmlSerializerDataSet(string xml)
@@ -191,7 +190,7 @@ namespace APSocketLib
         /// </summary>
         public string getTeleTextCode(DataSet ds, teleHRType type)
         {
-            string column = type == teleHRType.TXID ? "TX_ID" : type == teleHRType.TXSN ? "TX_SN" : "TX_STATUS";
+            string column = type == teleHRType.TXID ? "TX_ID" : "TX_SN";
             DataTable head = ds.Tables["TX_HR"];
             return head == null || head.Rows.Count == 0 || !head.Columns.Contains(column) ? "" : head.Rows[0][column].ToString();
         }
