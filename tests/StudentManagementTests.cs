@@ -27,11 +27,15 @@ namespace SMS.Tests
         public void AdministratorManagesTeacherAndStudentAccounts()
         {
             var web = Web.Admin();
-            foreach (var page in new[] { "index", "Index", "AddTeacher", "AddStudent", "UpStd", "UpTech", "DelAcc", "config", "Amg" })
-                Assert.Contains("<form", web.Get("/Administrator/" + page) + "<form");
+            string[] pages = { "index", "Administrator", "Index", "Administrator", "AddTeacher", "Add a Teacher", "AddStudent", "Add a Student",
+                "UpStd", "Edit a Student", "UpTech", "Edit a Teacher", "DelAcc", "Delete an Account", "config", "Configure an Account", "Amg", "Accounts" };
+            for (int i = 0; i < pages.Length; i += 2)
+                Assert.Contains("<h2>" + pages[i + 1] + "</h2>", web.Get("/Administrator/" + pages[i]));
             string teacher = Web.Unique("Tea");
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/AddTech", "name", teacher, "add", "Pune", "course", "English", "user", "t", "passwd", "t"));
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/UpTeacher", "name", teacher, "newName", teacher + "x", "add", "Nashik"));
+            Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/accMg", "name", teacher + "x", "user", "tx", "passwd", "secret"));
+            Assert.Equal("tx/secret", Db.Scalar("student", "select UserName || '/' || Password from Teachers where Name=@p0", teacher + "x"));
 
             string student = AddStudent(web);
             web.Post("/Administrator/changeMarks", "Cname", "English", "Rname", student, "marks", "91");

@@ -140,7 +140,7 @@ namespace SMS.Models
         {
             SMSModelContainer111 sms = new SMSModelContainer111();
 
-            Student std = sms.Students.First(x => x.Name.Equals(name));
+            Student std = sms.Students.FirstOrDefault(x => x.Name.Equals(name));
             if (std != null)
             {
                 std.UserName = user;
@@ -149,7 +149,7 @@ namespace SMS.Models
             }
             else
             {
-                Teacher tech = sms.Teachers.First(x => x.Name.Equals(name));
+                Teacher tech = sms.Teachers.FirstOrDefault(x => x.Name.Equals(name));
                 if (tech != null)
                 {
                     tech.UserName = user;
