@@ -191,12 +191,17 @@ namespace SMS.Tests
             Assert.Equal("该代码已经存在,请更换!", Alert(web.Submit("btn_submit", "txt_SMSCode", "CX", "dpl_System", "HR")));
             Assert.Equal("提交成功!", Alert(web.Submit("btn_submit", "txt_SMSCode", code, "txt_SMSContent", "余额查询", "dpl_System", "HR", "dpl_type", "1")));
             Assert.Contains("<td>" + code + "</td><td>余额查询</td><td>是</td><td>人力资源系统</td>", web.Page);
+            Func<object> texts = () => Db.Scalar("messaging", "select concat(SMSContent, '|', SMSSQL) from SMS_RequestCodeInfo where SMSCode=@p0", code);
+            Assert.Equal("余额查询|", texts());
 
             Assert.Contains("id=\"lbl_SMSContent\">余额查询<", web.Submit(InRow(web.Page, code, "btn_view")));
             web.Submit(InRow(web.Page, code, "btn_Update"));
             Assert.Contains("disabled", Regex.Match(web.Page, "<input [^>]*name=\"txt_SMSCode\"[^>]*>").Value);
-            Assert.Equal("提交成功!", Alert(web.Submit("btn_submit", "txt_SMSContent", "余额", "dpl_System", "CRM", "dpl_type", "0")));
+            Assert.Equal("提交成功!", Alert(web.Submit("btn_submit", "txt_SMSContent", "余额", "txt_SMSSql", "select 1\nfrom x", "dpl_System", "CRM", "dpl_type", "0")));
             Assert.Contains("<td>" + code + "</td><td>余额</td><td>否</td><td>客户关系系统</td>", web.Page);
+            web.Submit(InRow(web.Page, code, "btn_Update"));
+            Assert.Equal("提交成功!", Alert(web.Submit("btn_submit")));
+            Assert.Equal("余额|select 1\nfrom x", texts());
 
             web.Submit(InRow(web.Page, code, "btn_Del"));
             Assert.DoesNotContain("<td>" + code + "</td>", web.Page);

@@ -136,6 +136,13 @@ namespace SMS.Tests
             Assert.Contains(">" + content + "<", history.Window().Get("/messaging/MessageDetail.aspx?id=" + id));
             Assert.Empty(Rows(history.Submit("btn_select", "txt_StartTime", DateTime.Now.AddDays(2).ToString("yyyy-MM-dd"), "txt_EndTime", ""), "DataGrid1"));
             Assert.Empty(Rows(Operator("MessageSelect.aspx", "lilei").Submit("btn_select", "txt_StartTime", tomorrow), "DataGrid1"));
+
+            string paged = Web.Unique("pg");
+            Db.Scalar("messaging", "insert into SMS_MessageReceiveHistory (UserID, MessageContent, SendTime, SystemID, IsSuccess) select @p0, 'x', '2009-06-01', 'HR', 1 from generate_series(1, 25)", paged);
+            var admin = Operator("MessageSelect.aspx");
+            Assert.Equal(20, Rows(admin.Submit("btn_select", "txt_UserID", paged, "txt_StartTime", "2009-06-01", "txt_EndTime", "2009-06-01"), "DataGrid1").Length);
+            Assert.Contains("当前页：<font color=\"red\">1</font> /<font color=\"blue\">2</font>", admin.Page);
+            Assert.Equal(5, Rows(admin.Submit(null, "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "2"), "DataGrid1").Length);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SMS.Tests
@@ -16,6 +17,20 @@ namespace SMS.Tests
         static int LogCount(string obj)
         {
             return Convert.ToInt32(Db.Scalar("messaging", "select count(*) from SMS_Log where OperatorObj=@p0", obj));
+        }
+
+        [Fact]
+        public void EveryPageLinkedFromTheStartPageHasTheOperator()
+        {
+            var web = Operator("Default.aspx");
+            var links = Regex.Matches(web.Page, "href=\"(\\w+\\.aspx)\"");
+            Assert.Equal(18, links.Count);
+            foreach (Match link in links)
+            {
+                string page = web.Get("/messaging/" + link.Groups[1].Value);
+                Assert.Equal("/messaging/" + link.Groups[1].Value, web.Url);
+                Assert.DoesNotContain("您不是管理员", page);
+            }
         }
 
         [Fact]

@@ -144,6 +144,8 @@ namespace SMS.Tests
                     if (value == null || o.Groups[1].Value.Contains("selected")) value = Attr(o.Groups[1].Value, "value");
                 if (value != null) form[System.Net.WebUtility.HtmlDecode(select.Groups[1].Value)] = System.Net.WebUtility.HtmlDecode(value);
             }
+            foreach (Match area in Regex.Matches(page, "<textarea [^>]*name=\"([^\"]*)\"[^>]*>\r?\n?(.*?)</textarea>", RegexOptions.Singleline))
+                form[System.Net.WebUtility.HtmlDecode(area.Groups[1].Value)] = System.Net.WebUtility.HtmlDecode(area.Groups[2].Value);
             return form;
         }
 

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" Inherits="Lenovo.Web.UI.Page" %>
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>短信管理</title></head>

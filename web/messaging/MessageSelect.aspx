@@ -39,7 +39,7 @@ function dialog(target, url, title, width, height) {
         <asp:TemplateColumn><ItemTemplate><asp:Button ID="btn_Detail" runat="server" Text="内容" /></ItemTemplate></asp:TemplateColumn>
     </Columns>
 </asp:DataGrid>
-<webdiyer:AspNetPager ID="AspNetPager1" runat="server" />
+<webdiyer:AspNetPager ID="AspNetPager1" runat="server" PageSize="20" />
 </form>
 </body>
 </html>

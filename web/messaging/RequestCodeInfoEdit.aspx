@@ -2,6 +2,10 @@
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>上行短信代码维护</title></head>
+<script runat="server">
+    // Mono indents what the server-side Table1 holds, the text of its multi-line boxes too: render without indenting.
+    protected override void Render(HtmlTextWriter writer) { base.Render(new HtmlTextWriter(writer.InnerWriter, "")); }
+</script>
 <body>
 <form id="Form1" runat="server">
 <h2>上行短信代码维护</h2>
