@@ -95,15 +95,21 @@ namespace SMS.Tests
             string surname = Web.Unique("Card");
             int gr = random.Next(10000, 99999);
             AdmissionTests.Admit(web, surname, gr);
-            Assert.Contains("Set colours", web.Get("/StudentMaster/SelectIdCardTemplate"));
+            Assert.Contains("href=\"/StudentMaster/IDHeaderFile\"", web.Get("/StudentMaster/GetSearchResult"));
+            web.Post("/StudentMaster/Searchresult", "searchkeyword", surname, "standard_id", "", "class_id", "", "passing_year", "");
+            Assert.Contains("href=\"/StudentMaster/SelectIdCardTemplate\"", web.Get("/StudentMaster/IDHeaderFile"));
+            Assert.Equal("\"bannertmp_header_SMS.png__St. Mary\\u0027s\"", web.PostFiles("/StudentMaster/IDHeaderFile",
+                new[] { "address", "St. Mary's" }, "file", "banner.png", new byte[] { 1 }));
+            Assert.Contains("href=\"/StudentMaster/GetIdCard\"", web.Get("/StudentMaster/SelectIdCardTemplate"));
             Assert.Equal("\"2\"", web.Get("/StudentMaster/setidcardtemplate?template=2"));
             Assert.Equal("\"success\"", web.Get("/StudentMaster/setidcardparameters?id_bg=white&id_border=blue&id_caption=red&id_val=black"));
-            Assert.Contains("colours = { bg: 'white', border: 'blue'", web.Get("/StudentMaster/GetIdCard"));
-            web.Get("/StudentMaster/IDHeaderFile");
-            Assert.Equal("\"bannertmp_header_SMS.png__Sunrise School\"", web.PostFiles("/StudentMaster/IDHeaderFile",
-                new[] { "address", "Sunrise School" }, "file", "banner.png", new byte[] { 1 }));
+            string card = web.Get("/StudentMaster/GetIdCard");
+            Assert.Contains("colours = { bg: 'white', border: 'blue'", card);
+            Assert.Contains("var template = '2', address = 'St. Mary\\u0027s'", card);
+            Assert.Contains("var banner = '/Images/UploadImages/IDImageBanner/bannertmp_header_SMS.png'", card);
+            web.Get("/StudentMaster/setidcardtemplate?template=1");
+            Assert.Contains("var template = '1'", web.Get("/StudentMaster/GetIdCard"));
 
-            web.Post("/StudentMaster/Searchresult", "searchkeyword", surname, "standard_id", "", "class_id", "", "passing_year", "");
             string cards = web.Get("/StudentMaster/IdCarddetails");
             Assert.Contains("\"gr_no\":" + gr + ",\"standard_id\":\"STANDARD5\",\"standard\":\"5th\"", cards);
             Assert.Contains("\"city_name\":\"Mumbai\"", cards);
