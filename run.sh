@@ -2,11 +2,11 @@
 # The SMS programs: ./run.sh build | start | smsform | stop | test
 #   start  builds, starts PostgreSQL (data in .run/pg, port 5433; db/*.sql loaded into a new database),
 #          the SQL Server stand-in (stubs/SqlServer, port 1433), the SMS web services stand-in
-#          (stubs/SmsServices, port 8091) and the web programs on
-#          http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
+#          (stubs/SmsServices, port 8091), the CTI server and SMS gateway stand-ins and the web
+#          programs on http://127.0.0.1:8080/ (nginx + fastcgi-mono-server4)
 #   smsform  builds and starts the SMS form (Windows Forms, under Xvfb when there is no display)
-#          with its stand-ins: the CTI server (stubs/CtiServer, port 9100) and the SMS gateway
-#          (stubs/SmsGateway, port 8092)
+#          with its stand-ins (as start does): the CTI server (stubs/CtiServer, port 9100) and the
+#          SMS gateway (stubs/SmsGateway, port 8092)
 #   stop   stops what start started
 #   test   builds, starts, and runs the tests (xunit console runner under Mono)
 set -e
