@@ -46,6 +46,13 @@ namespace SMS.Tests
             string image = Convert.ToBase64String(new byte[] { 1, 2, 3 });
             string lc = web.Post("/AdmissionInquiry/sub_lc_image", "lc_imageData", image, "surname", surname, "name", "Ravi");
             Assert.Equal("\"_admin_" + surname + "_Ravi_LCSMS.png\"", lc);
+            // folders in the name take the image no further than its own folder
+            Assert.Equal("\"" + surname + "_Ravi_LCSMS.png\"", web.Post("/AdmissionInquiry/sub_lc_image", "lc_imageData", image, "surname", "../../" + surname, "name", "Ravi"));
+            Assert.True(File.Exists(Uploads + "LeavingCertificate/" + surname + "_Ravi_LCSMS.png"));
+            // only an image is taken: a page is not stored where the site would run it
+            web.PostFiles("/AdmissionInquiry/AddAdmissionInquiry", new List<string>(Inquiry(surname + "x")) { "student_file", "FILE", "marksheet_file", "", "lc_file", "" }.ToArray(),
+                "file", surname + ".aspx", new byte[] { 9, 9 });
+            Assert.False(File.Exists(Uploads + "student_photo/" + surname + "_admin_SMS.aspx"));
             var fields = new List<string>(Inquiry(surname)) { "student_file", "FILE", "marksheet_file", "", "lc_file", lc.Trim('"') };
             string page = web.PostFiles("/AdmissionInquiry/AddAdmissionInquiry", fields.ToArray(), "file", surname + ".png", new byte[] { 9, 9 });
             Assert.Contains("Admission Inquiry saved successfully!!", page);
@@ -61,7 +68,13 @@ namespace SMS.Tests
             string surname = Web.Unique("Cnl");
             web.PostFiles("/AdmissionInquiry/AddAdmissionInquiry", Inquiry(surname), null, null, null);
             string id = RefIdOf(web.Get("/AdmissionInquiry/GetAllinquiryDetails"), surname);
-            string list = web.Get("/AdmissionInquiry/change_inq_status_to_cancel?ref_id=" + id);
+            string token = web.Token();
+            // a link followed from another site cancels nothing
+            web.Strict = false;
+            web.Get("/AdmissionInquiry/change_inq_status_to_cancel?ref_id=" + id);
+            web.Strict = true;
+            Assert.DoesNotMatch(id + @"</td>(\s*<td>[^<]*</td>){6}\s*<td>Cancelled</td>", web.Get("/AdmissionInquiry/GetAllinquiryDetails"));
+            string list = web.Post("/AdmissionInquiry/change_inq_status_to_cancel", "ref_id", id, "__RequestVerificationToken", token);
             Assert.Matches(id + @"</td>(\s*<td>[^<]*</td>){6}\s*<td>Cancelled</td>", list);
         }
 

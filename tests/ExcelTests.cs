@@ -12,7 +12,7 @@ namespace SMS.Tests
         static readonly Random random = new Random();
 
         // The blank format, filled with a student per GR number (the first one with its email left
-        // blank and a parent row), as a user fills it.
+        // blank and a parent row; a GR number 0 left blank), as a user fills it.
         static byte[] Workbook(Web web, params int[] grs)
         {
             using (var wb = new XLWorkbook(new MemoryStream(web.Download("/ExportImportInformation/BlankFormat"))))
@@ -21,7 +21,7 @@ namespace SMS.Tests
                 for (int i = 0; i < grs.Length; i++)
                 {
                     string[] row = { "Joshi" + grs[i], "Amit", "Vijay", "Male", "2012-01-15", "9876500001", i == 0 ? "" : "a@j.in", "2nd", "78",
-                        "Hindu", "", "1 Park St", "Gujarat", "Surat", "Indian", "Gujarati", "", "Old School", "2024-03-31", "", "", "5th", "A", "11", grs[i].ToString() };
+                        "Hindu", "", "1 Park St", "Gujarat", "Surat", "Indian", "Gujarati", "", "Old School", "2024-03-31", "", "", "5th", "A", "11", grs[i] == 0 ? "" : grs[i].ToString() };
                     for (int c = 0; c < row.Length; c++)
                         if (row[c] != "") students.Cell(i + 2, c + 1).Value = row[c];
                 }
@@ -102,6 +102,13 @@ namespace SMS.Tests
             Assert.Contains("<td>Rows left out</td><td>1</td>", report);
             Assert.Contains("\"gr_no\":" + (gr + 1), web.Post("/StudentMaster/Searchresult", "searchkeyword", (gr + 1).ToString(),
                 "standard_id", "", "class_id", "", "passing_year", ""));
+            // the row left out gives its parent to no student: the first import's parent stays the only one
+            Assert.Equal(1, Convert.ToInt32(Db.Scalar("school", "select count(*) from tbl_parent_detail p join tbl_student_master s on s.ref_id = p.stu_master_id where s.gr_no = @p0", gr)));
+
+            // a row without its GR number is left out at the confirmation too
+            web.Get("/ExportImportInformation/ImportFile");
+            Assert.Equal("\"false__false__true\"", Import(web, "blank.xlsx", Workbook(web, gr, 0)));
+            Assert.Contains("<td>Rows left out</td><td>2</td>", web.Post("/ExportImportInformation/confirmationview", "confirm", "1"));
         }
 
         [Fact]
@@ -109,6 +116,12 @@ namespace SMS.Tests
         {
             var web = Importer();
             Assert.Equal("\"true__false__false\"", Import(web, "notes.txt", new byte[] { 65 }, "text/plain"));
+            // neither upload stores a file that is no workbook, which the site would serve or run
+            string page = Web.Unique("page") + ".aspx";
+            Assert.Equal("0", web.PostFiles("/ExportImportInformation/UploadHandler", new string[0], "file", "count" + page, new byte[] { 65 }, "text/plain"));
+            Import(web, page, new byte[] { 65 }, "text/plain");
+            foreach (string name in new[] { "count" + page, page })
+                Assert.False(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../web/ExcelFiles/" + name)));
             Assert.Equal("\"false__true__false\"", Import(web, "book.xls", Workbook(web, 1)));
         }
 

@@ -29,27 +29,36 @@ namespace SMS.Tests
         {
             var web = Web.Admin();
             string id = AdmissionTests.Admit(web, Web.Unique("Fam"), random.Next(10000, 99999));
-            Assert.Contains("Parent Detail saved Successfully!!", web.Get("/StudentMaster/add_parent_detail?ref_id=" + id +
-                "&name=Suresh&relation=Father&qualification=BCom&profession=Trader&con_no=9811111111"));
-            Assert.Contains("Guardian Detail saved", web.Get("/StudentMaster/add_guardian_detail?ref_id=" + id +
-                "&name=Anil&relation=Uncle&qualification=BA&profession=Clerk&con_no="));
-            Assert.Contains("Sibling Detail saved", web.Get("/StudentMaster/add_sibling_detail?ref_id=" + id +
-                "&name=Neha&relation=Sister&school=DPS&standard=3rd"));
-            Assert.Contains("Medical Detail saved", web.Get("/StudentMaster/add_medical_detail?ref_id=" + id +
-                "&gr_no=1&height=140&weight=35&blood_group=B%2B&body_weakness=no&weakness_description=&remark=fit&report_date=2025-06-01"));
+            web.Get("/StudentMaster/GetStudentInfo?ref_id=" + id);
+            string token = web.Token();
+            Assert.Contains("Parent Detail saved Successfully!!", web.Post("/StudentMaster/add_parent_detail", "ref_id", id,
+                "name", "Suresh", "relation", "Father", "qualification", "BCom", "profession", "Trader", "con_no", "9811111111", "__RequestVerificationToken", token));
+            Assert.Contains("Guardian Detail saved", web.Post("/StudentMaster/add_guardian_detail", "ref_id", id,
+                "name", "Anil", "relation", "Uncle", "qualification", "BA", "profession", "Clerk", "con_no", "", "__RequestVerificationToken", token));
+            Assert.Contains("Sibling Detail saved", web.Post("/StudentMaster/add_sibling_detail", "ref_id", id,
+                "name", "Neha", "relation", "Sister", "school", "DPS", "standard", "3rd", "__RequestVerificationToken", token));
+            Assert.Contains("Medical Detail saved", web.Post("/StudentMaster/add_medical_detail", "ref_id", id, "gr_no", "1", "height", "140", "weight", "35",
+                "blood_group", "B+", "body_weakness", "no", "weakness_description", "", "remark", "fit", "report_date", "2025-06-01", "__RequestVerificationToken", token));
             // a medical record needs its GR number
-            Assert.Contains("Couldnt be Saved", web.Get("/StudentMaster/add_medical_detail?ref_id=" + id + "&gr_no=&height=1&report_date=2025-06-01"));
+            Assert.Contains("Couldnt be Saved", web.Post("/StudentMaster/add_medical_detail", "ref_id", id, "gr_no", "", "height", "1", "report_date", "2025-06-01",
+                "__RequestVerificationToken", token));
 
             string parents = web.Post("/StudentMaster/editparentdetail", "ref_id", id);
             string parent = Regex.Match(parents, "\"parent_id\":\"(PARENT\\d+)\"").Groups[1].Value;
-            Assert.Contains("updated Successfully", web.Get("/StudentMaster/editparentdetails?ref_id=" + parent +
-                "&name=Suresh+M&relation=Father&qualification=MCom&profession=Trader&con_no=9811111112"));
+            // a link followed from another site changes nothing
+            web.Strict = false;
+            web.Get("/StudentMaster/editparentdetails?ref_id=" + parent + "&name=Forged&relation=Father");
+            web.Strict = true;
+            Assert.Contains("updated Successfully", web.Post("/StudentMaster/editparentdetails", "ref_id", parent,
+                "name", "Suresh M", "relation", "Father", "qualification", "MCom", "profession", "Trader", "con_no", "9811111112", "__RequestVerificationToken", token));
 
             string info = web.Get("/StudentMaster/GetStudentInfo?ref_id=" + id);
             string medical = Regex.Match(info, "name=\"medical_id\" type=\"hidden\" value=\"(MEDICAL\\d+)\"").Groups[1].Value;
-            Assert.Contains("Medical Details updated", web.Get("/StudentMaster/editmedicalInfo?medical_id=" + medical + "&ref_id=" + id +
-                "&gr_no=1&height=141&weight=36&blood_group=B%2B&body_weakness=no&weakness_description=&remark=fit&report_date=2025-06-02"));
+            Assert.Contains("Medical Details updated", web.Post("/StudentMaster/editmedicalInfo", "medical_id", medical, "ref_id", id,
+                "gr_no", "1", "height", "141", "weight", "36", "blood_group", "B+", "body_weakness", "no", "weakness_description", "", "remark", "fit",
+                "report_date", "2025-06-02", "__RequestVerificationToken", token));
             info = web.Get("/StudentMaster/GetStudentInfo?ref_id=" + id);
+            Assert.DoesNotContain("Forged", info);
             Assert.Contains("value=\"Suresh M\"", info);
             Assert.Contains("value=\"MCom\"", info);
             Assert.Contains("value=\"Anil\"", info);
@@ -70,6 +79,10 @@ namespace SMS.Tests
 
             string photo = web.PostFiles("/StudentMaster/sub_student_file", new string[0], "file", "me.png", new byte[] { 1 });
             Assert.Equal("\"me_admin_SMS.png\"", photo);
+            // a name of several dots keeps its own extension; a page is not taken
+            Assert.Equal("\"me.at.home_admin_SMS.png\"", web.PostFiles("/StudentMaster/sub_student_file", new string[0], "file", "me.at.home.png", new byte[] { 1 }));
+            Assert.Equal("\"\"", web.PostFiles("/StudentMaster/sub_student_file", new string[0], "file", surname + ".aspx", new byte[] { 1 }));
+            Assert.False(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../web/Images/UploadImages/student_photo/" + surname + "_admin_SMS.aspx")));
             Assert.Contains("<h2>Students</h2>", web.PostFiles("/StudentMaster/EditStudentDetails", new[] { "ref_id", id,
                 "surname", surname, "name", "Kiran", "fathername", "Suresh", "gender", "Male", "dob", "2011-09-09",
                 "contact_no", "9000000001", "pre_standard", "STANDARD4", "pre_standard_perc", "75", "selectedStandardId", "STANDARD5",
@@ -77,11 +90,12 @@ namespace SMS.Tests
                 "student_file", "me_admin_SMS.png", "marksheet_file", "", "lc_file", "" }, null, null, null));
             Assert.Contains("6 Hill Rd", web.Get("/StudentMaster/GetStudentInfo?ref_id=" + id));
 
-            Assert.Contains("Student detail Updated Successfully!!", web.Get("/StudentMaster/EditStudentDetailss?ref_id=" + id +
-                "&surname=" + surname + "&name=Kiran&fathername=Suresh&dob=2011-09-09&gender=Male&email=k@m.in&contact_no=9000000001" +
-                "&student_photo=me_admin_SMS.png&standard_id=STANDARD5&class_id=&pre_standard=STANDARD4&pre_standard_perc=76" +
-                "&religion=Jain&address=7+Hill+Rd&selectedStateId=2&selectedcityId=4&nationality=Indian&last_passing_year=2022-04-01" +
-                "&student_file=me_admin_SMS.png&marksheet_file=&lc_file="));
+            web.Get("/StudentMaster/EditStudentDetails?ref_id=" + id);
+            Assert.Contains("Student detail Updated Successfully!!", web.Post("/StudentMaster/EditStudentDetailss", "ref_id", id,
+                "surname", surname, "name", "Kiran", "fathername", "Suresh", "dob", "2011-09-09", "gender", "Male", "email", "k@m.in", "contact_no", "9000000001",
+                "student_photo", "me_admin_SMS.png", "standard_id", "STANDARD5", "class_id", "", "pre_standard", "STANDARD4", "pre_standard_perc", "76",
+                "religion", "Jain", "address", "7 Hill Rd", "selectedStateId", "2", "selectedcityId", "4", "nationality", "Indian", "last_passing_year", "2022-04-01",
+                "student_file", "me_admin_SMS.png", "marksheet_file", "", "lc_file", "", "__RequestVerificationToken", web.Token()));
             string info = web.Get("/StudentMaster/GetStudentInfo?ref_id=" + id);
             Assert.Contains("7 Hill Rd", info);
             Assert.Contains("(2022)", info);
@@ -116,6 +130,10 @@ namespace SMS.Tests
             Assert.Equal("\"" + gr + "_IdCard.png\"", web.Post("/StudentMaster/SAVEIDCARD", "ImageDataa", Convert.ToBase64String(new byte[] { 7 }),
                 "firstname", "Kiran", "Middlename", surname, "standard", "5th", "classname", "A", "gr_no", gr.ToString()));
             Assert.True(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../web/Images/UploadImages/IdCards/5th/A/" + gr + "_IdCard.png")));
+            // a standard that names folders takes the card out of the ID card folder no more
+            Assert.Equal("\"\"", web.Post("/StudentMaster/SAVEIDCARD", "ImageDataa", Convert.ToBase64String(new byte[] { 7 }),
+                "firstname", "Kiran", "Middlename", surname, "standard", "../..", "classname", surname, "gr_no", gr.ToString()));
+            Assert.False(Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../web/Images/UploadImages/" + surname)));
         }
     }
 }

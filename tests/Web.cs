@@ -92,6 +92,12 @@ namespace SMS.Tests
             return Read(client.PostAsync(Root + path, form).Result);
         }
 
+        // MVC: the anti-forgery field of the last page, which a post that changes data carries.
+        public string Token()
+        {
+            return Regex.Match(Page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]*)\"").Groups[1].Value;
+        }
+
         // WebForms: posts the last page's form back as a browser does (its hidden fields, the values
         // its inputs hold, the fields given), pressed with the button given.
         public string Submit(string button, params string[] fields)

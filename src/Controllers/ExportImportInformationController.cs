@@ -40,9 +40,11 @@ namespace SMS.Controllers
         public JsonResult UploadHandler()
         {
             HttpPostedFileBase file = Request.Files[0];
+            if (Path.GetExtension(file.FileName) != ".xlsx")
+                return Json(0);
             String path = Server.MapPath("~/ExcelFiles/");
             file.SaveAs(Path.Combine(path, Path.GetFileName(file.FileName)));
-            string fiename = file.FileName;
+            string fiename = Path.GetFileName(file.FileName);
             int totalrow = GetTotalRecords(fiename);
             return Json(totalrow);
         }
@@ -150,14 +152,15 @@ namespace SMS.Controllers
 
             HttpPostedFileBase file = Request.Files[0];
             String path = Server.MapPath("~/ExcelFiles/");
-            file.SaveAs(Path.Combine(path, Path.GetFileName(file.FileName)));
+            if (Path.GetExtension(file.FileName) == ".xlsx")
+                file.SaveAs(Path.Combine(path, Path.GetFileName(file.FileName)));
 
             if (file.FileName != null)
             {
                 ExportImportInformationBO abc = new ExportImportInformationBO();
                 lstGR = GetExistingGr();
                 string extenstion = file.ContentType;
-                string fileName = file.FileName;
+                string fileName = Path.GetFileName(file.FileName);
                 int length = file.ContentLength;
                 if (extenstion == "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")
                 {
@@ -411,7 +414,7 @@ namespace SMS.Controllers
                                 lstGRDuplicate.Add(item + " Roll Number is missing at Row no " + (i + 1));
                             }
                         }
-                        if (isconfirm == "NO")
+                        if (isconfirm == "NO" || dataSet.Tables[0].Rows[i]["gr_no"].ToString() == "")
                         {
                             if (dataSet.Tables[0].Rows[i]["gr_no"].ToString() == "")
                             {
@@ -707,6 +710,9 @@ namespace SMS.Controllers
             {
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
+                    // a row left out has no student of its own to take the details
+                    if (lstGRDuplicate1.Contains(Convert.ToInt32(ds.Tables[0].Rows[i]["gr_no"].ToString())))
+                        continue;
 
                     SqlCommand msc = new SqlCommand(@"select ref_id from tbl_student_master where gr_no=@gr_no", con);
                     msc.Parameters.AddWithValue("@gr_no", ds.Tables[0].Rows[i]["gr_no"].ToString());

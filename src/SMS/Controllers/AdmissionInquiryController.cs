@@ -13,6 +13,17 @@ namespace SMS.Controllers
         private const string StudentImagePath = "~/Images/UploadImages/student_photo/";
         private const string ResultImagePath = "~/Images/UploadImages/ResultDocument/";
         private const string LCIMAGEPATH = "~/Images/UploadImages/LeavingCertificate/";
+        private static readonly string[] ImageTypes = { "png", "jpg", "jpeg", "gif", "bmp" };
+
+        // The uploaded file's name and extension, without the folders the client sent with it;
+        // only an image is taken into the upload folders, which the site serves.
+        internal static string[] UploadedName(HttpPostedFileBase file)
+        {
+            string extension = Path.GetExtension(file.FileName).TrimStart('.');
+            if (Array.IndexOf(ImageTypes, extension.ToLower()) < 0)
+                throw new InvalidDataException("Not an image: " + file.FileName);
+            return new[] { Path.GetFileNameWithoutExtension(file.FileName), extension };
+        }
         
         public ActionResult Index()
         {
@@ -86,7 +97,7 @@ namespace SMS.Controllers
             string imageName = "";
             try
             {
-                imageName = "_" + Session["username"].ToString() + "_"+surname +"_"+ name + "SMS.png";
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_"+surname +"_"+ name + "SMS.png");
 
 
                 using (FileStream fs = new FileStream(Server.MapPath(StudentImagePath + imageName), FileMode.Create))
@@ -117,7 +128,7 @@ namespace SMS.Controllers
             string imageName = "";
             try
             {
-                imageName = "_" + Session["username"].ToString() + "_"+surname +"_"+ name + "_resultSMS.png";
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_"+surname +"_"+ name + "_resultSMS.png");
                 using (FileStream fs = new FileStream(Server.MapPath(ResultImagePath + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
@@ -145,7 +156,7 @@ namespace SMS.Controllers
             string imageName = "";
             try
             {
-                imageName = "_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png";
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png");
                 using (FileStream fs = new FileStream(Server.MapPath(LCIMAGEPATH + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
@@ -190,7 +201,7 @@ namespace SMS.Controllers
                 
                 if (student_file == "FILE")
                 {
-                    string[] arr1 = file.FileName.Split('.');
+                    string[] arr1 = UploadedName(file);
                     arr1[0] = arr1[0] + "_" + Session["username"].ToString() + "_SMS.";
                     string fn = arr1[0] + arr1[1];
                      filename = Server.MapPath(StudentImagePath + fn);
@@ -205,7 +216,7 @@ namespace SMS.Controllers
 
                 if (marksheet_file == "FILE")
                 {
-                    string[] arr2 = resultfile.FileName.Split('.');
+                    string[] arr2 = UploadedName(resultfile);
                     arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "_SMS.";
                     string fns = arr2[0] + arr2[1];
                      resultfilename = Server.MapPath(ResultImagePath + fns);
@@ -220,7 +231,7 @@ namespace SMS.Controllers
 
                 if (lc_file == "FILE")
                 {
-                    string[] arr2 = lcfile.FileName.Split('.');
+                    string[] arr2 = UploadedName(lcfile);
                     arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "LC_SMS.";
                     string fns = arr2[0] + arr2[1];
                      lc_filename = Server.MapPath(LCIMAGEPATH + fns);
@@ -300,7 +311,7 @@ namespace SMS.Controllers
 
                 if (student_file == "FILE")
                 {
-                    string[] arr1 = file.FileName.Split('.');
+                    string[] arr1 = UploadedName(file);
                     arr1[0] = arr1[0] + "_" + Session["username"].ToString() + "_SMS.";
                     string fn = arr1[0] + arr1[1];
                     filename = Server.MapPath(StudentImagePath + fn);
@@ -315,7 +326,7 @@ namespace SMS.Controllers
 
                 if (marksheet_file == "FILE")
                 {
-                    string[] arr2 = resultfile.FileName.Split('.');
+                    string[] arr2 = UploadedName(resultfile);
                     arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "_SMS.";
                     string fns = arr2[0] + arr2[1];
                     resultfilename = Server.MapPath(ResultImagePath + fns);
@@ -330,7 +341,7 @@ namespace SMS.Controllers
 
                 if (lc_file == "FILE")
                 {
-                    string[] arr2 = lcfile.FileName.Split('.');
+                    string[] arr2 = UploadedName(lcfile);
                     arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "LC_SMS.";
                     string fns = arr2[0] + arr2[1];
                     lc_filename = Server.MapPath(LCIMAGEPATH + fns);
@@ -421,7 +432,7 @@ namespace SMS.Controllers
                 {
                     if (file != null)
                     {
-                        string[] arr1 = file.FileName.Split('.');
+                        string[] arr1 = UploadedName(file);
                         arr1[0] = arr1[0] + "_" + Session["username"].ToString() + "_SMS." ;
                         string fn = arr1[0] + arr1[1];
                         filename = Server.MapPath(StudentImagePath + fn);
@@ -442,7 +453,7 @@ namespace SMS.Controllers
                 {
                     if (resultfile != null)
                     {
-                        string[] arr2 = resultfile.FileName.Split('.');
+                        string[] arr2 = UploadedName(resultfile);
                         arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "_SMS.";
                         string fns = arr2[0] + arr2[1];
                         resultfilename = Server.MapPath(ResultImagePath + fns);
@@ -464,7 +475,7 @@ namespace SMS.Controllers
                 {
                     if (lcfile != null)
                     {
-                        string[] arr2 = lcfile.FileName.Split('.');
+                        string[] arr2 = UploadedName(lcfile);
                         arr2[0] = arr2[0] + "_" + Session["username"].ToString() + "LC_SMS." ;
                         string fns = arr2[0] + arr2[1];
                         lc_filename = Server.MapPath(LCIMAGEPATH + fns);
@@ -559,6 +570,8 @@ namespace SMS.Controllers
         }
         
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public ActionResult change_inq_status_to_cancel(AdmissionInquiryBO obj)
         {
             try  

@@ -146,6 +146,8 @@ namespace SMS.Controllers
             }
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult add_parent_detail(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
 
@@ -164,6 +166,8 @@ namespace SMS.Controllers
             return Json(msg, JsonRequestBehavior.AllowGet);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult add_guardian_detail(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
             string msg = "";
@@ -181,6 +185,8 @@ namespace SMS.Controllers
             return Json(msg, JsonRequestBehavior.AllowGet);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult add_sibling_detail(string ref_id, string name, string relation, string school, string standard)
         {
             string msg = "";
@@ -198,6 +204,8 @@ namespace SMS.Controllers
             return Json(msg, JsonRequestBehavior.AllowGet);
         }
 
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult add_medical_detail(string ref_id, string gr_no, string height, string weight, string blood_group, string body_weakness, string weakness_description, string remark, string report_date)
         {
             string msg = "";
@@ -278,7 +286,7 @@ namespace SMS.Controllers
 
             try
             {
-                IMB64 = "_" + Session["username"].ToString() + "_" + surname + "_" + name + "SMS.png";
+                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "SMS.png");
                 using (FileStream fs = new FileStream(Server.MapPath(StudentImagePath + IMB64), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
@@ -308,7 +316,7 @@ namespace SMS.Controllers
 
             try
             {
-                IMB64 = "_" + Session["username"].ToString() + "_" + surname + "_" + name + "_resultSMS.png";
+                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_resultSMS.png");
                 using (FileStream fs = new FileStream(Server.MapPath(ResultImagePath + IMB64), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
@@ -338,7 +346,7 @@ namespace SMS.Controllers
 
             try
             {
-                IMB64 = "_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png";
+                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png");
                 using (FileStream fs = new FileStream(Server.MapPath(LCIMAGEPATH + IMB64), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
@@ -361,7 +369,8 @@ namespace SMS.Controllers
             return Json(IMB64);
         }
 
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult EditStudentDetailss(string surname, string ref_id, string name, string fathername, string dob, string gender, string email, string contact_no, string student_photo,
                                                 string standard_id, string class_id, string pre_standard, string pre_standard_perc, string last_marksheet, string leaving_certi, string religion, string caste,
                                                 string address, string selectedStateId, string selectedcityId, string nationality, string mother_tongue, string body_illness, string last_school_name,
@@ -428,7 +437,8 @@ namespace SMS.Controllers
         }
 
 
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult editparentdetails(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
             string msg = "";
@@ -447,7 +457,8 @@ namespace SMS.Controllers
             return Json(msg, JsonRequestBehavior.AllowGet);
 
         }
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult updateguardianinfo(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
             string msg = "";
@@ -466,7 +477,8 @@ namespace SMS.Controllers
             return Json(msg, JsonRequestBehavior.AllowGet);
         }
 
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult updatesiblinginfo(string ref_id, string name, string school, string standard, string relation)
         {
             string msg = "";
@@ -486,7 +498,8 @@ namespace SMS.Controllers
 
         }
 
-        [HttpGet]
+        [HttpPost]
+        [ValidateAntiForgeryToken]
         public JsonResult editmedicalInfo(string medical_id, string ref_id, string gr_no, string height, string weight, string blood_group, string body_weakness, string weakness_description, string remark, string report_date)
         {
             string msg = "";
@@ -528,7 +541,7 @@ namespace SMS.Controllers
                     if (file != null)
                     {
 
-                        var fillname1 = file.FileName.Split('.');
+                        var fillname1 = AdmissionInquiryController.UploadedName(file);
                         fillname1[0] = fillname1[0] + "_" + Session["username"].ToString() + "_SMS.";
                         string FilenameS = fillname1[0] + fillname1[1];
                         path = Server.MapPath(StudentImagePath + FilenameS);
@@ -549,7 +562,7 @@ namespace SMS.Controllers
                 {
                     if (resultfile != null)
                     {
-                        var fillnamer1 = resultfile.FileName.Split('.');
+                        var fillnamer1 = AdmissionInquiryController.UploadedName(resultfile);
                         fillnamer1[0] = fillnamer1[0] + "_" + Session["username"].ToString() + "_SMS.";
                         string filenameR = fillnamer1[0] + fillnamer1[1];
                         pathr = Server.MapPath(ResultImagePath + filenameR);
@@ -570,7 +583,7 @@ namespace SMS.Controllers
                 {
                     if (lcfile != null)
                     {
-                        var fillnamer1 = lcfile.FileName.Split('.');
+                        var fillnamer1 = AdmissionInquiryController.UploadedName(lcfile);
                         fillnamer1[0] = fillnamer1[0] + "_" + Session["username"].ToString() + "LC_SMS.";
                         string filenameR = fillnamer1[0] + fillnamer1[1];
                         pathlc = Server.MapPath(LCIMAGEPATH + filenameR);
@@ -614,7 +627,7 @@ namespace SMS.Controllers
                 if (file != null)
                 {
 
-                    var fillname1 = file.FileName.Split('.');
+                    var fillname1 = AdmissionInquiryController.UploadedName(file);
                     fillname1[0] = fillname1[0] + "_" + Session["username"].ToString() + "_SMS.";
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(StudentImagePath + FilenameS);
@@ -656,7 +669,7 @@ namespace SMS.Controllers
                 if (file != null)
                 {
 
-                    var fillname1 = file.FileName.Split('.');
+                    var fillname1 = AdmissionInquiryController.UploadedName(file);
                     fillname1[0] = fillname1[0] + "tmp_header_SMS.";
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(IDBannerImagepath + FilenameS);
@@ -687,7 +700,7 @@ namespace SMS.Controllers
                 if (resultfile != null)
                 {
 
-                    var fillname1 = resultfile.FileName.Split('.');
+                    var fillname1 = AdmissionInquiryController.UploadedName(resultfile);
                     fillname1[0] = fillname1[0] + "_" + Session["username"].ToString() + "_SMS.";
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(ResultImagePath + FilenameS);
@@ -713,7 +726,7 @@ namespace SMS.Controllers
                 if (lcfile != null)
                 {
 
-                    var fillname1 = lcfile.FileName.Split('.');
+                    var fillname1 = AdmissionInquiryController.UploadedName(lcfile);
                     fillname1[0] = fillname1[0] + "_" + Session["username"].ToString() + "LC_SMS.";
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(LCIMAGEPATH + FilenameS);
@@ -738,6 +751,9 @@ namespace SMS.Controllers
 
             try
             {
+                string cards = Server.MapPath("~/Images/UploadImages/IdCards/");
+                if (!Path.GetFullPath(Path.Combine(cards, standard + "/" + classname + "/" + gr_no)).StartsWith(cards))
+                    throw new ArgumentException("Not a card of the ID card folder: " + standard + "/" + classname + "/" + gr_no);
                 if (!System.IO.Directory.Exists(Server.MapPath("~/Images/UploadImages/IdCards/" + standard)))
                 {
                  

@@ -1,9 +1,12 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Web;
 
 public class LOGCLASS
 {
+    // one request at a time: a second open of the log file would fail while the first writes
+    [MethodImpl(MethodImplOptions.Synchronized)]
     public static void WriteLog(string Msg)
     {
 
