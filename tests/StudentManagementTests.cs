@@ -33,6 +33,7 @@ namespace SMS.Tests
                 Assert.Contains("<h2>" + pages[i + 1] + "</h2>", web.Get("/Administrator/" + pages[i]));
             string teacher = Web.Unique("Tea");
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/AddTech", "name", teacher, "add", "Pune", "course", "English", "user", "t", "passwd", "t"));
+            Assert.Equal("t/t", Db.Scalar("student", "select UserName || '/' || Password from Teachers where Name=@p0", teacher));
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/UpTeacher", "name", teacher, "newName", teacher + "x", "add", "Nashik"));
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/accMg", "name", teacher + "x", "user", "tx", "passwd", "secret"));
             Assert.Equal("tx/secret", Db.Scalar("student", "select UserName || '/' || Password from Teachers where Name=@p0", teacher + "x"));
@@ -57,15 +58,23 @@ namespace SMS.Tests
             string a = AddStudent(web), b = AddStudent(web), c = AddStudent(web);
             Assert.Contains("<h2>Administrator</h2>", web.Post("/Administrator/changeMarks", "Cname", "Mathematics", "Rname", a, "marks", "87"));
             Assert.Contains("\"Marks\":87,\"gpa\":4", web.Get("/Administrator/getResult?Cname=Mathematics&Sname=" + a));
+            // a mark between two whole numbers takes the band below; a second mark leaves the first shown
+            web.Post("/Administrator/changeMarks", "Cname", "English", "Rname", a, "marks", "64.5");
+            web.Post("/Administrator/changeMarks", "Cname", "English", "Rname", a, "marks", "90");
+            Assert.Contains("\"Marks\":64.5,\"gpa\":2.3", web.Get("/Administrator/getResult?Cname=English&Sname=" + a));
 
-            byte[] csv = Encoding.UTF8.GetBytes("name,marks\n" + b + ",72.5\n" + c + ",84.5\n");
-            Assert.Contains("<h2>Teacher</h2>", web.PostFiles("/Teacher/saveMarks", new[] { "Cname", "Physics" }, "file", b + ".csv", csv));
+            // a row whose name is no student's is passed over
+            byte[] csv = Encoding.UTF8.GetBytes("name,marks\nNobody" + b + ",50\n" + b + ",72.5\n" + c + ",84.5\n");
+            Assert.Contains("<h2>Teacher</h2>", web.PostFiles("/Teacher/saveMarks", new[] { "Cname", "Physics" }, "file", "../" + b + ".csv", csv));
             Assert.Contains("\"Marks\":72.5,\"gpa\":3", web.Get("/Teacher/getResult?Cname=Physics&Sname=" + b));
-            Assert.Contains("\"Marks\":84.5,\"gpa\":0", web.Get("/Teacher/getResult?Cname=Physics&Sname=" + c));
+            Assert.Contains("\"Marks\":84.5,\"gpa\":3.7", web.Get("/Teacher/getResult?Cname=Physics&Sname=" + c));
+            // the file is kept in Files, under its own name, where the recorded path points
+            Assert.EndsWith("/web/Files/" + b + ".csv", (string)Db.Scalar("student", "select path from Assignments where Name=@p0", b + ".csv"));
 
-            web.PostFiles("/Administrator/saveMarks", new[] { "Cname", "Mathematics" }, "file", c + ".csv",
-                Encoding.UTF8.GetBytes("name,marks\n" + c + ",56\n"));
-            Assert.Contains("\"Marks\":56,\"gpa\":1.7", web.Get("/Administrator/getResult?Cname=Mathematics&Sname=" + c));
+            web.PostFiles("/Administrator/saveMarks", new[] { "Cname", "Mathematics" }, "file", "../" + c + ".csv",
+                Encoding.UTF8.GetBytes("name,marks\nNobody" + c + ",50\n" + c + ",57.5\n"));
+            Assert.Contains("\"Marks\":57.5,\"gpa\":1.7", web.Get("/Administrator/getResult?Cname=Mathematics&Sname=" + c));
+            Assert.EndsWith("/web/Files/" + c + ".csv", (string)Db.Scalar("student", "select path from Assignments where Name=@p0", c + ".csv"));
             Assert.Contains("<h2>Teacher</h2>", web.Post("/Teacher/changeMarks", "Cname", "Mathematics", "Rname", b, "marks", "49"));
             Assert.Contains("\"Marks\":49,\"gpa\":0", web.Get("/Teacher/getResult?Cname=Mathematics&Sname=" + b));
         }
@@ -74,7 +83,7 @@ namespace SMS.Tests
         public void GradeBandsOfTheRepository()
         {
             var web = Web.Admin();
-            var bands = new[] { "100", "4", "80", "3.7", "79", "3.3", "70", "3", "65", "2.7", "61", "2.3", "58", "2", "50", "1", "101", "0" };
+            var bands = new[] { "100", "4", "84.5", "3.7", "80", "3.7", "79", "3.3", "70", "3", "65", "2.7", "61", "2.3", "58", "2", "50", "1", "101", "0" };
             for (int i = 0; i < bands.Length; i += 2)
             {
                 string s = AddStudent(web);
@@ -100,7 +109,8 @@ namespace SMS.Tests
         {
             var web = Web.Admin();
             string file = Web.Unique("hw") + ".pdf";
-            Assert.Contains("<h2>Teacher</h2>", web.PostFiles("/Teacher/SaveFile", new[] { "Cname", "Physics" }, "file", file, new byte[] { 1 }));
+            Assert.Contains("<h2>Teacher</h2>", web.PostFiles("/Teacher/SaveFile", new[] { "Cname", "Physics" }, "file", "../" + file, new byte[] { 1 }));
+            Assert.EndsWith("/web/Files/" + file, (string)Db.Scalar("student", "select path from Assignments where Name=@p0", file));
             Assert.Contains("<td>" + file + "</td><td>Physics</td>", web.Post("/Teacher/ViewAssg", "Cname", "Physics"));
             Assert.Contains("<td>" + file + "</td><td>Physics</td>", web.Post("/Student/ViewAssg", "Cname", "Physics"));
             Assert.Contains("name=\"Cname\"", web.Get("/Teacher/getCourse"));
@@ -116,6 +126,10 @@ namespace SMS.Tests
             admin.Post("/Teacher/MarkAttendance", "Sname", student, "options", "Absent", "Dname", "2026-12-02");
             Assert.Contains("<td>2026-12-02</td><td>3</td><td>Absent</td>", admin.Post("/Teacher/getAtt", "Sname", student));
             string mine = SignIn(student).Get("/Student/Attendance");
+            // without a signed-in person the page asks for a sign-in
+            var none = new Web();
+            none.Get("/Student/Attendance");
+            Assert.Equal("/Login/UserLogin", none.Url);
             Assert.Contains("<td>2026-12-01</td><td>3</td><td>Present</td>", mine);
             Assert.Contains("<td>2026-12-02</td><td>3</td><td>Absent</td>", mine);
         }

@@ -73,7 +73,7 @@ namespace SMS.Models
                     return true;
             }
             else
-            return true;
+            return false;
         }
         public void saveMyUser(string user, string paswd, string type, string name, string addrs)
         {

@@ -53,7 +53,7 @@ namespace SMS.Models
 
                      strArr = str.Split(',');
                      var n = strArr[0];
-                     Student S = db.Students.First<Student>(x => x.Name.Equals(n));
+                     Student S = db.Students.FirstOrDefault<Student>(x => x.Name.Equals(n));
                      if (S != null)
                      {
                          double x = double.Parse(strArr[1]);
@@ -69,35 +69,35 @@ namespace SMS.Models
                          {
                              C.gpa = 4.0;
                          }
-                         else if (x >= 80 && x <= 84)
+                         else if (x >= 80 && x < 85)
                          {
                              C.gpa = 3.7;
                          }
-                         else if (x >= 75 && x <= 79)
+                         else if (x >= 75 && x < 80)
                          {
                              C.gpa = 3.3;
                          }
-                         else if (x >= 70 && x <= 74)
+                         else if (x >= 70 && x < 75)
                          {
                              C.gpa = 3.0;
                          }
-                         else if (x >= 65 && x <= 69)
+                         else if (x >= 65 && x < 70)
                          {
                              C.gpa = 2.7;
                          }
-                         else if (x >= 61 && x <= 64)
+                         else if (x >= 61 && x < 65)
                          {
                              C.gpa = 2.3;
                          }
-                         else if (x >= 58 && x <= 60)
+                         else if (x >= 58 && x < 61)
                          {
                              C.gpa = 2.0;
                          }
-                         else if (x >= 55 && x <= 57)
+                         else if (x >= 55 && x < 58)
                          {
                              C.gpa = 1.7;
                          }
-                         else if (x >= 50 && x <= 54)
+                         else if (x >= 50 && x < 55)
                          {
                              C.gpa = 1.0;
                          }
@@ -161,35 +161,35 @@ namespace SMS.Models
                     {
                         X.gpa = 4.0;
                     }
-                    else if (marks >= 80 && marks <= 84)
+                    else if (marks >= 80 && marks < 85)
                     {
                         X.gpa = 3.7;
                     }
-                    else if (marks >= 75 && marks <= 79)
+                    else if (marks >= 75 && marks < 80)
                     {
                         X.gpa = 3.3;
                     }
-                    else if (marks >= 70 && marks <= 74)
+                    else if (marks >= 70 && marks < 75)
                     {
                         X.gpa = 3.0;
                     }
-                    else if (marks >= 65 && marks <= 69)
+                    else if (marks >= 65 && marks < 70)
                     {
                         X.gpa = 2.7;
                     }
-                    else if (marks >= 61 && marks <= 64)
+                    else if (marks >= 61 && marks < 65)
                     {
                         X.gpa = 2.3;
                     }
-                    else if (marks >= 58 && marks <= 60)
+                    else if (marks >= 58 && marks < 61)
                     {
                         X.gpa = 2.0;
                     }
-                    else if (marks >= 55 && marks <= 57)
+                    else if (marks >= 55 && marks < 58)
                     {
                         X.gpa = 1.7;
                     }
-                    else if (marks >= 50 && marks <= 54)
+                    else if (marks >= 50 && marks < 55)
                     {
                         X.gpa = 1.0;
                     }
@@ -228,7 +228,7 @@ namespace SMS.Models
                         if (A != null)
                         {
                            
-                         return  A.Single<CourseGrade>();
+                         return  A.FirstOrDefault<CourseGrade>();
                         }
                     }
                 

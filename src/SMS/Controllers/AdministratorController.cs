@@ -213,9 +213,9 @@ namespace SMS.Controllers
             
             string course = Request["Cname"];
             var loadeddoc = Request.Files[0];
-            loadeddoc.SaveAs(Server.MapPath("~/Files/" + loadeddoc.FileName));
-            string path = Server.MapPath("~/bin/" + loadeddoc.FileName);
-            string name = loadeddoc.FileName;
+            loadeddoc.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName)));
+            string path = Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName));
+            string name = System.IO.Path.GetFileName(loadeddoc.FileName);
             tech.saveMarksFile(path,name,course);
 
       

@@ -23,6 +23,8 @@ namespace SMS.Controllers
 
         public ActionResult Attendance()
         {
+            if (Session["Name"] == null)
+                return RedirectToAction("UserLogin", "Login");
             string name = Session["Name"].ToString();
 
             List<Attendance> atts = tech.getMyAtt(name);
@@ -51,6 +53,8 @@ namespace SMS.Controllers
         [HttpPost]
         public ActionResult change_paswd_db()
         {
+            if (Session["Name"] == null)
+                return RedirectToAction("UserLogin", "Login");
             string name = Session["Name"].ToString();
             string old = Request["old"];
             string pasd = Request["passwd"];

@@ -37,9 +37,9 @@ namespace SMS.Controllers
         {
             string course = Request["Cname"];
             var loadeddoc = Request.Files[0];
-            loadeddoc.SaveAs(Server.MapPath("~/Files/" + loadeddoc.FileName));
-            string path = Server.MapPath("~/bin/" + loadeddoc.FileName);
-            string name = loadeddoc.FileName;
+            loadeddoc.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName)));
+            string path = Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName));
+            string name = System.IO.Path.GetFileName(loadeddoc.FileName);
             tech.saveFileInDb(path,name,course);
             return RedirectToAction("index", "Teacher");
         }
@@ -78,9 +78,9 @@ namespace SMS.Controllers
 
             string course = Request["Cname"];
             var loadeddoc = Request.Files[0];
-            loadeddoc.SaveAs(Server.MapPath("~/Files/" + loadeddoc.FileName));
-            string path = Server.MapPath("~/bin/" + loadeddoc.FileName);
-            string name = loadeddoc.FileName;
+            loadeddoc.SaveAs(Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName)));
+            string path = Server.MapPath("~/Files/" + System.IO.Path.GetFileName(loadeddoc.FileName));
+            string name = System.IO.Path.GetFileName(loadeddoc.FileName);
             tech.saveMarksFile(path,name,course);
             return RedirectToAction("index", "Teacher");
         }
@@ -144,6 +144,8 @@ namespace SMS.Controllers
         public ActionResult classResult()
         {
             string course = Request["Cname"];
+            if (Session["Name"] == null)
+                return RedirectToAction("UserLogin", "Login");
             string techName = Session["Name"].ToString();
 
 

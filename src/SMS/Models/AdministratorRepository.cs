@@ -36,8 +36,8 @@ namespace SMS.Models
             SMSModelContainer111 sms = new SMSModelContainer111();
             Teacher obj = new Teacher();
             obj.Name = name;
-            obj.UserName = "pelvilin";
-            obj.Password = "hello";
+            obj.UserName = user;
+            obj.Password = passwd;
             obj.Address = add;
             Course cid = sms.Courses.First(x => x.Name.Equals(course));
             if (cid != null)
@@ -201,7 +201,7 @@ namespace SMS.Models
                     line = sr.ReadLine();
                     arr = line.Split(',');
                     string name = arr[0];
-                    Student std = sm.Students.First(x => x.Name.Equals(name));
+                    Student std = sm.Students.FirstOrDefault(x => x.Name.Equals(name));
                     if (std != null)
                     {
 
@@ -216,35 +216,35 @@ namespace SMS.Models
                         {
                             obj.gpa = 4.0;
                         }
-                        else if (var >= 80 && var <= 84)
+                        else if (var >= 80 && var < 85)
                         {
                             obj.gpa = 3.7;
                         }
-                        else if (var >= 75 && var <= 79)
+                        else if (var >= 75 && var < 80)
                         {
                             obj.gpa = 3.3;
                         }
-                        else if (var >= 70 && var <= 74)
+                        else if (var >= 70 && var < 75)
                         {
                             obj.gpa = 3.0;
                         }
-                        else if (var >= 65 && var <= 69)
+                        else if (var >= 65 && var < 70)
                         {
                             obj.gpa = 2.7;
                         }
-                        else if (var >= 61 && var <= 64)
+                        else if (var >= 61 && var < 65)
                         {
                             obj.gpa = 2.3;
                         }
-                        else if (var >= 58 && var <= 60)
+                        else if (var >= 58 && var < 61)
                         {
                             obj.gpa = 2.0;
                         }
-                        else if (var >= 55 && var <= 57)
+                        else if (var >= 55 && var < 58)
                         {
                             obj.gpa = 1.7;
                         }
-                        else if (var >= 50 && var <= 54)
+                        else if (var >= 50 && var < 55)
                         {
                             obj.gpa = 1.0;
                         }
@@ -296,35 +296,35 @@ namespace SMS.Models
                     {
                         obj.gpa = 4.0;
                     }
-                    else if (var >= 80 && var <= 84)
+                    else if (var >= 80 && var < 85)
                     {
                         obj.gpa = 3.7;
                     }
-                    else if (var >= 75 && var <= 79)
+                    else if (var >= 75 && var < 80)
                     {
                         obj.gpa = 3.3;
                     }
-                    else if (var >= 70 && var <= 74)
+                    else if (var >= 70 && var < 75)
                     {
                         obj.gpa = 3.0;
                     }
-                    else if (var >= 65 && var <= 69)
+                    else if (var >= 65 && var < 70)
                     {
                         obj.gpa = 2.7;
                     }
-                    else if (var >= 61 && var <= 64)
+                    else if (var >= 61 && var < 65)
                     {
                         obj.gpa = 2.3;
                     }
-                    else if (var >= 58 && var <= 60)
+                    else if (var >= 58 && var < 61)
                     {
                         obj.gpa = 2.0;
                     }
-                    else if (var >= 55 && var <= 57)
+                    else if (var >= 55 && var < 58)
                     {
                         obj.gpa = 1.7;
                     }
-                    else if (var >= 50 && var <= 54)
+                    else if (var >= 50 && var < 55)
                     {
                         obj.gpa = 1.0;
                     }
@@ -366,7 +366,7 @@ namespace SMS.Models
                     var id = sms.CourseGrades.Where(x => x.CourseId.Equals(cobj.Id)).Where(y => y.StudentId.Equals(std.Id));
                     if (id != null)
                     {
-                        return id.Single();
+                        return id.FirstOrDefault();
                     }
                 }
             }
