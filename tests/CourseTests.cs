@@ -100,9 +100,11 @@ namespace SMS.Tests
             var web = Admin();
             string id = AddClass(web);
             web.Get("/course/manageclass.aspx");
-            Assert.Contains("班号已存在", web.Submit("Button_add", "Textbox_classid", id, "Textbox_classname", "x", "Textbox_department", "x"));
+            string again = web.Submit("Button_add", "Textbox_classid", id, "Textbox_classname", "x", "Textbox_department", "x");
+            Assert.Contains("班号已存在", again);
+            Assert.DoesNotContain("添加失败!", again);
+            // the searched row is the one edited
             Assert.Contains("<td>" + id + "</td><td>软件一班</td>", web.Submit("Button_search", "Textbox_id", id));
-            web.Get("/course/manageclass.aspx");
             Assert.Contains("编辑成功", EditRow(web, id, "软件二班"));
             Assert.Contains("<td>" + id + "</td><td>软件二班</td><td>软件工程</td>", web.Page);
             Assert.Contains("删除成功", web.PostBack("删除", id));
@@ -126,7 +128,6 @@ namespace SMS.Tests
             Assert.NotEqual(Regex.Matches(first, "<td>(S\\d+)</td>")[0].Value, Regex.Matches(second, "<td>(S\\d+)</td>")[0].Value);
 
             Assert.Contains("<td>" + ids[3] + "</td><td>李雷</td>", web.Submit("Button_search", "TextBox＿studentid", ids[3]));
-            web.Get("/course/managestudent.aspx");
             EditRow(web, ids[3], "韩梅梅", "女");
             Assert.Contains("<td>" + ids[3] + "</td><td>韩梅梅</td><td>女</td>", web.Submit("Button_search", "TextBox＿studentid", ids[3]));
             web.PostBack("删除", ids[3]);
@@ -143,7 +144,6 @@ namespace SMS.Tests
             Assert.Contains("工号已存在", web.Submit("Buttton_add", "Textbox_id", id, "Textbox_name", "x"));
             web.Get("/course/manageteacher.aspx");
             Assert.Contains("<td>" + id + "</td><td>王老师</td><td>计算机学院</td>", web.Submit("Btn_search", "Tbx_id", id));
-            web.Get("/course/manageteacher.aspx");
             EditRow(web, id, "张老师", "数学学院");
             Assert.Contains("<td>" + id + "</td><td>张老师</td><td>数学学院</td>", web.Submit("Btn_search", "Tbx_id", id));
             web.PostBack("删除", id);
@@ -156,8 +156,14 @@ namespace SMS.Tests
             var web = Admin();
             string teacher = AddTeacher(web), other = AddTeacher(web);
             string course = AddCourse(web, "数据库");
-            Assert.Contains("<td>数据库</td><td>48</td><td>3</td><td>必修</td><td>" + course + "</td>", web.Submit("Button_search", "Textbox_id", course));
+            web.Get("/course/adcose.aspx");
+            string again = web.Submit("Button_ok", "Textbox_id", course, "Textbox_name", "x", "Textbox_period", "1", "Textbox_credit", "1");
+            Assert.Contains("课号已存在", again);
+            Assert.DoesNotContain("添加失败", again);
             web.Get("/course/managecourse.aspx");
+            Assert.Contains("<td>数据库</td><td>48</td><td>3</td><td>必修</td><td>" + course + "</td>", web.Submit("Button_search", "Textbox_id", course));
+            Assert.Contains("编辑失败", EditRow(web, course, null, "sixty"));
+            web.PostBack("取消");
             EditRow(web, course, "数据库原理", "64", "4", "选修");
             Assert.Contains("<td>数据库原理</td><td>64</td><td>4</td><td>选修</td><td>" + course + "</td>", web.Submit("Button_search", "Textbox_id", course));
 
@@ -185,7 +191,7 @@ namespace SMS.Tests
             Assert.Contains("<td>" + course + "</td><td>王老师</td>", web.Submit("Button_show", "Textbox_term", "2025"));
             Assert.Contains("选课成功!", web.Submit("Button_ok", "Textbox_courseid", course, "Textbox_year", "2025"));
             string again = web.Submit("Button_ok", "Textbox_courseid", course, "Textbox_year", "2025");
-            Assert.Contains("选课失败!", again);
+            Assert.DoesNotContain("选课失败!", again);
             Assert.Contains("已选此课", again);
             Assert.Contains("<td>" + course + "</td>", web.PostBack("我的课程"));
 
@@ -197,6 +203,8 @@ namespace SMS.Tests
             admin.Submit("Button_ok", "Dropdownlist_course", course, "Textbox_term", "2025", "Textbox_grade", "88");
             Assert.Equal("/course/managegrade.aspx", admin.Url);
             Assert.Contains("<td>" + student + "</td>", admin.Submit("Btn_search", "Dropdownlist_way", "学号", "Textbox_name", student));
+            Assert.Contains("编辑失败", EditRow(admin, student, "ninety"));
+            admin.PostBack("取消");
             Assert.Contains("编辑成功", EditRow(admin, student, "91"));
             Assert.Contains("<td>91</td>", admin.Page);
 
@@ -212,10 +220,17 @@ namespace SMS.Tests
             string student = AddStudent(admin, AddClass(admin));
             var web = SignIn(student, student);
             web.PostBack("修改密码");
+            // a wrong old password, or a new one typed twice differently, changes nothing
+            Assert.Contains("修改失败！", web.Submit("Button_ok", "Textbox_oldpwd", "wrong", "Textbox_newpwd", "new0", "Textbox_newpwd2", "new0"));
+            Assert.Contains("两次输入的密码不同", web.Submit("Button_ok", "Textbox_oldpwd", student, "Textbox_newpwd", "new0", "Textbox_newpwd2", "new9"));
             Assert.Contains("修改成功！", web.Submit("Button_ok", "Textbox_oldpwd", student, "Textbox_newpwd", "new1", "Textbox_newpwd2", "new1"));
             web.Submit("Button_back");
             Assert.Equal("/course/first.aspx", web.Url);
             Assert.Equal("/course/studentdetail.aspx", SignIn(student, "new1").Url);
+            // the student's pages ask for a sign-in without one
+            var none = new Web();
+            none.Get("/course/studentdetail.aspx");
+            Assert.Equal("/course/Default.aspx", none.Url);
         }
 
         [Fact]

@@ -62,6 +62,7 @@ namespace sms
 			     
 				    Session["User_id"]=objDataReader["User_id"];
 				    Session["user_power"]=objDataReader["User_power"];
+				    objConnection.Close();
 				    if( (int)Session["User_power"]==0)
 						Response.Redirect("studentdetail.aspx");
 					else
@@ -69,6 +70,7 @@ namespace sms
 			}
 			else
 				{Lable_note.Text="登陆失败！";
+				objConnection.Close();
 				Lable_note.Style["color"]="red";
 				}
 		

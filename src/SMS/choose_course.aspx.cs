@@ -109,6 +109,8 @@ namespace sms
 
         private void Button_ok_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
             strsql = "insert into tabstu_cour(Sid,Crid,Cryear) values(@Sid,@Crid,@Cryear)";
             SqlCommand cmd = new SqlCommand(strsql, connections);
             cmd.Parameters.Add(new SqlParameter("@Sid", System.Data.SqlDbType.NVarChar, 50));

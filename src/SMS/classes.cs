@@ -66,9 +66,16 @@ namespace sms
 			this.Button_add.Click += new System.EventHandler(this.Button_add_Click);
 			this.Button_back.Click += new System.EventHandler(this.Button_back_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
 
 		}
 		#endregion
+
+		// the connection Page_Load opened is closed when the page is done
+		private void Page_Unload(object sender, System.EventArgs e)
+		{
+			connections.Close();
+		}
 
 		public void DataGrid_Page(Object sender,DataGridPageChangedEventArgs e)
 		{
@@ -161,6 +168,12 @@ namespace sms
 		{
 			stringsql="select * from tabclas";
 			SqlDataAdapter myadapter=new SqlDataAdapter(stringsql,connections);
+			if (ViewState["cid"] != null)	// a search's rows stay the grid's rows for paging and editing
+			{
+				myadapter.SelectCommand.CommandText += "  where Cid=@cid or Cname=@cname";
+				myadapter.SelectCommand.Parameters.AddWithValue("@cid", ViewState["cid"]);
+				myadapter.SelectCommand.Parameters.AddWithValue("@cname", ViewState["cname"]);
+			}
 			DataSet datasets =new DataSet();
 			myadapter.Fill(datasets,"class");
 			Datagrid_class.DataSource =datasets.Tables["class"].DefaultView;
@@ -180,10 +193,13 @@ namespace sms
 			Datagrid_class.DataSource =datasets;
 			Datagrid_class.CurrentPageIndex=0;
 			Datagrid_class.DataBind();
+			ViewState["cid"] = Textbox_id.Text;
+			ViewState["cname"] = Textbox_name.Text;
 		}
 
 		private void Button_all_Click(object sender, System.EventArgs e)
 		{
+			ViewState.Remove("cid");
 			Bindgrid();
 		}
 
@@ -208,6 +224,8 @@ namespace sms
 
 		private void Button_add_Click(object sender, System.EventArgs e)
 		{
+			if (!Page.IsValid)
+				return;
 			SqlCommand cmd=new SqlCommand("addclas",connections);
 			cmd.CommandType=CommandType.StoredProcedure;
 			cmd.Parameters.Add(new SqlParameter("@cid", SqlDbType.VarChar, 50));

@@ -22,6 +22,8 @@ namespace sms
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (Session["user_id"] == null)	// not signed in, or the session ended
+				Response.Redirect("Default.aspx");
 			string constring=ConfigurationSettings.AppSettings["dsn"];
 			connections=new SqlConnection(constring);
 			if(!IsPostBack)

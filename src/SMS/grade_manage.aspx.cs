@@ -198,7 +198,7 @@ namespace sms
     Label_note.Style["color"]="red";
     Datagrid_grade.EditItemIndex=-1;
    }
-   catch( System.Data.SqlClient.SqlException )
+   catch( System.Exception ) // a score that is no number fails too
    {
 
     Label_note.Text="编辑失败";

@@ -168,7 +168,7 @@ namespace sms
     Lable_note.Text="编辑成功";
     Datagrid_course.EditItemIndex=-1;
    }
-   catch( System.Data.SqlClient.SqlException )
+   catch( System.Exception ) // a period or credit that is no number fails too
    {
 
     Lable_note.Text="编辑失败";
@@ -187,6 +187,12 @@ namespace sms
    sqlstrings="select * from tabcour";
 
    SqlDataAdapter dataadapter=new SqlDataAdapter(sqlstrings,connections);
+   if (ViewState["crid"] != null) // a search's rows stay the grid's rows for paging and editing
+   {
+    dataadapter.SelectCommand.CommandText += "  where Crid=@crid or Crname=@crname";
+    dataadapter.SelectCommand.Parameters.AddWithValue("@crid", ViewState["crid"]);
+    dataadapter.SelectCommand.Parameters.AddWithValue("@crname", ViewState["crname"]);
+   }
    DataSet ObjDataSet=new DataSet();
    dataadapter.Fill(ObjDataSet);
    Datagrid_course.DataSource=ObjDataSet;
@@ -217,6 +223,8 @@ namespace sms
    dataadapter.Fill(ObjDataSet);
    Datagrid_course.DataSource=ObjDataSet;
    Datagrid_course.DataBind();
+   ViewState["crid"]=Textbox_id.Text;
+   ViewState["crname"]=Textbox_name.Text;
   }
 
   private void Button_addcourse_Click(object sender, System.EventArgs e)
@@ -243,6 +251,7 @@ namespace sms
 
   private void Button_showall_Click(object sender, System.EventArgs e)
   {
+   ViewState.Remove("crid");
    GridBinding();
   }
  }

@@ -186,6 +186,12 @@ namespace sms
         {
             strsql = "select * from tabstu";
             SqlDataAdapter mycommand = new SqlDataAdapter(strsql, connections);
+            if (ViewState["sid"] != null) // a search's rows stay the grid's rows for paging and editing
+            {
+                mycommand.SelectCommand.CommandText += " where sid=@sid or sname=@sname";
+                mycommand.SelectCommand.Parameters.AddWithValue("@sid", ViewState["sid"]);
+                mycommand.SelectCommand.Parameters.AddWithValue("@sname", ViewState["sname"]);
+            }
             DataSet mydataset = new DataSet();
             mycommand.Fill(mydataset);
             Datagrid_student.DataSource = mydataset;
@@ -216,10 +222,13 @@ namespace sms
             Datagrid_student.DataSource = mydataset;
             Datagrid_student.CurrentPageIndex = 0;
             Datagrid_student.DataBind();
+            ViewState["sid"] = TextBox＿studentid.Text;
+            ViewState["sname"] = TextBox_studentname.Text;
         }
 
         private void Button＿showall_Click(object sender, EventArgs e)
         {
+            ViewState.Remove("sid");
             Bindgrid();
         }
 

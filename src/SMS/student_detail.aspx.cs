@@ -26,6 +26,8 @@ namespace sms
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (Session["user_id"] == null)	// not signed in, or the session ended
+				Response.Redirect("Default.aspx");
 			string constring=ConfigurationSettings.AppSettings["dsn"];
 			SqlConnection con=new SqlConnection(constring);
 			string strsql="select * from tabstu where sid=@id";

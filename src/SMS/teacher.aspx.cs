@@ -145,6 +145,12 @@ namespace sms
         {
             strsql = "select * from tabtea";
             SqlDataAdapter mycommand = new SqlDataAdapter(strsql, connections);
+            if (ViewState["tid"] != null) // a search's rows stay the grid's rows for paging and editing
+            {
+                mycommand.SelectCommand.CommandText += "  where Tid=@tid or Tname=@tname";
+                mycommand.SelectCommand.Parameters.AddWithValue("@tid", ViewState["tid"]);
+                mycommand.SelectCommand.Parameters.AddWithValue("@tname", ViewState["tname"]);
+            }
             DataSet mydataset = new DataSet();
             mycommand.Fill(mydataset);
             Datagrid_teacher.DataSource = mydataset;
@@ -164,6 +170,8 @@ namespace sms
             mycommand.Fill(mydataset);
             Datagrid_teacher.DataSource = mydataset;
             Datagrid_teacher.DataBind();
+            ViewState["tid"] = Tbx_id.Text;
+            ViewState["tname"] = Tbx_name.Text;
         }
 
         private void Btn_exit_Click(object sender, EventArgs e)
@@ -179,6 +187,7 @@ namespace sms
 
         private void LinkButton1_Click(object sender, EventArgs e)
         {
+            ViewState.Remove("tid");
             Bindgrid();
         }
 

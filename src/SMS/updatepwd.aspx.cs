@@ -60,19 +60,22 @@ namespace sms
 
         private void Button_ok_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid)
+                return;
             string strcon = ConfigurationSettings.AppSettings["dsn"];
             SqlConnection connections = new SqlConnection(strcon);
             connections.Open();
-            string strsql = "update users set User_password=@pwd where User_id=@id";
+            string strsql = "update users set User_password=@pwd where User_id=@id and User_password=@old";
             SqlCommand cmd = new SqlCommand(strsql, connections);
             cmd.Parameters.Add(new SqlParameter("@pwd", System.Data.SqlDbType.NVarChar, 50));
             cmd.Parameters["@pwd"].Value = Textbox_newpwd.Text;
             cmd.Parameters.Add(new SqlParameter("@id", System.Data.SqlDbType.NVarChar, 50));
             cmd.Parameters["@id"].Value = Session["user_id"].ToString();
+            cmd.Parameters.Add(new SqlParameter("@old", System.Data.SqlDbType.NVarChar, 50));
+            cmd.Parameters["@old"].Value = Textbox_oldpwd.Text;
             try
             {
-                cmd.ExecuteNonQuery();
-                Lable_note.Text = "修改成功！";
+                Lable_note.Text = cmd.ExecuteNonQuery() > 0 ? "修改成功！" : "修改失败！";
             }
             catch (SqlException) { Lable_note.Text = "修改失败！"; }
             connections.Close();

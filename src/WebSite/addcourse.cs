@@ -54,12 +54,21 @@ namespace sms
 			this.Button_ok.Click += new System.EventHandler(this.Button_ok_Click);
 			this.Button_reset.Click += new System.EventHandler(this.Button_reset_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
 
 		}
 		#endregion
 
+		// the connection Page_Load opened is closed when the page is done
+		private void Page_Unload(object sender, System.EventArgs e)
+		{
+			connections.Close();
+		}
+
 		private void Button_ok_Click(object sender, System.EventArgs e)
 		{
+			if (!Page.IsValid)
+				return;
 			SqlCommand thecommand=new SqlCommand("addcour",connections);
 			thecommand.CommandType=CommandType.StoredProcedure;
 			try
@@ -76,8 +85,10 @@ namespace sms
 				thecommand.Parameters["@Crkind"].Value=Ddl_kind.SelectedItem.Value;
 				thecommand.Parameters.Add(new SqlParameter("@Crelse",SqlDbType.VarChar,50));
 				thecommand.Parameters["@Crelse"].Value=Textbox_else.Text;
+				thecommand.Connection.Close();	// open still from Page_Load when the validator did not run
 				thecommand.Connection.Open();
 				thecommand.ExecuteNonQuery();
+				thecommand.Connection.Close();	// the redirect ends the page here
 				Response.Redirect("managecourse.aspx");
 			}
 			catch(SqlException se)

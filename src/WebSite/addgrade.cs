@@ -59,6 +59,8 @@ namespace sms
 
 		private void Button_ok_Click(object sender, System.EventArgs e)//添加成绩
 		{
+			if (!Page.IsValid)
+				return;
 			string str="update tabstu_cour set Score=@Score where Sid=@Sid and  Crid=@Crid and Cryear=@Cryear";
 			SqlCommand thecomand=new SqlCommand(str,connections);
 			thecomand.Parameters.Add(new SqlParameter("@Sid",SqlDbType.VarChar,50));
@@ -73,6 +75,7 @@ namespace sms
 			try
 			{
 				thecomand.ExecuteNonQuery();
+				thecomand.Connection.Close();	// the redirect ends the page here
 				Response.Redirect("managegrade.aspx");
 			}
 			catch(SqlException)

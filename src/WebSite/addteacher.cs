@@ -49,13 +49,22 @@ namespace sms
 			this.Cv_id.ServerValidate += new System.Web.UI.WebControls.ServerValidateEventHandler(this.Cv_id_ServerValidate);
 			this.Buttton_add.Click += new System.EventHandler(this.Buttton_add_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.Unload += new System.EventHandler(this.Page_Unload);
 
 		}
 		#endregion
 
+		// the connection Page_Load opened is closed when the page is done
+		private void Page_Unload(object sender, System.EventArgs e)
+		{
+			connections.Close();
+		}
+
 		//添加教师
 		private void Buttton_add_Click(object sender, System.EventArgs e)
 		{
+			if (!Page.IsValid)
+				return;
 			SqlCommand thecommand=new SqlCommand("addtea",connections);
 			thecommand.CommandType=CommandType.StoredProcedure;
 			thecommand.Parameters.Add(new SqlParameter("@tid",SqlDbType.VarChar,50));
@@ -65,10 +74,12 @@ namespace sms
 			thecommand.Parameters.Add(new SqlParameter("@tcol",SqlDbType.VarChar,50));
 			thecommand.Parameters["@tcol"].Value=Dropdownlist_college.SelectedItem.Text;
 			
+			thecommand.Connection.Close();	// open still from Page_Load when the validator did not run
 			thecommand.Connection.Open();
 			try
 			{
 				thecommand.ExecuteNonQuery();
+				thecommand.Connection.Close();	// the redirect ends the page here
 				Response.Redirect("manageteacher.aspx");
 				Lable_note.Text="添加成功";
 			}
