@@ -72,6 +72,13 @@ namespace SMS.Tests
             web.Submit(null, "__EVENTTARGET", "ddl_Area", "ddl_Area", "01");
             web.Submit(null, "__EVENTTARGET", "ddl_SubArea", "ddl_SubArea", "0102");
             Assert.Equal(new[] { "--请选择--", "河北" }, Options(web.Page, "ddl_Province"));
+            // another area takes the chosen sub-area's province and below with it
+            web.Submit(null, "__EVENTTARGET", "ddl_Province", "ddl_Province", "130");
+            web.Submit(null, "__EVENTTARGET", "ddl_Area", "ddl_Area", "02");
+            Assert.Empty(Options(web.Page, "ddl_Province"));
+            Assert.Empty(Options(web.Page, "ddl_CityArea"));
+            web.Submit(null, "__EVENTTARGET", "ddl_Area", "ddl_Area", "01");
+            web.Submit(null, "__EVENTTARGET", "ddl_SubArea", "ddl_SubArea", "0102");
             web.Submit("btn_search", "txt_user", "LI");
             Assert.Equal(new[] { "李雷" }, Options(web.Page, "lib_WaitAdd"));
             web.Submit("btn_Add", "lib_WaitAdd", "lilei");
@@ -108,6 +115,11 @@ namespace SMS.Tests
             var refused = Operator("UserRight_query.aspx", "wangming");
             Assert.Equal("/messaging/error.aspx", refused.Url);
             Assert.Contains("您不是管理员,页面拒绝访问", refused.Page);
+            // nor does the administrator's page posted back from his session answer him
+            web.Get("/messaging/UserRight_query.aspx");
+            refused.Open(web);
+            refused.Submit("btn_Query");
+            Assert.Equal("/messaging/error.aspx", refused.Url);
         }
 
         [Fact]
@@ -146,6 +158,12 @@ namespace SMS.Tests
             Assert.Single(Rows(invalid, "dg_RoleList"));
             Assert.Contains("<td>" + name + "</td>", invalid);
 
+            // a delete posted back from a non-administrator's session is refused
+            var outsider = Operator("Default.aspx", "wangming");
+            outsider.Open(web);
+            outsider.Submit(InRow(web.Page, name, "btn_Del"));
+            Assert.Equal("/messaging/error.aspx", outsider.Url);
+            Assert.Contains("<td>" + name + "</td>", web.Submit("btn_Query"));
             Assert.Equal("删除成功。", Alert(web.Submit(InRow(web.Page, name, "btn_Del"))));
             Assert.DoesNotContain(name, web.Page);
         }

@@ -77,6 +77,19 @@ namespace SMS.Tests
             string page = web.PostFiles(members, MessagingUserTests.Flatten(web, "Bt_upload", "上传"), "Fileup", "group.HEX", upload);
             Assert.Equal("上传成功！", Alert(page));
             Assert.Equal(new[] { "g2", "u1" }, Rows(page, "dgGU"));
+
+            // a row of the second page is the one edited
+            string more = template;
+            for (int i = 10; i < 20; i++)
+                more += "v" + i + "\t周" + i + "\t137000001" + i + "\t\r\n";
+            web.PostFiles(members, MessagingUserTests.Flatten(web, "Bt_upload", "上传"), "Fileup", "more.HEX", Encoding.Unicode.GetBytes(more));
+            web.Submit(null, "__EVENTTARGET", "ddl_Page", "ddl_Page", "2");
+            Assert.Equal(new[] { "v18", "v19" }, Rows(web.Page, "dgGU"));
+            web.PostBack("修改", "13700000119");
+            Assert.Contains("value=\"13700000119\"", web.Page);
+
+            // the group's name is shown as it is written
+            Assert.Contains(">研发&amp;测试</span>", web.Get(members + "&G=" + Uri.EscapeDataString("研发&测试")));
         }
 
         [Fact]
@@ -87,6 +100,8 @@ namespace SMS.Tests
             var send = Operator("SendMessage.aspx", user);
             send.Submit("Button4");
             Assert.Contains("return Show();", send.Page);
+            Assert.DoesNotContain("name=\"txt_UserMobile\"", send.Page);
+            Assert.Contains("name=\"txt_UserMobile\"", send.Submit("btn_Add"));
 
             var choose = send.Window();
             choose.Get("/messaging/UserSendMessage.aspx?sys=HR");
@@ -134,6 +149,12 @@ namespace SMS.Tests
             Assert.Contains("<td>待发送</td><td>华东大区</td>", row);
             string id = Regex.Match(row, "MessageDetail.aspx\\?id=(\\d+)").Groups[1].Value;
             Assert.Contains(">" + content + "<", history.Window().Get("/messaging/MessageDetail.aspx?id=" + id));
+            // a message is shown as it was written
+            object marked = Db.Scalar("messaging", "insert into SMS_MessageReceiveHistory (UserID, MessageContent, SendTime, SystemID, IsSuccess) values ('wangming', '气温<5度 & 有雪', '2009-06-02', 'HR', 1) returning ID");
+            Assert.Contains(">气温&lt;5度 &amp; 有雪<", history.Window().Get("/messaging/MessageDetail.aspx?id=" + marked));
+            // the second-level type takes the users of that type only
+            history.Submit(null, "__EVENTTARGET", "dpl_type", "dpl_type", "01");
+            Assert.Equal(new[] { "lilei" }, Rows(history.Submit("btn_select", "txt_UserID", "", "ddl_type", "0102", "txt_StartTime", tomorrow, "txt_EndTime", tomorrow), "DataGrid1").Distinct());
             Assert.Empty(Rows(history.Submit("btn_select", "txt_StartTime", DateTime.Now.AddDays(2).ToString("yyyy-MM-dd"), "txt_EndTime", ""), "DataGrid1"));
             Assert.Empty(Rows(Operator("MessageSelect.aspx", "lilei").Submit("btn_select", "txt_StartTime", tomorrow), "DataGrid1"));
 
@@ -143,6 +164,32 @@ namespace SMS.Tests
             Assert.Equal(20, Rows(admin.Submit("btn_select", "txt_UserID", paged, "txt_StartTime", "2009-06-01", "txt_EndTime", "2009-06-01"), "DataGrid1").Length);
             Assert.Contains("当前页：<font color=\"red\">1</font> /<font color=\"blue\">2</font>", admin.Page);
             Assert.Equal(5, Rows(admin.Submit(null, "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "2"), "DataGrid1").Length);
+            // a new search starts at its first page
+            Assert.Equal(20, Rows(admin.Submit("btn_select"), "DataGrid1").Length);
+            // without dates, the year and month chosen: the current one at first
+            Assert.Empty(Rows(admin.Submit("btn_select", "txt_StartTime", "", "txt_EndTime", ""), "DataGrid1"));
+            Assert.Equal(20, Rows(admin.Submit("btn_select", "dpl_Year", "2009", "dpl_Month", "06"), "DataGrid1").Length);
+        }
+
+        [Fact]
+        public void UsersCheckedAcrossPagesAreAddedOnce()
+        {
+            string prefix = "k" + DateTime.Now.Ticks % 1000000;
+            Db.Scalar("messaging", "insert into SMS_UserInfo (UserID, UserName, UserMobile, SystemID, SystemName, UserTypeID) " +
+                "select @p0 || lpad(i::text, 2, '0'), @p0, '13700000000', 'HR', '人力资源系统', '01' from generate_series(0, 11) i", prefix);
+            var choose = Operator("UserSendMessage.aspx?sys=HR");
+            choose.Submit(null, "__EVENTTARGET", "dpl_System", "dpl_System", "HR");
+            choose.Submit("btn_Search", "txt_UserName", prefix);
+            string first = InRow(choose.Page, prefix + "00", "chk_Single"), second = InRow(choose.Page, prefix + "01", "chk_Single");
+            // checked on the first page, kept over a page change and back, the second then unchecked
+            choose.Submit(null, first, "on", second, "on", "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "2");
+            choose.Submit(null, "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "1");
+            choose.Submit(null, second, null, "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "2");
+            choose.Submit(null, "__EVENTTARGET", "AspNetPager1", "__EVENTARGUMENT", "1");
+            choose.Submit("btn_Addlist");
+            Assert.Equal(prefix + "00", Db.Scalar("messaging", "select string_agg(UserID, ',') from SendMessage where UserID like @p0", prefix + "%"));
+            Db.Scalar("messaging", "delete from SendMessage where UserID like @p0", prefix + "%");
+            Db.Scalar("messaging", "delete from SMS_UserInfo where UserID like @p0", prefix + "%");
         }
 
         [Fact]
@@ -181,6 +228,10 @@ namespace SMS.Tests
             string sheet = Encoding.GetEncoding("gb2312").GetString(web.Body);
             Assert.Contains("<td>手机号</td><td>消息</td><td>收到日期</td><td>获取日期</td>", sheet);
             Assert.Equal(3, Regex.Matches(sheet, "<td>138111100").Count);
+            // a message is shown as it was written
+            Db.Scalar("messaging", "insert into SMS_MessageRequireFromUser (UserMobile, MessageContent, SubmitTime) values ('13811110009', '价<10 & 好', '2010-07-01 10:00')");
+            web.Get("/messaging/MessageFromUser.aspx");
+            Assert.Contains("<td>价&lt;10 &amp; 好</td>", web.Submit("bt_query", "tb_mobile", "", "tb_sdt", "2010-07-01", "tb_edt", "2010-07-31"));
         }
     }
 }

@@ -80,6 +80,8 @@ namespace SMS.Tests
             web.Submit("btn_add");
             Assert.Contains("alert('提交成功!')", web.Submit("btn_submit", "txt_ID", id, "txt_Name", "", "txt_Second", "60", "txt_Count", "20"));
             Assert.Contains("<td>" + id + "</td><td>&nbsp;</td><td>60</td><td>20</td><td>0</td><td>0</td>", web.Page);
+            web.Submit("btn_add");
+            Assert.Contains("alert('该编号已经存在!')", web.Submit("btn_submit", "txt_ID", id, "txt_Name", "", "txt_Second", "30", "txt_Count", "10"));
             web.PostBack("修改", id);
             Assert.Contains("value=\"20\"", web.Page);
             web.Submit("btn_submit", "txt_Name", "夜间", "txt_Count", "5", "txt_MaxTime", "2", "txt_SpaceMinute", "15");

@@ -100,6 +100,8 @@ namespace SMS.Tests
             web.Get("/messaging/UserInfoList.aspx");
             web.Submit(null, "__EVENTTARGET", "ddl_System", "ddl_System", "CRM");
             Assert.Equal(new[] { "liuyang", "zhanghua" }, Users(web.Submit("btn_select", "ddl_SystemType", "02")));
+            web.Submit(null, "__EVENTTARGET", "ddl_SystemType", "ddl_SystemType", "02");
+            Assert.Equal(new[] { "zhanghua" }, Users(web.Submit("btn_select", "ddl_type", "0201")));
             web.Get("/messaging/UserInfoList.aspx");
             var shanghai = Users(web.Submit("btn_select", "chk_", "on", "ddl_AreaType", "3", "txt_areatype", "4"));
             Assert.Contains("wangming", shanghai);
@@ -195,6 +197,11 @@ namespace SMS.Tests
             user.Get("/messaging/UserOpenMessage.aspx?smsuserid=" + id);
             Assert.Equal("/messaging/UserOpenMessage.aspx", user.Url);
             Assert.Equal(new[] { "CRM:关闭" }, Reception(user.PostBack("关闭")));
+            // the session ended: the page says so, and the switch is not made
+            var ended = new Web();
+            ended.Open(user);
+            Assert.Equal("非法操作，请登陆后再操作！", Alert(ended.PostBack("开通")));
+            Assert.Equal(0, Convert.ToInt32(Db.Scalar("messaging", "select ReceiveMessage from SMS_UserSystemRelation where UserID=@p0", id)));
             Assert.Equal(2, Convert.ToInt32(Db.Scalar("messaging", "select count(*) from SMS_Log where OperatorObj=@p0 and OperatorType='修改'", id)));
             Assert.Equal("非法操作，请登陆后再操作！", Alert(new Web().Get("/messaging/UserOpenMessage.aspx")));
             RemoveUsers(id);

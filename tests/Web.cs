@@ -92,6 +92,13 @@ namespace SMS.Tests
             return Read(client.PostAsync(Root + path, form).Result);
         }
 
+        // Takes another browser's last page as this one's, to post its form back from this one's session.
+        public void Open(Web other)
+        {
+            Page = other.Page;
+            location = other.location;
+        }
+
         // MVC: the anti-forgery field of the last page, which a post that changes data carries.
         public string Token()
         {

@@ -27,8 +27,8 @@ function checkInfo() {
     <tr><td>内容</td><td><asp:TextBox ID="txt_MessageContent" runat="server" TextMode="MultiLine" Rows="4" Columns="60" /></td></tr>
     <tr><td>定时</td><td><asp:CheckBox ID="cb_IsTime" runat="server" AutoPostBack="true" Text="定时发送" /> <asp:TextBox ID="txt_Date" runat="server" Enabled="false" /> (如 2027-01-01 09:00)</td></tr>
     <tr><td>接收人</td><td><asp:DropDownList ID="ddl_UserFrom" runat="server"><asp:ListItem Value="UserSendMessage.aspx">按条件选择用户</asp:ListItem><asp:ListItem Value="GroupUserSelect.aspx">从我的组选择</asp:ListItem></asp:DropDownList>
-        <asp:Button ID="btn_chose" runat="server" Text="选择" /> <asp:LinkButton ID="LinkButton1" runat="server" Text="刷新" /></td></tr>
-    <tr id="tr_MobileID" runat="server" visible="false"><td>手机号</td><td><asp:TextBox ID="txt_UserMobile" runat="server" /> <asp:Button ID="btn_Add" runat="server" Text="添加" /></td></tr>
+        <asp:Button ID="btn_chose" runat="server" Text="选择" /> <asp:LinkButton ID="LinkButton1" runat="server" Text="刷新" /> <asp:Button ID="btn_Add" runat="server" Text="添加" /></td></tr>
+    <tr id="tr_MobileID" runat="server" visible="false"><td>手机号</td><td><asp:TextBox ID="txt_UserMobile" runat="server" /></td></tr>
 </table>
 <p><asp:Button ID="Button3" runat="server" Text="发送" /> <asp:Button ID="Button4" runat="server" Text="清空接收人" /></p>
 <p>接收人 <asp:TextBox ID="txt_UserName" runat="server" /> <asp:Button ID="btn_Select" runat="server" Text="查询" /></p>

@@ -364,7 +364,8 @@ namespace SMS.UI
 					CheckBox chkitem=(CheckBox)DataGrid1.Items[i].FindControl("chk_Single");
 					if(chkitem.Checked==true)
 					{
-						ar.Add(DataGrid1.Items[i].Cells[1].Text);
+						if(!ar.Contains(DataGrid1.Items[i].Cells[1].Text))
+							ar.Add(DataGrid1.Items[i].Cells[1].Text);
 					}
 					else
 					{
@@ -445,7 +446,12 @@ namespace SMS.UI
 						CheckBox chk=((CheckBox)DataGrid1.Items[i].FindControl("chk_Single"));
 						if(chk.Checked)
 						{
-							ar.Add(DataGrid1.Items[i].Cells[1].Text);
+							if(!ar.Contains(DataGrid1.Items[i].Cells[1].Text))
+								ar.Add(DataGrid1.Items[i].Cells[1].Text);
+						}
+						else
+						{
+							ar.Remove(DataGrid1.Items[i].Cells[1].Text);
 						}
 					}
 					for(int j=0;j<ar.Count;j++)

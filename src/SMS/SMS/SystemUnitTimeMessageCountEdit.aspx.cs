@@ -101,7 +101,7 @@ namespace SMS.UI
 
 		private void btn_submit_Click(object sender, System.EventArgs e)
 		{
-			if(!(dal_unitcount.Exists(ID)))
+			if(!(btn_submit.CommandName.ToLower()=="add" && dal_unitcount.Exists(txt_ID.Text.Trim())))
 			{
 
 				model_unitcount.MessageCount=Convert.ToInt32(txt_Count.Text);

@@ -121,6 +121,7 @@ namespace SMS.UI
         private void btn_select_Click(object sender, EventArgs e)
         {
             this.ViewState["where"] = GetStrWhere();
+            AspNetPager1.CurrentPageIndex = 1;
             databind(this.ViewState["where"].ToString());
         }
 
@@ -237,6 +238,11 @@ namespace SMS.UI
         private string GetStrWhere()
         {
             string strWhere = "  and " + this.ViewState["RightUser"].ToString();
+            if (this.txt_StartTime.Text == "" && this.txt_EndTime.Text == "")
+            {
+                //没有发送日期时按所选年月
+                strWhere = strWhere + " and datediff(month,SendTime,'" + this.dpl_Year.SelectedValue + "-" + this.dpl_Month.SelectedValue + "-01')=0";
+            }
             if (this.chk_.Checked)
             {
                 //是否点击selectedcheck
@@ -272,6 +278,10 @@ namespace SMS.UI
                 if (this.dpl_type.SelectedValue != "-1")
                 {
                     strWhere = strWhere + " and A.UserTypeID='" + this.dpl_type.SelectedValue + "'";
+                }
+                if (this.ddl_type.SelectedValue != "-1")
+                {
+                    strWhere = strWhere + " and A.UserID in (select UserID from SMS_DLXUserType where UserTypeID='" + this.ddl_type.SelectedValue + "')";
                 }
                 if (this.dpl_System.SelectedValue != "-1")
                 {

@@ -88,6 +88,8 @@ namespace SMS.UI
 		#region 加载
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(this.Page.IsPostBack && !SMS.DAL.SMS_UserInfo.IsAdmin(CurrentUserCode))
+				throw new Exception("您不是管理员,页面拒绝访问");	// a postback is refused as the first load is
 			if(!this.Page.IsPostBack)
 			{
 				if(!SMS.DAL.SMS_UserInfo.IsAdmin(CurrentUserCode))

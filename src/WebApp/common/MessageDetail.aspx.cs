@@ -29,7 +29,7 @@ namespace SMS.UI
 					return;
           				
 				model_history=this.dal_history.GetModel(Request.QueryString["id"]);
-				this.lbl_Content.Text=this.model_history.MessageContent;
+				this.lbl_Content.Text=Server.HtmlEncode(this.model_history.MessageContent);
 			}
 		}
 

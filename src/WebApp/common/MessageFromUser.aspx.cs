@@ -136,6 +136,7 @@ namespace SMS.UI
 			{
 				int Rindex=e.Item.ItemIndex+1;
 				e.Item.Cells[0].Text=Rindex.ToString();
+				e.Item.Cells[2].Text=Server.HtmlEncode(Convert.ToString(DataBinder.Eval(e.Item.DataItem,"MessageContent")));	// a message as it was sent
 			}
 		}
 	}

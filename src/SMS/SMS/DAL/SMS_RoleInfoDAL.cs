@@ -138,6 +138,7 @@ namespace SMS.DAL
 				case ListType.Product:
 					return "select ProductID as id,ProductName as shortname,ProductName as longname from SMS_ProductInfo";
 				case ListType.Type:
+				case ListType.UserType:
 					return "select UserTypeID as id,UserTypeName as shortname,UserTypeName as longname from SMS_UserTypeInfo";
 				case ListType.Level:
 					parentColumn = "T.UserTypeName";

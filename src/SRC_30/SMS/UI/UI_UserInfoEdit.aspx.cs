@@ -397,8 +397,8 @@ namespace SMS.UI
                }
                catch
                {
-                   dpl_type.Items.Clear();
-                   dpl_type.Items.Add(new ListItem("数据未同步正确", "-1000"));
+                   dpl_System.Items.Clear();
+                   dpl_System.Items.Add(new ListItem("数据未同步正确", "-1000"));
                }
                this.RadioButtonList1.SelectedValue = this.model_userinfo.IsValid.ToString();   
                 #endregion

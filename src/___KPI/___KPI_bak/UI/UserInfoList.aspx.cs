@@ -347,7 +347,8 @@ namespace SMS.UI
                 }
                 if (ddl_type.SelectedValue != "-1")
                 {
-                    strWhere += " and UserTypeID='" + ddl_type.SelectedValue + "'";
+                    // a second-level type is the user's SMS_DLXUserType row, as below: UserTypeID is the first level's
+                    strWhere += " and A.UserID in (select UserID  from  SMS_DLXUserType where UserTypeID='" + ddl_type.SelectedValue + "')";
                 }
                 if (ddl_System.SelectedValue != "-1")
                 {

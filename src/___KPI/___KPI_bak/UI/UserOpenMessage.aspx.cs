@@ -70,6 +70,8 @@ namespace SMS.UI
 
 		private void dg_MessageOpen_ItemCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
+			if(Convert.ToString(Session["UserID"])=="")
+				return;	// the session ended: Page_Load has said so
 			CurrentUserCode=Session["UserID"].ToString();
 			if (e.CommandName.ToLower()=="open")
 			{

@@ -66,7 +66,7 @@ namespace SMS.UI
 			if(!IsPostBack)
 			{
 				this.L_group.ToolTip=Request["GID"];
-				this.L_group.Text=Request["G"];
+				this.L_group.Text=Server.HtmlEncode(Request["G"]);
 				
 				this.UpdateDv();
 			}
@@ -107,7 +107,7 @@ namespace SMS.UI
 		{
 			//编辑
 			this.dgGU.EditItemIndex=e.Item.ItemIndex;
-			this.BindGU(1);
+			this.BindGU(Math.Max(this.ddl_Page.SelectedIndex,1));	// the page whose row was chosen
 			this.ViewState["oldmobile"]=((Label)e.Item.Cells[1].FindControl("lm")).Text.Trim();
 		}
 

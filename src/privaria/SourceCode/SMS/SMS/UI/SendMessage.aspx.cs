@@ -246,7 +246,7 @@ namespace SMS.UI
 		private void btn_Add_Click(object sender, System.EventArgs e)
 		{
 			//显示手机框
-			if(this.tr_MobileID.Visible)
+			if(!this.tr_MobileID.Visible)
 			{
 				this.tr_MobileID.Visible=true;
 			}

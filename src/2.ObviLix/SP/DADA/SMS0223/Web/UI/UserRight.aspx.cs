@@ -157,6 +157,9 @@ namespace SMS.UI
 		private void ddl_Area_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ddl_SubArea.Items.Clear();
+			ddl_Province.Items.Clear();
+			ddl_CityArea.Items.Clear();
+			ddl_City.Items.Clear();
 			SMS.Common.BindClass.BindDropDownList(this.ddl_SubArea,dal_commondata.Gete04_subareaList(" and areaid='"+this.ddl_Area.SelectedValue.Trim()+"'"), "subareaname", "subareaid", "--请选择--","",true);
 			
 		}
@@ -164,6 +167,8 @@ namespace SMS.UI
 		private void ddl_SubArea_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ddl_Province.Items.Clear();
+			ddl_CityArea.Items.Clear();
+			ddl_City.Items.Clear();
 			SMS.Common.BindClass.BindDropDownList(this.ddl_Province,dal_commondata.Gete04_provinceList(" and subareaid='"+this.ddl_SubArea.SelectedValue.Trim()+"'"), "provincename", "provinceid", "--请选择--","",true);
 			
 		}
@@ -171,6 +176,7 @@ namespace SMS.UI
 		private void ddl_Province_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ddl_CityArea.Items.Clear();
+			ddl_City.Items.Clear();
 			SMS.Common.BindClass.BindDropDownList(this.ddl_CityArea,dal_commondata.Gete04_cityareaList(" and provinceid='"+this.ddl_Province.SelectedValue.Trim()+"'"), "cityareaname", "cityareaid", "--请选择--","",true);
 			
 		}
@@ -256,6 +262,7 @@ namespace SMS.UI
 			}
 			catch(Exception)
 			{
+				Page.RegisterStartupScript("ssss","<script>alert('保存失败,请稍后再试!');</script>");
 			}
 
 		}

@@ -41,6 +41,7 @@ namespace SMS
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if( IsPostBack && !SMS.DAL.SMS_UserInfo.IsAdmin(this.CurrentUserCode)) throw new Exception("您不是管理员,页面拒绝访问");	// a postback is refused as the first load is
 			if( ! IsPostBack )
 			{
 
