@@ -149,6 +149,21 @@ namespace SMS.Tests
                 Assert.Equal(new[] { "1", "号码数超过20个", "108" }, form.sendSMS(string.Join(",", Enumerable.Repeat("13800000001", 21)), "你好"));
                 Assert.Equal(new[] { "1", "内容过长", "105" }, form.sendSMS("13800000001", new string('长', 71)));
             }
+            // a gateway out of reach answers nothing: that is no success (a form whose setting points at a closed port)
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ScoreApi\" value=\"http://127.0.0.1:9/msc/ScoreApi.aspx\" /></appSettings></configuration>");
+            var down = AppDomain.CreateDomain("gateway down", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                var form = (Sms.frmSms)down.CreateInstanceAndUnwrap(typeof(Sms.frmSms).Assembly.FullName, typeof(Sms.frmSms).FullName, false,
+                    BindingFlags.Default, null, new object[] { new object[3] }, null, null);
+                Assert.Equal(new[] { "1", "发送失败!", "" }, form.sendSMS("13800000001", "你好"));
+            }
+            finally
+            {
+                AppDomain.Unload(down);
+                File.Delete(config);
+            }
         }
     }
 }

@@ -297,9 +297,10 @@ namespace Sms
                             strValue[2] = "111";
                             break;
                         default:
-                            strValue[0] = "0";
-                            strValue[1] = "";
-                            strValue[2] = "200";
+                            //网关无应答或应答不在列表中: 未发送
+                            strValue[0] = "1";
+                            strValue[1] = "发送失败!";
+                            strValue[2] = result;
                             break;
                     }
                 }
