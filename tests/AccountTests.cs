@@ -30,6 +30,11 @@ namespace SMS.Tests
             var web = Web.Admin();
             string name = Web.Unique("user");
             Assert.Contains("<option value=\"GROUP1\">Administrator</option>", web.Get("/User/AddUser"));
+            // a password that breaks the rules saves nobody
+            string refused = web.Post("/User/AddUser", "selectedfieldid", "GROUP1", "new_username", name, "new_password", "short", "email", "u@s.l", "flag", "true");
+            Assert.DoesNotContain("User details Saved successfully", refused);
+            Assert.Contains("<li>Invalid password format</li>", refused);
+            Assert.Equal("True", web.Get("/User/IsUnique?FieldValue=" + name));
             Assert.Contains("User details Saved successfully", web.Post("/User/AddUser", "selectedfieldid", "GROUP1",
                 "new_username", name, "new_password", "Pass@1234", "email", "u@s.l", "flag", "true"));
             Assert.Equal("False", web.Get("/User/IsUnique?FieldValue=" + name));

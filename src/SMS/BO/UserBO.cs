@@ -9,7 +9,6 @@ namespace SMS.BO
     public class UserBO
     {
         [Display(Name = "Id")]
-        [Remote("Isunique", "Home", ErrorMessage = "User Name already in use")]
         public int id { get; set; }
 
         public string ref_id { get; set; }
@@ -18,7 +17,7 @@ namespace SMS.BO
         public string group_id { get; set; }
 
         [Required(ErrorMessage = "UserName is required.")]
-        
+        [Remote("Isunique", "Home", ErrorMessage = "User Name already in use")]
         public string new_username { get; set; }
 
         [Required(ErrorMessage = "Password is required.")]

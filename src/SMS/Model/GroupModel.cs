@@ -34,6 +34,10 @@ namespace SMS.Model
             {
                 throw ex;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         public List<GroupBO> GetAllGroup()
@@ -44,8 +48,14 @@ namespace SMS.Model
             SqlDataAdapter adp = new SqlDataAdapter(cmd);
             System.Data.DataTable dt = new System.Data.DataTable();
             con.Open();
-            adp.Fill(dt);
-            con.Close();
+            try
+            {
+                adp.Fill(dt);
+            }
+            finally
+            {
+                con.Close();
+            }
             foreach (System.Data.DataRow dr in dt.Rows)
             {
                 li.Add(new GroupBO
@@ -68,9 +78,16 @@ namespace SMS.Model
             cmd.Parameters.AddWithValue("@ref_id", obj.ref_id);
             cmd.Parameters.AddWithValue("@name", obj.name);
             cmd.Parameters.AddWithValue("@flag", obj.flag);
+            int i;
             con.Open();
-            int i = cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                i = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             if (i >= 1)
             {
                 return true;
@@ -86,9 +103,16 @@ namespace SMS.Model
             SqlCommand cmd = new SqlCommand("sp_delete_group", con);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@ref_id", ref_id);
+            int i;
             con.Open();
-            int i = cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                i = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             if (i >= 1)
             {
                 return true;

@@ -152,15 +152,15 @@ namespace SMS.Model
                     paramNames.Add(paramName);
                     selectCmd.Parameters.AddWithValue(paramName, AllMenus[k].Trim());
                 }
-                selectCmd.CommandText = "select IsActive from tbl_MenuPermission where MPID in (" + string.Join(",", paramNames) + ")";
+                selectCmd.CommandText = "select MPID, IsActive from tbl_MenuPermission where MPID in (" + string.Join(",", paramNames) + ")";
                 SqlDataAdapter adp = new SqlDataAdapter(selectCmd);
                 DataTable dt = new DataTable();
                 adp.Fill(dt);
                 for (int j = 0; j < dt.Rows.Count; j++)
                 {
                     SqlCommand cmd = new SqlCommand("update tbl_MenuPermission set IsActive = @IsActive where MPID=@MPID", con);
-                    cmd.Parameters.AddWithValue("@IsActive", !Convert.ToBoolean(dt.Rows[0][0]));
-                    cmd.Parameters.AddWithValue("@MPID", AllMenus[j].Trim());
+                    cmd.Parameters.AddWithValue("@IsActive", !Convert.ToBoolean(dt.Rows[j]["IsActive"]));
+                    cmd.Parameters.AddWithValue("@MPID", dt.Rows[j]["MPID"]);
                     con.Open();
                     result = Convert.ToBoolean(cmd.ExecuteNonQuery());
                     con.Close();

@@ -88,11 +88,11 @@ namespace SMS.Model
             con.Close();
             if (i >= 1)
             {
-                return false;
+                return true;
             }
             else
             {
-                return true;
+                return false;
             }
         }
 

@@ -37,6 +37,10 @@ namespace SMS.Model
             {
                 throw ex;
             }
+            finally
+            {
+                con.Close();
+            }
         }
 
         public List<UserBO> GetAllUser()
@@ -47,8 +51,14 @@ namespace SMS.Model
             SqlDataAdapter adp = new SqlDataAdapter(cmd);
             System.Data.DataTable dt = new System.Data.DataTable();
             con.Open();
-            adp.Fill(dt);
-            con.Close();
+            try
+            {
+                adp.Fill(dt);
+            }
+            finally
+            {
+                con.Close();
+            }
             foreach (System.Data.DataRow dr in dt.Rows)
             {
                 li.Add(new UserBO
@@ -73,20 +83,26 @@ namespace SMS.Model
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@ref_id", ref_id);
             con.Open();
-            SqlDataReader dr = cmd.ExecuteReader();
-            if (dr.Read())
+            try
             {
-                l.id = Convert.ToInt32(dr["id"]);
-                l.ref_id = Convert.ToString(dr["ref_id"]);
-                l.group_id = dr["group_id"].ToString();
-                l.new_username = dr["username"].ToString();
-                l.new_password = dr["password"].ToString();
-                l.email = dr["email"].ToString();
-                l.flag = Convert.ToBoolean(dr["flag"]);
-                l.cdate = Convert.ToString(dr["cdate"]);
-                l.udate = Convert.ToString(dr["udate"]);
+                SqlDataReader dr = cmd.ExecuteReader();
+                if (dr.Read())
+                {
+                    l.id = Convert.ToInt32(dr["id"]);
+                    l.ref_id = Convert.ToString(dr["ref_id"]);
+                    l.group_id = dr["group_id"].ToString();
+                    l.new_username = dr["username"].ToString();
+                    l.new_password = dr["password"].ToString();
+                    l.email = dr["email"].ToString();
+                    l.flag = Convert.ToBoolean(dr["flag"]);
+                    l.cdate = Convert.ToString(dr["cdate"]);
+                    l.udate = Convert.ToString(dr["udate"]);
+                }
             }
-            con.Close();
+            finally
+            {
+                con.Close();    // the reader with it
+            }
             return l;
         }
 
@@ -100,9 +116,16 @@ namespace SMS.Model
             cmd.Parameters.AddWithValue("@password", obj.new_password);
             cmd.Parameters.AddWithValue("@email", obj.email);
             cmd.Parameters.AddWithValue("@flag", obj.flag);
+            int i;
             con.Open();
-            int i = cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                i = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             if (i >= 1)
             {
                 return true;
@@ -118,9 +141,16 @@ namespace SMS.Model
             SqlCommand cmd = new SqlCommand("sp_delete_user", con);
             cmd.CommandType = System.Data.CommandType.StoredProcedure;
             cmd.Parameters.AddWithValue("@ref_id", ref_id);
+            int i;
             con.Open();
-            int i = cmd.ExecuteNonQuery();
-            con.Close();
+            try
+            {
+                i = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
             if (i >= 1)
             {
                 return true;

@@ -31,6 +31,10 @@ namespace SMS.Model
             {
                 throw ex;
             }
+            finally
+            {
+                con.Close();
+            }
         }
     }
 }

@@ -65,6 +65,14 @@ namespace SMS.Controllers
             UserModel userModel = new UserModel();
             try
             {
+                // the form names the group selectedfieldid and sends no group list: the rest is checked
+                ModelState.Remove("group_id");
+                ModelState.Remove("groupname");
+                if (!ModelState.IsValid)
+                {
+                    ub.groupname = groupModel.GetAllGroup();
+                    return View(ub);
+                }
 
                 ModelState.Clear();
                 if (userModel.AddUser(ub))
