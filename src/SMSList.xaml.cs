@@ -135,8 +135,12 @@ namespace SMS
                 }
             }
             ListBoxItem lbi2 = smsList.ItemContainerGenerator.ContainerFromIndex(smsList.SelectedIndex) as ListBoxItem;
-            WrapPanel wrap2 = FindFirstVisualChild<WrapPanel>(lbi2, "wrapPanel1");
-            wrap2.Background = new SolidColorBrush(Colors.Green);
+            //未选中(SelectedIndex为-1)或其容器未生成时没有可着色的项
+            WrapPanel wrap2 = lbi2 == null ? null : FindFirstVisualChild<WrapPanel>(lbi2, "wrapPanel1");
+            if (wrap2 != null)
+            {
+                wrap2.Background = new SolidColorBrush(Colors.Green);
+            }
         }
     }
 }
