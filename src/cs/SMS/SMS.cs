@@ -48,8 +48,8 @@ namespace SMS
         private string Post_Info(string mobile, string SmsMessage, string SendTime)
         {
             string Key = MD5(SmsPwd.Trim());
-            string postdata = "SmsName=" + SmsName + "&Key=" + Key + "&Mobile=" + mobile + "&Message=" + SmsMessage + "&SendTime=" + SendTime;
-            postdata = URLEncoding(postdata);
+            Encoding myen = Encoding.GetEncoding("GB2312");
+            string postdata = "SmsName=" + HttpUtility.UrlEncode(SmsName, myen) + "&Key=" + Key + "&Mobile=" + HttpUtility.UrlEncode(mobile, myen) + "&Message=" + HttpUtility.UrlEncode(SmsMessage, myen) + "&SendTime=" + HttpUtility.UrlEncode(SendTime, myen);
 
             WebResponse webResp = null;
             string resultStr = "";
