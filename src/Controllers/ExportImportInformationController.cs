@@ -157,11 +157,9 @@ namespace SMS.Controllers
 
             if (file.FileName != null)
             {
-                ExportImportInformationBO abc = new ExportImportInformationBO();
                 lstGR = GetExistingGr();
                 string extenstion = file.ContentType;
                 string fileName = Path.GetFileName(file.FileName);
-                int length = file.ContentLength;
                 if (extenstion == "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet")
                 {
                     string[] a = fileName.Split('.');
@@ -170,9 +168,7 @@ namespace SMS.Controllers
                         {
 
 
-                        string name1 = a[0];
-                        ref string name = ref a[0];
-                        name = name1 + '_' + DateTime.Now.Date.Day + '_' + DateTime.Now.Date.Month + '_' + DateTime.Now.Date.Year + '_' + DateTime.Now.Hour+'_'+DateTime.Now.Minute+'_'+DateTime.Now.Second + '_'+DateTime.Now.Millisecond;
+                        a[0] = a[0] + '_' + DateTime.Now.Date.Day + '_' + DateTime.Now.Date.Month + '_' + DateTime.Now.Date.Year + '_' + DateTime.Now.Hour+'_'+DateTime.Now.Minute+'_'+DateTime.Now.Second + '_'+DateTime.Now.Millisecond;
                         fileName = a[0] + "." + a[1];
                         file.SaveAs(Server.MapPath("~/ExcelFiles/" + fileName));
 

@@ -552,7 +552,7 @@ namespace SMS.Controllers
             {
                 ModelState.Clear();
                 
-                string student_master_id = sii.get_sutdent_master_id();
+                string student_master_id = sii.get_student_master_id();
                 sii.update_gr_no_in_student_master(obj, student_master_id);
                 if (sii.insert_student_identity(obj,student_master_id))
                 {

@@ -282,12 +282,12 @@ namespace SMS.Controllers
         [HttpPost]
         public JsonResult sub_student_image(string stu_imageData, string surname, string name)
         {
-            string IMB64 = "";
+            string imageName = "";
 
             try
             {
-                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "SMS.png");
-                using (FileStream fs = new FileStream(Server.MapPath(StudentImagePath + IMB64), FileMode.Create))
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "SMS.png");
+                using (FileStream fs = new FileStream(Server.MapPath(StudentImagePath + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
                     {
@@ -306,18 +306,18 @@ namespace SMS.Controllers
                 LOGCLASS.WriteLog(ex.Message);
             }
 
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpPost]
         public JsonResult sub_result_image(string imageData, string surname, string name)
         {
-            string IMB64 = "";
+            string imageName = "";
 
             try
             {
-                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_resultSMS.png");
-                using (FileStream fs = new FileStream(Server.MapPath(ResultImagePath + IMB64), FileMode.Create))
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_resultSMS.png");
+                using (FileStream fs = new FileStream(Server.MapPath(ResultImagePath + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
                     {
@@ -336,18 +336,18 @@ namespace SMS.Controllers
                 LOGCLASS.WriteLog(ex.Message);
             }
 
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpPost]
         public JsonResult sub_lc_image(string lc_imageData, string surname, string name)
         {
-            string IMB64 = "";
+            string imageName = "";
 
             try
             {
-                IMB64 = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png");
-                using (FileStream fs = new FileStream(Server.MapPath(LCIMAGEPATH + IMB64), FileMode.Create))
+                imageName = Path.GetFileName("_" + Session["username"].ToString() + "_" + surname + "_" + name + "_LCSMS.png");
+                using (FileStream fs = new FileStream(Server.MapPath(LCIMAGEPATH + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
                     {
@@ -366,7 +366,7 @@ namespace SMS.Controllers
                 LOGCLASS.WriteLog(ex.Message);
             }
 
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpPost]
@@ -621,7 +621,7 @@ namespace SMS.Controllers
         {
             string path = "";
             string FilenameS = "";
-            string IMB64 = "";
+            string imageName = "";
             try
             {
                 if (file != null)
@@ -633,14 +633,14 @@ namespace SMS.Controllers
                     path = Server.MapPath(StudentImagePath + FilenameS);
                     file.SaveAs(path);
 
-                    IMB64 = FilenameS;
+                    imageName = FilenameS;
                 }
             }
             catch (Exception ex)
             {
                 LOGCLASS.WriteLog(ex.Message);
             }
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpGet]
@@ -662,7 +662,7 @@ namespace SMS.Controllers
         {
             string path = "";
             string FilenameS = "";
-            string IMB64 = "";
+            string imageName = "";
             string complete = "";
             try
             {
@@ -674,10 +674,10 @@ namespace SMS.Controllers
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(IDBannerImagepath + FilenameS);
                     file.SaveAs(path);
-                    IMB64 = FilenameS;
-                    complete = IMB64 + "__" + address;
+                    imageName = FilenameS;
+                    complete = imageName + "__" + address;
 
-                    Session["IdHeaderImage"] = IMB64;
+                    Session["IdHeaderImage"] = imageName;
                     Session["IdFieldAddress"] = address;
                 }
             }
@@ -694,7 +694,7 @@ namespace SMS.Controllers
         {
             string path = "";
             string FilenameS = "";
-            string IMB64 = "";
+            string imageName = "";
             try
             {
                 if (resultfile != null)
@@ -705,14 +705,14 @@ namespace SMS.Controllers
                     FilenameS = fillname1[0] + fillname1[1];
                     path = Server.MapPath(ResultImagePath + FilenameS);
                     resultfile.SaveAs(path);
-                    IMB64 = FilenameS;
+                    imageName = FilenameS;
                 }
             }
             catch (Exception ex)
             {
                 LOGCLASS.WriteLog(ex.Message);
             }
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpPost]
@@ -720,7 +720,7 @@ namespace SMS.Controllers
         {
             string path = "";
             string FilenameS = "";
-            string IMB64 = "";
+            string imageName = "";
             try
             {
                 if (lcfile != null)
@@ -732,20 +732,20 @@ namespace SMS.Controllers
                     path = Server.MapPath(LCIMAGEPATH + FilenameS);
                     lcfile.SaveAs(path);
 
-                    IMB64 = FilenameS;
+                    imageName = FilenameS;
                 }
             }
             catch (Exception ex)
             {
                 LOGCLASS.WriteLog(ex.Message);
             }
-            return Json(IMB64);
+            return Json(imageName);
         }
 
         [HttpPost]
         public JsonResult SAVEIDCARD(string ImageDataa, string firstname, string Middlename, string standard, string classname, string gr_no)
         {
-            string IMB64 = "";
+            string imageName = "";
 
             string path = "";
 
@@ -775,8 +775,8 @@ namespace SMS.Controllers
 
                 path = Session["IDImagePath"].ToString();
               
-                IMB64 = gr_no + "_IdCard.png";
-                using (FileStream fs = new FileStream(Server.MapPath(path + IMB64), FileMode.Create))
+                imageName = gr_no + "_IdCard.png";
+                using (FileStream fs = new FileStream(Server.MapPath(path + imageName), FileMode.Create))
                 {
                     using (BinaryWriter bw = new BinaryWriter(fs))
                     {
@@ -795,7 +795,7 @@ namespace SMS.Controllers
                 LOGCLASS.WriteLog(ex.Message);
             }
             Session["IDImagePath"] = "";
-            return Json(IMB64);
+            return Json(imageName);
         }
     }
 }

@@ -288,7 +288,7 @@ namespace SMS.Model
             }
         }
 
-        public string get_sutdent_master_id()
+        public string get_student_master_id()
         {
             string student_master_id = "";
             try

@@ -14,7 +14,6 @@ namespace SMS.Model
             string ref_id = "";
             try
             {
-                AdmissionInquiryBO m = new AdmissionInquiryBO();
                 SqlCommand cmd1 = new SqlCommand("sp_SelectStandardId_ByStandardname", con);
                 cmd1.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd1.Parameters.AddWithValue("standard_name", standard_name);
@@ -39,7 +38,6 @@ namespace SMS.Model
             string ref_id = "";
             try
             {
-                AdmissionInquiryBO m = new AdmissionInquiryBO();
                 SqlCommand cmd1 = new SqlCommand("sp_SelectStandardId_ByStandardname", con);
                 cmd1.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd1.Parameters.AddWithValue("standard_name", pre_std);
@@ -64,7 +62,6 @@ namespace SMS.Model
             string id = "";
             try
             {
-                AdmissionInquiryBO m = new AdmissionInquiryBO();
                 SqlCommand cmd2 = new SqlCommand("sp_SelectClassId_ByClassName", con);
                 cmd2.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd2.Parameters.AddWithValue("class_name", class_name);
@@ -90,7 +87,6 @@ namespace SMS.Model
             string state_id = "";
             try
             {
-                AdmissionInquiryBO m = new AdmissionInquiryBO();
                 SqlCommand cmd4 = new SqlCommand("sp_selectStateid_ByStateName", con);
                 cmd4.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd4.Parameters.AddWithValue("state_name", state_name);
@@ -115,7 +111,6 @@ namespace SMS.Model
             string id = "";
             try
             {
-                AdmissionInquiryBO m = new AdmissionInquiryBO();
                 SqlCommand cmd5 = new SqlCommand("sp_selectCityid_ByCityName", con);
                 cmd5.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd5.Parameters.AddWithValue("state_id", state_id);

@@ -235,10 +235,10 @@ namespace SMS.Model
 
         public bool addparents_details(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
-            long num = 0L;
+            long contactNo = 0;
             if (con_no != "")
             {
-                num = Convert.ToInt64(con_no);
+                contactNo = Convert.ToInt64(con_no);
             }
             try
             {
@@ -251,11 +251,11 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@parent_relation", relation);
                 insertCommand.Parameters.AddWithValue("@parent_qualification", qualification);
                 insertCommand.Parameters.AddWithValue("@parent_profession", profession);
-                insertCommand.Parameters.AddWithValue("@parent_contact_no", num);
+                insertCommand.Parameters.AddWithValue("@parent_contact_no", contactNo);
                 this.con.Open();
-                int num2 = insertCommand.ExecuteNonQuery();
+                int rowsAffected = insertCommand.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -270,10 +270,10 @@ namespace SMS.Model
 
         public bool addguardian_details(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
-            long num = 0L;
+            long contactNo = 0;
             if (con_no != "")
             {
-                num = Convert.ToInt64(con_no);
+                contactNo = Convert.ToInt64(con_no);
             }
             try
             {
@@ -286,11 +286,11 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@guardian_relation", relation);
                 insertCommand.Parameters.AddWithValue("@guardian_qualification", qualification);
                 insertCommand.Parameters.AddWithValue("@guardian_profession", profession);
-                insertCommand.Parameters.AddWithValue("@guardian_contact_no", num);
+                insertCommand.Parameters.AddWithValue("@guardian_contact_no", contactNo);
                 this.con.Open();
-                int num2 = insertCommand.ExecuteNonQuery();
+                int rowsAffected = insertCommand.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -317,9 +317,9 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@sibling_standard", standard);
                 insertCommand.Parameters.AddWithValue("@sibling_relation", relation);
                 this.con.Open();
-                int num = insertCommand.ExecuteNonQuery();
+                int rowsAffected = insertCommand.ExecuteNonQuery();
                 this.con.Close();
-                if (num >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -334,8 +334,8 @@ namespace SMS.Model
 
         public bool addmedical_details(string ref_id, string gr_no, string height, string weight, string blood_group, string body_weakness, string weakness_description, string remark, string report_date)
         {
-            int num = Convert.ToInt32(gr_no);
-            DateTime time = Convert.ToDateTime(report_date);
+            int grNo = Convert.ToInt32(gr_no);
+            DateTime reportDate = Convert.ToDateTime(report_date);
             try
             {
                 SqlCommand insertCommand = new SqlCommand("sp_insert_medical_detail", this.con)
@@ -343,7 +343,7 @@ namespace SMS.Model
                     CommandType = CommandType.StoredProcedure
                 };
                 insertCommand.Parameters.AddWithValue("@student_id", ref_id);
-                insertCommand.Parameters.AddWithValue("@gr_no", num);
+                insertCommand.Parameters.AddWithValue("@gr_no", grNo);
                 insertCommand.Parameters.AddWithValue("@height", height);
                 insertCommand.Parameters.AddWithValue("@weight", weight);
                 insertCommand.Parameters.AddWithValue("@blood_group", blood_group);
@@ -351,11 +351,11 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@body_weakness", body_weakness);
                 insertCommand.Parameters.AddWithValue("@weakness_description", weakness_description);
                 insertCommand.Parameters.AddWithValue("@Remark", remark);
-                insertCommand.Parameters.AddWithValue("@Report_date", time);
+                insertCommand.Parameters.AddWithValue("@Report_date", reportDate);
                 this.con.Open();
-                int num2 = insertCommand.ExecuteNonQuery();
+                int rowsAffected = insertCommand.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -575,7 +575,7 @@ namespace SMS.Model
         {
             try
             {
-                int num = 2;
+                int status = 2;
                 SqlCommand insertCommand = new SqlCommand("sp_update_admission_inquiry1", this.con)
                 {
                     CommandType = CommandType.StoredProcedure
@@ -595,7 +595,7 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@pre_standard_perc", obj.pre_standard_perc);
                 insertCommand.Parameters.AddWithValue("@last_marksheet", result_file_name);
                 insertCommand.Parameters.AddWithValue("@leaving_certi", le_cert_file_name);
-                insertCommand.Parameters.AddWithValue("@inquiry_status", num);
+                insertCommand.Parameters.AddWithValue("@inquiry_status", status);
                 insertCommand.Parameters.AddWithValue("@religion", obj.religion);
                 insertCommand.Parameters.AddWithValue("@caste", obj.caste);
                 insertCommand.Parameters.AddWithValue("@address", obj.address);
@@ -612,9 +612,9 @@ namespace SMS.Model
                 insertCommand.Parameters.AddWithValue("@reason_of_leaving_school", obj.reason_of_leaving_school);
                 insertCommand.Parameters.AddWithValue("@joining_reason", obj.joining_reason);
                 this.con.Open();
-                int num2 = insertCommand.ExecuteNonQuery();
+                int rowsAffected = insertCommand.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -632,10 +632,9 @@ namespace SMS.Model
             try
             {
                 this.con = ConnectionClass.Connection();
-                DateTime time = Convert.ToDateTime(dob);
-                Convert.ToDateTime(last_passing_year);
+                DateTime dateOfBirth = Convert.ToDateTime(dob);
                 long con_no = Convert.ToInt64(contact_no);
-                int num = 2;
+                int status = 2;
                 SqlCommand command = new SqlCommand
                 {
                     CommandType = CommandType.StoredProcedure,
@@ -647,7 +646,7 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@name", name);
                 command.Parameters.AddWithValue("@fathername", fathername);
                 command.Parameters.AddWithValue("@gender", gender);
-                command.Parameters.AddWithValue("@dob", time);
+                command.Parameters.AddWithValue("@dob", dateOfBirth);
                 command.Parameters.AddWithValue("@contact_no", con_no);
                 command.Parameters.AddWithValue("@email", email);
                 command.Parameters.AddWithValue("@student_photo", student_file_name);
@@ -657,7 +656,7 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@pre_standard_perc", pre_standard_perc);
                 command.Parameters.AddWithValue("@last_marksheet", result_file_name);
                 command.Parameters.AddWithValue("@leaving_certi", le_cert_file_name);
-                command.Parameters.AddWithValue("@inquiry_status", num);
+                command.Parameters.AddWithValue("@inquiry_status", status);
                 command.Parameters.AddWithValue("@religion", religion);
                 command.Parameters.AddWithValue("@caste", caste);
                 command.Parameters.AddWithValue("@address", address);
@@ -671,9 +670,9 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@reason_of_leaving_school", reason_of_leaving_school);
                 command.Parameters.AddWithValue("@joining_reason", joining_reason);
                 this.con.Open();
-                int num2 = command.ExecuteNonQuery();
+                int rowsAffected = command.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -688,10 +687,10 @@ namespace SMS.Model
 
         public bool updateparentinfo(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
-            long num = 0L;
+            long contactNo = 0;
             if (con_no != "")
             {
-                num = Convert.ToInt64(con_no);
+                contactNo = Convert.ToInt64(con_no);
             }
             try
             {
@@ -704,11 +703,11 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@parent_relation", relation);
                 command.Parameters.AddWithValue("@parent_qualification", qualification);
                 command.Parameters.AddWithValue("@parent_profession", profession);
-                command.Parameters.AddWithValue("@parent_contact_no", num);
+                command.Parameters.AddWithValue("@parent_contact_no", contactNo);
                 this.con.Open();
-                int num2 = command.ExecuteNonQuery();
+                int rowsAffected = command.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -722,10 +721,10 @@ namespace SMS.Model
 
         public bool updateguardianinfo(string ref_id, string name, string relation, string qualification, string profession, string con_no)
         {
-            long num = 0L;
+            long contactNo = 0;
             if (con_no != "")
             {
-                num = Convert.ToInt64(con_no);
+                contactNo = Convert.ToInt64(con_no);
             }
             try
             {
@@ -738,11 +737,11 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@guardian_relation", relation);
                 command.Parameters.AddWithValue("@guardian_qualification", qualification);
                 command.Parameters.AddWithValue("@guardian_profession", profession);
-                command.Parameters.AddWithValue("@guardian_contact_no", num);
+                command.Parameters.AddWithValue("@guardian_contact_no", contactNo);
                 this.con.Open();
-                int num2 = command.ExecuteNonQuery();
+                int rowsAffected = command.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -768,9 +767,9 @@ namespace SMS.Model
                 command.Parameters.AddWithValue("@sibling_standard", standard);
                 command.Parameters.AddWithValue("@sibling_relation", relation);
                 this.con.Open();
-                int num = command.ExecuteNonQuery();
+                int rowsAffected = command.ExecuteNonQuery();
                 this.con.Close();
-                if (num >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
@@ -784,8 +783,8 @@ namespace SMS.Model
 
         public bool updatemedicalinfo(string medical_id, string ref_id, string gr_no, string height, string weight, string blood_group, string body_weakness, string weakness_description, string remark, string report_date)
         {
-            int num = Convert.ToInt32(gr_no);
-            DateTime time = Convert.ToDateTime(report_date);
+            int grNo = Convert.ToInt32(gr_no);
+            DateTime reportDate = Convert.ToDateTime(report_date);
             try
             {
                 SqlCommand command = new SqlCommand("sp_update_medical_detail", this.con)
@@ -793,18 +792,18 @@ namespace SMS.Model
                     CommandType = CommandType.StoredProcedure
                 };
                 command.Parameters.AddWithValue("@medical_id", medical_id);
-                command.Parameters.AddWithValue("@gr_no", num);
+                command.Parameters.AddWithValue("@gr_no", grNo);
                 command.Parameters.AddWithValue("@height", height);
                 command.Parameters.AddWithValue("@weight", weight);
                 command.Parameters.AddWithValue("@blood_group", blood_group);
                 command.Parameters.AddWithValue("@body_weakness", body_weakness);
                 command.Parameters.AddWithValue("@weakness_description", weakness_description);
                 command.Parameters.AddWithValue("@Remark", remark);
-                command.Parameters.AddWithValue("@Report_date", time);
+                command.Parameters.AddWithValue("@Report_date", reportDate);
                 this.con.Open();
-                int num2 = command.ExecuteNonQuery();
+                int rowsAffected = command.ExecuteNonQuery();
                 this.con.Close();
-                if (num2 >= 1)
+                if (rowsAffected >= 1)
                 {
                     return true;
                 }
