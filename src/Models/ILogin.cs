@@ -4,6 +4,6 @@ namespace SMS.Models
     {
         bool checkUser(string name, string passwd, string type);
         bool findUserName(string str);
-        void saveMyUser(string n1, string n2, string n3, string n4, string n5);
+        void saveMyUser(string user, string paswd, string type, string name, string addrs);
     }
 }

@@ -163,10 +163,10 @@ namespace SMS.Controllers
         public ActionResult accMg()
         {
             string name = Request["name"];
-            string title = Request["user"];
-            string sem = Request["passwd"];
+            string user = Request["user"];
+            string passwd = Request["passwd"];
 
-            tech.MgmtInDb(name,title,sem);
+            tech.MgmtInDb(name,user,passwd);
 
             return RedirectToAction("index", "Administrator");
         }

@@ -17,7 +17,7 @@ namespace SMS.Models
 
             if (Tech != null)
             {
-                Course cid = sms.Courses.Find(new object[] { Tech.Courses.First(x => x.Name.Equals(course)).Id });
+                Course cid = sms.Courses.Find(Tech.Courses.First(x => x.Name.Equals(course)).Id);
                 if (cid != null)
                 {
                     marks = sms.CourseGrades.Where(x => x.CourseId.Equals(cid.Id)).ToList();
@@ -205,46 +205,46 @@ namespace SMS.Models
                     if (std != null)
                     {
 
-                        double var = double.Parse(arr[1]);
+                        double marks = double.Parse(arr[1]);
                         CourseGrade obj = new CourseGrade();
 
                         obj.Marks = double.Parse(arr[1]);
                         obj.Student = std;
                         obj.CSem = std.Sem;
                         obj.Course = course;
-                        if (var >= 85 && var <= 100)
+                        if (marks >= 85 && marks <= 100)
                         {
                             obj.gpa = 4.0;
                         }
-                        else if (var >= 80 && var < 85)
+                        else if (marks >= 80 && marks < 85)
                         {
                             obj.gpa = 3.7;
                         }
-                        else if (var >= 75 && var < 80)
+                        else if (marks >= 75 && marks < 80)
                         {
                             obj.gpa = 3.3;
                         }
-                        else if (var >= 70 && var < 75)
+                        else if (marks >= 70 && marks < 75)
                         {
                             obj.gpa = 3.0;
                         }
-                        else if (var >= 65 && var < 70)
+                        else if (marks >= 65 && marks < 70)
                         {
                             obj.gpa = 2.7;
                         }
-                        else if (var >= 61 && var < 65)
+                        else if (marks >= 61 && marks < 65)
                         {
                             obj.gpa = 2.3;
                         }
-                        else if (var >= 58 && var < 61)
+                        else if (marks >= 58 && marks < 61)
                         {
                             obj.gpa = 2.0;
                         }
-                        else if (var >= 55 && var < 58)
+                        else if (marks >= 55 && marks < 58)
                         {
                             obj.gpa = 1.7;
                         }
-                        else if (var >= 50 && var < 55)
+                        else if (marks >= 50 && marks < 55)
                         {
                             obj.gpa = 1.0;
                         }
@@ -277,7 +277,7 @@ namespace SMS.Models
 
             SMSModelContainer111 sms = new SMSModelContainer111();
 
-            double var = double.Parse(num);
+            double marks = double.Parse(num);
             
             Student student = sms.Students.First(x => x.Name.Equals(naam));
             if (student != null)
@@ -292,39 +292,39 @@ namespace SMS.Models
                     obj.Marks = double.Parse(num);
                     obj.Student = student;
                     obj.StudentId = student.Id;
-                    if (var >= 85 && var <= 100)
+                    if (marks >= 85 && marks <= 100)
                     {
                         obj.gpa = 4.0;
                     }
-                    else if (var >= 80 && var < 85)
+                    else if (marks >= 80 && marks < 85)
                     {
                         obj.gpa = 3.7;
                     }
-                    else if (var >= 75 && var < 80)
+                    else if (marks >= 75 && marks < 80)
                     {
                         obj.gpa = 3.3;
                     }
-                    else if (var >= 70 && var < 75)
+                    else if (marks >= 70 && marks < 75)
                     {
                         obj.gpa = 3.0;
                     }
-                    else if (var >= 65 && var < 70)
+                    else if (marks >= 65 && marks < 70)
                     {
                         obj.gpa = 2.7;
                     }
-                    else if (var >= 61 && var < 65)
+                    else if (marks >= 61 && marks < 65)
                     {
                         obj.gpa = 2.3;
                     }
-                    else if (var >= 58 && var < 61)
+                    else if (marks >= 58 && marks < 61)
                     {
                         obj.gpa = 2.0;
                     }
-                    else if (var >= 55 && var < 58)
+                    else if (marks >= 55 && marks < 58)
                     {
                         obj.gpa = 1.7;
                     }
-                    else if (var >= 50 && var < 55)
+                    else if (marks >= 50 && marks < 55)
                     {
                         obj.gpa = 1.0;
                     }
