@@ -138,11 +138,11 @@ namespace sms
 			upCmd.Parameters.Add(new SqlParameter("@Ccol", SqlDbType.VarChar, 50));
 			upCmd.Parameters.Add(new SqlParameter("@Cid", SqlDbType.VarChar, 50));
 			string outStr;
-			outStr=((TextBox)((TableRow)e.Item).Cells[1].Controls[0]).Text;
+			outStr=((TextBox)e.Item.Cells[1].Controls[0]).Text;
 			upCmd.Parameters["@Cname"].Value=outStr;
-			outStr=((TextBox)((TableRow)e.Item).Cells[2].Controls[0]).Text;
+			outStr=((TextBox)e.Item.Cells[2].Controls[0]).Text;
 			upCmd.Parameters["@Cdep"].Value=outStr;
-			outStr=((TextBox)((TableRow)e.Item).Cells[3].Controls[0]).Text;
+			outStr=((TextBox)e.Item.Cells[3].Controls[0]).Text;
 			upCmd.Parameters["@Ccol"].Value=outStr;
 			upCmd.Parameters["@Cid"].Value = Datagrid_class.DataKeys[e.Item.ItemIndex];
 					

@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 namespace sms
 {
 	/// <summary>
-	/// correct_coures 的摘要说明。
+	/// correct_course 的摘要说明。
 	/// </summary>
 	public class correct_course : System.Web.UI.Page
 	{
