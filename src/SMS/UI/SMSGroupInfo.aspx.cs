@@ -177,7 +177,7 @@ namespace SMS.UI
 		{
 			if(e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
-				LinkButton lbd =(LinkButton)e.Item.FindControl("del") as LinkButton;
+				LinkButton lbd =(LinkButton)e.Item.FindControl("del");
 				lbd.Attributes.Add("onClick","return confirm('确认要删除该组吗');");
 			}
 		}

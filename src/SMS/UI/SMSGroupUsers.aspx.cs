@@ -192,7 +192,7 @@ namespace SMS.UI
 		{
 			if(e.Item.ItemType==ListItemType.AlternatingItem||e.Item.ItemType==ListItemType.Item)
 			{
-				LinkButton lbd =(LinkButton)e.Item.FindControl("lbdel") as LinkButton;
+				LinkButton lbd =(LinkButton)e.Item.FindControl("lbdel");
 				lbd.Attributes.Add("onClick","return confirm('确认要删除该用户吗');");
 			}
 		}
