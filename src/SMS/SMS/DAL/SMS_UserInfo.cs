@@ -47,7 +47,7 @@ namespace SMS.DAL
 		/// <summary>
 		/// 批量修改的下载: 用户, 接收标志, 系统 (A: the user's relation to the system, with the user's region)
 		/// </summary>
-		public DataSet GeDowntList(string strWhere)
+		public DataSet GetDownList(string strWhere)
 		{
 			return DbHelperSQL.Query("select UserID,ReceiveMessage,SystemID,UserName,UserMobile from (select R.UserID,R.ReceiveMessage,R.SystemID," +
 				"U.UserName,U.UserMobile,U.AreaID,U.SubAreaID,U.ProvinceID,U.CityAreaID,U.CityID from SMS_UserSystemRelation R " +

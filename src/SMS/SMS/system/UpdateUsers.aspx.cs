@@ -124,11 +124,11 @@ namespace SMS.UI
 			string name="";
 			if(dpl_System.SelectedValue=="-1")
 			{
-				ds=dal_userinfo.GeDowntList(ViewState["RightUser"].ToString());
+				ds=dal_userinfo.GetDownList(ViewState["RightUser"].ToString());
 			}
 			else
 			{
-				ds=dal_userinfo.GeDowntList(" SystemID='"+dpl_System.SelectedValue.Replace("'","''")+"' and "+ViewState["RightUser"].ToString());
+				ds=dal_userinfo.GetDownList(" SystemID='"+dpl_System.SelectedValue.Replace("'","''")+"' and "+ViewState["RightUser"].ToString());
 			}
 
 			name=base.CurrentUserCode+"-"+dpl_System.SelectedItem.Text+"用户"+System.DateTime.Now.ToString("yyyy-MM-dd")+".xls";
