@@ -16,7 +16,7 @@ RUN=$ROOT/.run
 PORT=8080
 mkdir -p "$RUN"
 
-FORM=src/BrasaTecWinUi-web20110321/BrasaTecWinUi.CarTel
+FORM=src/BrasaTecWinUi.CarTel
 PGBIN=/usr/lib/postgresql/15/bin
 PG="Host=127.0.0.1;Port=5433;Username=postgres"
 
