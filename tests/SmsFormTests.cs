@@ -20,7 +20,7 @@ namespace SMS.Tests
             var form = new Sms.frmSms(new object[] {
                 "0001,agent01,S01,T01,A01,13800000000".Split(','), ("J0001,F01," + member + ",V0001,京A12345,IVE01").Split(','), new[] { "5000" } });
             form.Show();
-            Pump(() => Control<DataGridView>(form, "dgvInfo").Rows.Count > 0 || !Field<Timer>(form, "teimerGetData").Enabled);
+            Pump(() => Control<DataGridView>(form, "dgvInfo").Rows.Count > 0 || !Field<Timer>(form, "timerGetData").Enabled);
             return form;
         }
 
@@ -128,11 +128,11 @@ namespace SMS.Tests
         {
             using (var form = new Sms.frmSms(new object[3]))
             {
-                Assert.False(form.IsPhoneNuber("13800000001"));
-                Assert.False(form.IsPhoneNuber("13800000001，+13900000002"));
-                Assert.True(form.IsPhoneNuber("13800000001,1380000"));
-                Assert.True(form.IsPhoneNuber("23800000001"));
-                Assert.True(form.IsPhoneNuber("13800000001,"));
+                Assert.False(form.HasInvalidPhoneNumber("13800000001"));
+                Assert.False(form.HasInvalidPhoneNumber("13800000001，+13900000002"));
+                Assert.True(form.HasInvalidPhoneNumber("13800000001,1380000"));
+                Assert.True(form.HasInvalidPhoneNumber("23800000001"));
+                Assert.True(form.HasInvalidPhoneNumber("13800000001,"));
             }
             Assert.True(Sms.frmSms.IsInt("+1"));
             Assert.False(Sms.frmSms.IsInt("0138"));

@@ -93,7 +93,7 @@ namespace Sms
                 if (APSocketLib.APQueue.Enqueue(strXml))
                 {
                     //保存发送的报文信息
-                    teimerGetData.Enabled = true;
+                    timerGetData.Enabled = true;
                     Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
                 }
             }
@@ -119,7 +119,7 @@ namespace Sms
             {
                 if (num.Trim().Length > 0)
                 {
-                    if (IsPhoneNuber(num.ToString().Trim()))
+                    if (HasInvalidPhoneNumber(num.ToString().Trim()))
                     {
                         MessageBox.Show("你输入的手机号码格式不正确!", "D_Partner信息服务平台", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                         txtPhone.Select();
@@ -147,8 +147,8 @@ namespace Sms
                 if (SendCTI049XML(strValue[2], num))
                 {
                     //获取
-                    teimerGetData.Enabled = true;
-                    teimerGetData.Start();
+                    timerGetData.Enabled = true;
+                    timerGetData.Start();
                 }
                 try
                 {
@@ -175,7 +175,7 @@ namespace Sms
         }
 
         /// <returns> true false</returns>
-        public bool IsPhoneNuber(string phones)
+        public bool HasInvalidPhoneNumber(string phones)
         {
             bool strReturn = false;
             string str = phones.Replace("，", ",");
@@ -327,7 +327,6 @@ namespace Sms
             try
             {
                 string urlstr = System.Configuration.ConfigurationManager.AppSettings["ScoreApi"] + "?op=" + optionStr + "&user=" + userName + "&pwd=" + pwdStr + "&param=mobile=" + telStr + "type=Acontent=" + strContent;
-                string postUrl = "http://10.8.8.24/msc/ScoreApi.aspx";
                 string postData = "op=" + optionStr + "&user=" + userName + "&pwd=" + pwdStr + "&param=mobile=" + telStr + "type=Acontent=" + strContent;
                 System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
                 byte[] data = encoding.GetBytes(postData);
@@ -431,7 +430,7 @@ namespace Sms
         #endregion
 
         #region 定时获取查询结果
-        private void teimerGetData_Tick(object sender, EventArgs e)
+        private void timerGetData_Tick(object sender, EventArgs e)
         {
             try
             {
@@ -441,14 +440,14 @@ namespace Sms
                 switch (_TX_ID)
                 {
                     case "CTI048":
-                        _TimeOutS -= teimerGetData.Interval;//获取间隔时间ms
+                        _TimeOutS -= timerGetData.Interval;//获取间隔时间ms
                         strXml = APSocketLib.Program._distrClass.getteleText(_TX_SN);
                         ds = APSocketLib.Program._xmlClass.XmlSerializerDataSet(strXml);
                         strTXID = APSocketLib.Program._xmlClass.getTeleTextCode(ds, APSocketLib.xmlClass.teleHRType.TXID);
                         if (strTXID == "CTI048")
                         {
                             //结束查询
-                            teimerGetData.Enabled = false;
+                            timerGetData.Enabled = false;
 
                             DataTable dt1 = null;
                             if (ds.Tables["TX_HR"].Rows[0]["TX_STATUS"].ToString() == "0")
@@ -471,19 +470,19 @@ namespace Sms
                         if (_TimeOutS <= 0)//时间到了
                         {
                             //结束查询
-                            teimerGetData.Enabled = false;
+                            timerGetData.Enabled = false;
                             setCTI048(null);
                         }
                         break;
                     case "CTI049":
-                        _TimeOutS -= teimerGetData.Interval;//获取间隔时间ms
+                        _TimeOutS -= timerGetData.Interval;//获取间隔时间ms
                         strXml = APSocketLib.Program._distrClass.getteleText(_TX_SN);
                         ds = APSocketLib.Program._xmlClass.XmlSerializerDataSet(strXml);
                         strTXID = APSocketLib.Program._xmlClass.getTeleTextCode(ds, APSocketLib.xmlClass.teleHRType.TXID);
                         if (strTXID == "CTI049")
                         {
                             //结束查询
-                            teimerGetData.Enabled = false;
+                            timerGetData.Enabled = false;
 
                             if (ds.Tables["TX_HR"].Rows[0]["TX_STATUS"].ToString() == "0")
                             {
@@ -502,7 +501,7 @@ namespace Sms
                         if (_TimeOutS <= 0)//时间到了
                         {
                             //结束查询
-                            teimerGetData.Enabled = false;
+                            timerGetData.Enabled = false;
                         }
                         break;
                 }
@@ -600,7 +599,7 @@ namespace Sms
             }
         }
 
-        private void btmTel2_Click(object sender, EventArgs e)
+        private void btnTel2_Click(object sender, EventArgs e)
         {
             try
             {

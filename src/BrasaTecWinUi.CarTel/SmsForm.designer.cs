@@ -54,7 +54,7 @@ namespace Sms
             this.addr = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.btnTel2 = new System.Windows.Forms.Button();
             this.btnTel1 = new System.Windows.Forms.Button();
-            this.teimerGetData = new System.Windows.Forms.Timer(this.components);
+            this.timerGetData = new System.Windows.Forms.Timer(this.components);
             this.groupBox1.SuspendLayout();
             this.gboBook.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvInfo)).BeginInit();
@@ -274,7 +274,7 @@ namespace Sms
             this.btnTel2.TabIndex = 32;
             this.btnTel2.Text = "手机2(全选)";
             this.btnTel2.UseVisualStyleBackColor = true;
-            this.btnTel2.Click += new System.EventHandler(this.btmTel2_Click);
+            this.btnTel2.Click += new System.EventHandler(this.btnTel2_Click);
             // 
             // btnTel1
             // 
@@ -286,10 +286,10 @@ namespace Sms
             this.btnTel1.UseVisualStyleBackColor = true;
             this.btnTel1.Click += new System.EventHandler(this.btnTel1_Click);
             // 
-            // teimerGetData
+            // timerGetData
             // 
-            this.teimerGetData.Interval = 10;
-            this.teimerGetData.Tick += new System.EventHandler(this.teimerGetData_Tick);
+            this.timerGetData.Interval = 10;
+            this.timerGetData.Tick += new System.EventHandler(this.timerGetData_Tick);
             // 
             // frmSms
             // 
@@ -323,7 +323,7 @@ namespace Sms
         private System.Windows.Forms.Button btnSend;
         private System.Windows.Forms.Label label3;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Timer teimerGetData;
+        private System.Windows.Forms.Timer timerGetData;
         private System.Windows.Forms.Button btnTel2;
         private System.Windows.Forms.Button btnTel1;
         private System.Windows.Forms.Button btnTel2Cancel;
