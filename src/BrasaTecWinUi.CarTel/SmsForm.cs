@@ -7,7 +7,7 @@ using System.Data;
 using System.Xml.Serialization;
 using System.Net;
 using LogLib;
-using MyUILib.WinFormsUI.Docking;
+using WeifenLuo.WinFormsUI.Docking;
 
 namespace Sms
 {
