@@ -26,7 +26,7 @@ namespace SMS
         {
             InitializeComponent();
             Application.Current.Host.Settings.EnableFrameRateCounter = false;
-            this.Loaded += new RoutedEventHandler(Page1_Loaded);
+            this.Loaded += new RoutedEventHandler(SMSList_Loaded);
         }
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
@@ -34,7 +34,7 @@ namespace SMS
             NavigationService.Navigate(new Uri("/SMSMain.xaml", UriKind.Relative));
 
         }
-        private void Page1_Loaded(object sender, RoutedEventArgs e)
+        private void SMSList_Loaded(object sender, RoutedEventArgs e)
         {
             List<SMSInfo> smsLists = new List<SMSInfo>();
             string query = NavigationContext.QueryString["kind"];

@@ -13,28 +13,28 @@ using System.ComponentModel;
 
 namespace SMS
 {
-    public class ImggeInfo
+    public class ImageInfo
     {
         public string ImgURI { get; set; }
         public string ImgName { get; set; }
     }
-    public partial class Page2 : PhoneApplicationPage
+    public partial class SMSMain : PhoneApplicationPage
     {
-        public Page2()
+        public SMSMain()
         {
             InitializeComponent();
             Application.Current.Host.Settings.EnableFrameRateCounter = false;
-            this.Loaded += new RoutedEventHandler(MainPage_Loaded);
+            this.Loaded += new RoutedEventHandler(SMSMain_Loaded);
         }
-        private void MainPage_Loaded(object sender, RoutedEventArgs e)
+        private void SMSMain_Loaded(object sender, RoutedEventArgs e)
         {
-            List<ImggeInfo> pics = new List<ImggeInfo>();
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/01.png", ImgName = "festival" });
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/02.png", ImgName = "birthday" });
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/03.png", ImgName = "love" });
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/04.png", ImgName = "hot" });
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/05.png", ImgName = "classic" });
-            pics.Add(new ImggeInfo() { ImgURI = "Icon/06.png", ImgName = "humor" });
+            List<ImageInfo> pics = new List<ImageInfo>();
+            pics.Add(new ImageInfo() { ImgURI = "Icon/01.png", ImgName = "festival" });
+            pics.Add(new ImageInfo() { ImgURI = "Icon/02.png", ImgName = "birthday" });
+            pics.Add(new ImageInfo() { ImgURI = "Icon/03.png", ImgName = "love" });
+            pics.Add(new ImageInfo() { ImgURI = "Icon/04.png", ImgName = "hot" });
+            pics.Add(new ImageInfo() { ImgURI = "Icon/05.png", ImgName = "classic" });
+            pics.Add(new ImageInfo() { ImgURI = "Icon/06.png", ImgName = "humor" });
 
 
             for (int i = 0; i < pics.Count; i++)
