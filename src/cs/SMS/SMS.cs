@@ -59,9 +59,7 @@ namespace SMS
             webReq.ContentLength = postdata.Length;
             if (postdata != null)
             {
-                string strValue = postdata;
-                byte[] bytes = null;
-                bytes = System.Text.Encoding.UTF8.GetBytes((strValue).ToString());
+                byte[] bytes = System.Text.Encoding.UTF8.GetBytes(postdata);
                 webReq.ContentLength = bytes.Length;
                 Stream st = webReq.GetRequestStream();
                 st.Write(bytes, 0, bytes.Length);

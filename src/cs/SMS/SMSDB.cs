@@ -79,14 +79,14 @@ namespace SMS
         /// </summary>
         public int UpdateFeest(int iD, string feastName, int month, int day, string smsContent, int dateType)
         {
-            LUNDataPram[] myRams = new LUNDataPram[6];
-            myRams[0] = new LUNDataPram("feastName", DbType.String, feastName);
-            myRams[1] = new LUNDataPram("Month", DbType.Int32, month);
-            myRams[2] = new LUNDataPram("Day", DbType.Int32, day);
-            myRams[3] = new LUNDataPram("smsContent", DbType.String, smsContent);
-            myRams[4] = new LUNDataPram("DateType", DbType.String, dateType);
-            myRams[5] = new LUNDataPram("ID", DbType.Int32, iD);
-            return DB.DBUpdate("sms_feestdb", ref myRams);
+            LUNDataPram[] Prams = new LUNDataPram[6];
+            Prams[0] = new LUNDataPram("feastName", DbType.String, feastName);
+            Prams[1] = new LUNDataPram("Month", DbType.Int32, month);
+            Prams[2] = new LUNDataPram("Day", DbType.Int32, day);
+            Prams[3] = new LUNDataPram("smsContent", DbType.String, smsContent);
+            Prams[4] = new LUNDataPram("DateType", DbType.String, dateType);
+            Prams[5] = new LUNDataPram("ID", DbType.Int32, iD);
+            return DB.DBUpdate("sms_feestdb", ref Prams);
         }
 
         #endregion
