@@ -12,11 +12,11 @@ namespace SMS.Models
             SMSModelContainer111 db = new SMSModelContainer111();
         if (t.Equals("Teacher"))
             {
-                bool flag = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name));
-                if (flag)
+                bool userExists = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name));
+                if (userExists)
                 {
-                    bool flag1 = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
-                    if (flag1)
+                    bool passwordMatches = db.Teachers.Any<Teacher>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (passwordMatches)
                     {
                         return true;
                     }
@@ -29,11 +29,11 @@ namespace SMS.Models
             }
             else if (t.Equals("Student"))
             {
-                bool flag = db.Students.Any<Student>(x => x.UserName.Equals(name));
-                if (flag)
+                bool userExists = db.Students.Any<Student>(x => x.UserName.Equals(name));
+                if (userExists)
                 {
-                    bool flag1 = db.Students.Any<Student>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
-                    if (flag1)
+                    bool passwordMatches = db.Students.Any<Student>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (passwordMatches)
                     {
                         return true;
                     }
@@ -45,11 +45,11 @@ namespace SMS.Models
             }
             else if (t.Equals("Administrator"))
             {
-                bool flag = db.Admins.Any<Admin>(x => x.UserName.Equals(name));
-                if (flag)
+                bool userExists = db.Admins.Any<Admin>(x => x.UserName.Equals(name));
+                if (userExists)
                 {
-                    bool flag1 = db.Admins.Any<Admin>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
-                    if (flag1)
+                    bool passwordMatches = db.Admins.Any<Admin>(x => x.UserName.Equals(name) && x.Password.Equals(passwd));
+                    if (passwordMatches)
                         return true;
                     else
                         return false;
@@ -63,11 +63,11 @@ namespace SMS.Models
         public bool findUserName(string str)
         {
             SMSModelContainer111 db = new SMSModelContainer111();
-            bool flag = db.Teachers.Any<Teacher>(x => x.UserName.Equals(str));
-            if (!flag)
+            bool teacherHasName = db.Teachers.Any<Teacher>(x => x.UserName.Equals(str));
+            if (!teacherHasName)
             {
-                bool flag1 = db.Students.Any<Student>(x => x.UserName.Equals(str));
-                if (flag1)
+                bool studentHasName = db.Students.Any<Student>(x => x.UserName.Equals(str));
+                if (studentHasName)
                     return false;
                 else
                     return true;
