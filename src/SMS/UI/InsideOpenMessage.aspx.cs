@@ -21,7 +21,7 @@ namespace SMS.UI
 
 
 		protected DAL.SMS_UserSystemRelation dal_userrelation =new DAL.SMS_UserSystemRelation();
-		protected Model.SMS_UserSystemRelation model_userlation =new Model.SMS_UserSystemRelation();
+		protected Model.SMS_UserSystemRelation model_userrelation =new Model.SMS_UserSystemRelation();
 
 		protected SMS.DAL.SMS_Log dal_log=new SMS.DAL.SMS_Log();
 		private void Page_Load(object sender, System.EventArgs e)
@@ -75,29 +75,29 @@ namespace SMS.UI
 		{
 			if(e.CommandName.ToLower()=="open")
 			{
-				this.model_userlation.ID=Convert.ToInt32(e.CommandArgument.ToString());
+				this.model_userrelation.ID=Convert.ToInt32(e.CommandArgument.ToString());
 				this.dal_log.OperatorITCode = CurrentUserCode; 
 				if(e.Item.Cells[4].Text.IndexOf("开")>-1)
 				{
 					e.Item.Cells[6].Text="";
 					this.dal_log.OperatorContent = CurrentUserCode + "在" + DateTime.Now.ToString() + "关闭了" + e.Item.Cells[2].Text + "系统短信的接收!";
-					this.model_userlation.ReceiveMessage =0;
-					this.model_userlation.SMSCloseTime=DateTime.Now.ToString();
+					this.model_userrelation.ReceiveMessage =0;
+					this.model_userrelation.SMSCloseTime=DateTime.Now.ToString();
 				}
 				else
 				{
 
 					this.dal_log.OperatorContent = CurrentUserCode + "在" + DateTime.Now.ToString() + "开通了" + e.Item.Cells[2].Text + "系统短信的接收!";
-					this.model_userlation.ReceiveMessage =1;
+					this.model_userrelation.ReceiveMessage =1;
 				
-					this.model_userlation.SMSOpenTime=DateTime.Now.ToString();
+					this.model_userrelation.SMSOpenTime=DateTime.Now.ToString();
 				}
 				this.dal_log.OperatorType="修改";
 				this.dal_log.OperatorObj =CurrentUserCode;
 				this.dal_log.AddLog(this.dal_log);
  
 			
-				dal_userrelation.Update(this.model_userlation);
+				dal_userrelation.Update(this.model_userrelation);
 				this.dagagridBind(CurrentUserCode);
 			}
 		}

@@ -241,8 +241,8 @@ namespace SMS.UI
 					this.ViewState["CityIDList"]= string.Empty;				
 					this.ViewState["SystemIDList"]= string.Empty;						
 					this.ViewState["ProductIDList"]=string.Empty;
-					RoleDataListStruct poleData =new RoleDataListStruct();
-					Session["RoleDataListStruct"]=poleData;
+					RoleDataListStruct roleData =new RoleDataListStruct();
+					Session["RoleDataListStruct"]=roleData;
 				}
 				else
 				{
@@ -361,77 +361,77 @@ namespace SMS.UI
 		#region 控件服务程序
 		private void btn_System_Click(object sender, System.EventArgs e)
 		{
-			RoleDataListStruct poleData=(RoleDataListStruct)Session["RoleDataListStruct"];
+			RoleDataListStruct roleData=(RoleDataListStruct)Session["RoleDataListStruct"];
             if (((Button)sender).ID== "btn_System")
 			{
-				txt_SystemIDList.Text=poleData.SystemNameList;
-				this.ViewState["SystemIDList"]=poleData.SystemIDList;
+				txt_SystemIDList.Text=roleData.SystemNameList;
+				this.ViewState["SystemIDList"]=roleData.SystemIDList;
 			}
 			else if(((Button)sender).ID=="btn_Product")
 			{
-				txt_ProductIDList.Text=poleData.ProductNameList;
-				this.ViewState["ProductIDList"]=poleData.ProductIDList;
+				txt_ProductIDList.Text=roleData.ProductNameList;
+				this.ViewState["ProductIDList"]=roleData.ProductIDList;
 			}
 			else if(((Button)sender).ID=="btn_Type")
 			{
-				if(txt_TypeList.Text!=poleData.TypeList)
+				if(txt_TypeList.Text!=roleData.TypeList)
 				{
-					txt_TypeList.Text=poleData.TypeList;
-					ChildListClear(ListType.UserType,poleData);
+					txt_TypeList.Text=roleData.TypeList;
+					ChildListClear(ListType.UserType,roleData);
 					
 				}
 			}
 			else if(((Button)sender).ID=="btn_Level")
 			{
-				txt_LevelList.Text=poleData.LevelList;
+				txt_LevelList.Text=roleData.LevelList;
 				
 			}
 			else if(((Button)sender).ID=="btn_Area")
 			{
-				if(txt_AreaIDList.Text!=poleData.AreaNameList)
+				if(txt_AreaIDList.Text!=roleData.AreaNameList)
 				{
-					txt_AreaIDList.Text=poleData.AreaNameList;
-					this.ViewState["AreaIDList"]=poleData.AreaIDList;				
+					txt_AreaIDList.Text=roleData.AreaNameList;
+					this.ViewState["AreaIDList"]=roleData.AreaIDList;				
 
-					ChildListClear(ListType.Area,poleData);
+					ChildListClear(ListType.Area,roleData);
 				}
 				
 			}
 			else if(((Button)sender).ID=="btn_Subarea")
 			{
-				if(txt_SubareaIDList.Text!=poleData.SubareaNameList)
+				if(txt_SubareaIDList.Text!=roleData.SubareaNameList)
 				{
-					txt_SubareaIDList.Text=poleData.SubareaNameList;
-					this.ViewState["SubareaIDList"]=poleData.SubareaIDList;						
+					txt_SubareaIDList.Text=roleData.SubareaNameList;
+					this.ViewState["SubareaIDList"]=roleData.SubareaIDList;						
 
-					ChildListClear(ListType.Subarea,poleData);
+					ChildListClear(ListType.Subarea,roleData);
 				}
 			}
 			else if(((Button)sender).ID=="btn_Province")
 			{
-				if(txt_ProvinceIDList.Text!=poleData.ProvinceNameList)
+				if(txt_ProvinceIDList.Text!=roleData.ProvinceNameList)
 				{
-					txt_ProvinceIDList.Text=poleData.ProvinceNameList;
-					this.ViewState["ProvinceIDList"]=poleData.ProvinceIDList;					
+					txt_ProvinceIDList.Text=roleData.ProvinceNameList;
+					this.ViewState["ProvinceIDList"]=roleData.ProvinceIDList;					
 					
-					ChildListClear(ListType.Province,poleData);
+					ChildListClear(ListType.Province,roleData);
 				}
 			}
 			else if(((Button)sender).ID=="btn_CityArea")
 			{
-				if(txt_CityAreaIDList.Text!=poleData.CityAreaNameList)
+				if(txt_CityAreaIDList.Text!=roleData.CityAreaNameList)
 				{
-					txt_CityAreaIDList.Text=poleData.CityAreaNameList;
-					this.ViewState["CityAreaIDList"]=poleData.CityAreaIDList;				
+					txt_CityAreaIDList.Text=roleData.CityAreaNameList;
+					this.ViewState["CityAreaIDList"]=roleData.CityAreaIDList;				
 					
-                    ChildListClear(ListType.CityArea, poleData);
+                    ChildListClear(ListType.CityArea, roleData);
 				}
 
 			}
 			else if(((Button)sender).ID=="btn_City")
 			{
-				txt_CityIDList.Text=poleData.CityNameList;
-				this.ViewState["CityIDList"]=poleData.CityIDList;
+				txt_CityIDList.Text=roleData.CityNameList;
+				this.ViewState["CityIDList"]=roleData.CityIDList;
 			}
 		}
 		

@@ -75,22 +75,22 @@ namespace SMS.UI
 				ArrayList ary=new ArrayList();
 				for(int i=0;i<rows;i++)
 				{
-					System.Text.StringBuilder ssss=new System.Text.StringBuilder();
-					ssss.Append(" update SMS_UserSystemRelation ");
-					ssss.Append(" set ");
+					System.Text.StringBuilder sql=new System.Text.StringBuilder();
+					sql.Append(" update SMS_UserSystemRelation ");
+					sql.Append(" set ");
 					if(ds.Tables[0].Rows[i][1].ToString()=="1")
 					{
-						ssss.Append(" ReceiveMessage ='1' ");
+						sql.Append(" ReceiveMessage ='1' ");
 					}
 					else
 					{
-						ssss.Append(" ReceiveMessage ='0' ");
+						sql.Append(" ReceiveMessage ='0' ");
 					}
-					ssss.Append(" where  UserID=@UserID ");
-					ssss.Append(" and  SystemID=@SystemID ");
+					sql.Append(" where  UserID=@UserID ");
+					sql.Append(" and  SystemID=@SystemID ");
 					try
 					{
-						if(Microsoft.ApplicationBlocks.Data.SqlHelper.ExecuteNonQuery(Connection.SMSConn,CommandType.Text,ssss.ToString(),
+						if(Microsoft.ApplicationBlocks.Data.SqlHelper.ExecuteNonQuery(Connection.SMSConn,CommandType.Text,sql.ToString(),
 							new System.Data.SqlClient.SqlParameter("@UserID",ds.Tables[0].Rows[i][0].ToString().Replace("'","")),
 							new System.Data.SqlClient.SqlParameter("@SystemID",ds.Tables[0].Rows[i][2].ToString().Replace("'","")))<=0)
 						{
