@@ -87,6 +87,10 @@ namespace SMS.Tests
             Assert.Equal(new[] { "v18", "v19" }, Rows(web.Page, "dgGU"));
             web.PostBack("修改", "13700000119");
             Assert.Contains("value=\"13700000119\"", web.Page);
+            // after 取消, 修改 opens the member of the page shown
+            web.PostBack("取消");
+            web.PostBack("修改", "13700000003");
+            Assert.Contains("value=\"13700000003\"", web.Page);
 
             // the group's name is shown as it is written
             Assert.Contains(">研发&amp;测试</span>", web.Get(members + "&G=" + Uri.EscapeDataString("研发&测试")));

@@ -152,6 +152,7 @@ namespace SMS.UI
 		private void dgGU_CancelCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			this.dgGU.EditItemIndex=-1;
+			this.ddl_Page.SelectedIndex=1;
 			this.BindGU(1);
 		}
 		#endregion
